@@ -1,0 +1,15 @@
+using Welritra;
+
+namespace GameLogic
+{
+    static class AIViewEventSvc
+    {
+        /// <summary>
+        /// Forwards to the battle. A null scriptBattle throws NullReferenceException.
+        /// </summary>
+        public static void NotifyAIViewEvent(AIScriptBattle scriptBattle, Welritra.IAIViewEvent notifyEvent)
+        {
+            scriptBattle.NotifyAIViewEvent(notifyEvent);
+        }
+    }
+}

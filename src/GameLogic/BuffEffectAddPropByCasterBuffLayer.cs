@@ -1,0 +1,58 @@
+using ProtoCSClass;
+
+namespace GameLogic
+{
+    //英雄持有buff的英雄，hit效果添加属性值等于自己受到buff层数关系（根据buff加成）万分比
+    internal class BuffEffectAddPropByCasterBuffLayer : BuffEffectBase
+    {
+        /// <summary>
+        /// Adds a spellExtraProp influence with condition CASTER_BUFF_LAYER. param3..param5 are
+        /// passed through unchanged as node param1..param3.
+        /// </summary>
+        protected override void DoEffectInner(BattleObj battle, BattleBuff buff, EffectArgs args, SpellCastParam castParam,
+            int hitIdx, EffectDesc desc)
+        {
+            int id = BuffEffectRelativeProp.GetPropId(desc.param1);
+            // An unmapped param1 gives 0. The effect then logs an error and adds nothing.
+            if (id == 0)
+            {
+                battle.Error("BuffEffectAddPropByCasterBuffLayer.DoEffectInner buff:{0} prop:{1} error", buff.DescId,
+                    desc.param1);
+                return;
+            }
+
+            DamageInfluenceNode node = new DamageInfluenceNode()
+            {
+                buffId = buff.DescId,
+                buffObjId = buff.objId,
+                index = 0,
+                cond = (int)SpellConditionType.CASTER_BUFF_LAYER,
+                condParam1 = id,
+                effectSpellType = desc.param2,
+                param1 = desc.param3,
+                param2 = desc.param4,
+                param3 = desc.param5,
+            };
+            buff.owner.AddDamageInfluence(DamageInfluenceType.spellExtraProp, node);
+            if (AIScriptBattle._logLevel <= BattleConst.LLTrace)
+            {
+                battle.Trace(
+                    "BuffEffectAddPropByCasterBuffLayer.DoEffectInner hero {0}-{1} buff {2} cond {3}-{4}-{5}",
+                    buff.owner.objId, buff.owner.DescId, buff.DescId, node.cond, node.condParam1,
+                    node.effectSpellType);
+            }
+        }
+
+        protected override void RemoveEffectInner(BattleObj battle, BattleBuff buff, EffectArgs args, EffectDesc desc)
+        {
+            // Removal is keyed on buff.objId and index 0, the same pair used when the node was
+            // added.
+            buff.owner.RemoveDamageInfluence(DamageInfluenceType.spellExtraProp, buff.objId, 0);
+            if (AIScriptBattle._logLevel <= BattleConst.LLTrace)
+            {
+                battle.Trace("BuffEffectAddPropByCasterBuffLayer.RemoveEffectInner hero {0}-{1} buff {2}",
+                    buff.owner.objId, buff.owner.DescId, buff.DescId);
+            }
+        }
+    }
+}
