@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Sog;
-using Shared.Time;
-using Shared.Utils;
 
 
 /*表名：CommParamDesc

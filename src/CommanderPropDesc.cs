@@ -1,6 +1,4 @@
 using Sog;
-using Shared.Time;
-using Shared.Utils;
 
 
 internal class AddProps

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Sog;
-using Shared.Time;
-using Shared.Utils;
 
 
 /*表名：CommanderPropDesc

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Welritra;
+using Sog;
 
 /// <summary>
 /// One table keyed by propAwardID. Duplicate or unreadable rows are logged, counted and skipped,

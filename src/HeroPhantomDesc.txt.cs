@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Welritra;
+using Sog;
 
 internal class HeroPhantomDescMgr  : IConfigManager
 {

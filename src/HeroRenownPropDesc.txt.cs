@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Welritra;
+using Sog;
 
 /// <summary>
 /// One table keyed by the "key" column. Duplicate or unreadable rows are logged, counted and

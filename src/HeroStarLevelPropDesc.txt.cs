@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Welritra;
+using Sog;
 
 /// <summary>
 /// One table keyed by star level. Bad and duplicate rows are logged, counted and skipped rather

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Welritra;
+using Sog;
 
 /// <summary>
 /// One table keyed by id. Duplicate ids keep the first row; later rows with that id are logged and

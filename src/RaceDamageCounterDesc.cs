@@ -1,4 +1,3 @@
-using Top.Event;
 using Sog;
 
 internal partial class RaceDamageCounterDesc

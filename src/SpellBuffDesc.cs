@@ -1,5 +1,4 @@
 using System;
-using Top.Event;
 using Sog;
 
 internal partial class SpellBuffDesc

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Top.Event;
 using Sog;
+using SkillSystem;
 
 /// <summary>
 /// Singleton table of SpellBuffGroupDesc rows keyed by GetKey1, with the same lazy loading as the

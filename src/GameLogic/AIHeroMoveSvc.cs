@@ -3,7 +3,6 @@ namespace GameLogic
     using System.Collections.Generic;
     using System.Linq;
     using Apex.Steering;
-    using Assets.Scripts.Sanguo.Core;
     using ProtoCSClass;
     using Sog;
     using UnityEngine;

@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.Threading;
 using Sog;
 using ProtoCSClass;
-using ILLitJson;
+using LitJson;
 using BinarySerialize;
 using Apex.WorldGeometry;
 namespace GameLogic

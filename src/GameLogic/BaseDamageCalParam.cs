@@ -1,4 +1,3 @@
-using DataConfigClass;
 using ProtoCSClass;
 
 namespace GameLogic

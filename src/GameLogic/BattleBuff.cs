@@ -2,7 +2,7 @@ using System;
 using Sog;
 using ProtoCSClass;
 using System.Collections.Generic;
-using ILLitJson;
+using LitJson;
 namespace GameLogic
 {
     /// <summary>

@@ -1,6 +1,6 @@
 using Sog;
-using static GameLogic.Spell;
-using static ProtoCSClass;
+using SkillSystem;
+using ProtoCSClass;
 
 namespace GameLogic
 {

@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Sog;
-using SGDefine;
+using SkillSystem;
 using ProtoCSClass;
 
 

@@ -1,5 +1,4 @@
 using Sog;
-using Sog.GameData;
 using System;
 using System.Collections.Generic;
 using ProtoCSClass;

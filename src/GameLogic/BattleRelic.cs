@@ -1,3 +1,4 @@
+using SkillSystem;
 using System;
 using System.Collections.Generic;
 using System.Linq;

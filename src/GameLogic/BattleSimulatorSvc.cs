@@ -1,5 +1,4 @@
 using ProtoCSClass;
-using SDK.Lib;
 using System;
 using System.Collections.Generic;
 using System.Linq;

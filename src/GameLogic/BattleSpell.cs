@@ -1,3 +1,4 @@
+using SkillSystem;
 using ProtoCSClass;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Diagnostics;
-using Common.Data;
 using ProtoCSClass;
 using Sog;
 

@@ -1,9 +1,7 @@
+using SkillSystem;
 using System;
 using System.Collections.Generic;
-using Shared;
-using Battle;
 using ProtoCSClass;
-using Welritra;
 
 namespace GameLogic
 {

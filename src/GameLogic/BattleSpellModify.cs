@@ -1,5 +1,3 @@
-using Welritra;
-using Shared;
 using ProtoCSClass;
 namespace GameLogic
 {

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using Shared;
-using Welritra;
 
 namespace GameLogic
 {

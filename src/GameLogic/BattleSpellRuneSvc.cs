@@ -1,5 +1,3 @@
-using Shared;
-using Welritra;
 using ProtoCSClass;
 namespace GameLogic
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Sog;
+using SkillSystem;
 using SpellDesc = global::SpellDesc;
 using EffectDesc = global::EffectDesc;
 using SpellEffectDesc = global::SpellEffectDesc;

@@ -1,6 +1,5 @@
 using System.Linq;
 using ProtoCSClass;
-using BuffEffectParam;
 
 namespace GameLogic
 {

@@ -1,5 +1,5 @@
+using SkillSystem;
 using ProtoCSClass;
-using BuffEffectParam;
 using System;
 
 namespace GameLogic

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ProtoCSClass;
-using BuffEffectParam;
 
 namespace GameLogic
 {

@@ -1,5 +1,4 @@
 using ProtoCSClass;
-using BuffEffectParam;
 
 namespace GameLogic
 {

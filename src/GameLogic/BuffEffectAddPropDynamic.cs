@@ -1,5 +1,4 @@
 using ProtoCSClass;
-using BuffEffectParam;
 using System.Collections.Generic;
 using System;
 

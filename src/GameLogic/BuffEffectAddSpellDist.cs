@@ -1,4 +1,3 @@
-using Spell;
 
 
 namespace GameLogic

@@ -1,5 +1,3 @@
-using ProtoObject;
-using Welritra;
 
 
 namespace GameLogic

@@ -1,5 +1,4 @@
 using ProtoCSClass;
-using Spell;
 
 
 namespace GameLogic

@@ -1,4 +1,3 @@
-using Spell;
 using System;
 using System.Collections.Generic;
 

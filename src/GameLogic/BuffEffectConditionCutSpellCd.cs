@@ -1,5 +1,3 @@
-using Spell;
-using SpellEditor;
 using System.Collections.Generic;
 
 

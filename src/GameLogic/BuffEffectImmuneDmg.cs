@@ -1,5 +1,4 @@
 using ProtoCSClass;
-using Skill;
 
 namespace GameLogic
 {

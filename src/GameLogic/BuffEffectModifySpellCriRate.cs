@@ -1,6 +1,4 @@
 using ProtoCSClass;
-using ClientServiceCommon;
-using Skill;
 
 namespace GameLogic
 {

@@ -1,7 +1,5 @@
 using ProtoCSClass;
-using Seer.Battle;
 using Sog;
-using Spell;
 
 namespace GameLogic
 {

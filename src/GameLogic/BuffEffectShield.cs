@@ -1,6 +1,4 @@
 using ProtoCSClass;
-using Seer.Battle;
-using Spell;
 
 namespace GameLogic
 {

@@ -1,5 +1,4 @@
 using ProtoCSClass;
-using Utility;
 
 namespace GameLogic
 {

@@ -1,7 +1,7 @@
+using SkillSystem;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using Welritra;
 
 namespace GameLogic
 {

@@ -2,7 +2,6 @@ namespace GameLogic
 {
     using System.Collections.Generic;
     using ProtoCSClass;
-    using Welritra;
 
     internal static class HeroSpellSvc
     {

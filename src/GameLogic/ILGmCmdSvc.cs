@@ -1,6 +1,7 @@
 using ProtoCSClass;
 using System.Collections.Generic;
-using static GameLogic.Sog;
+using Sog;
+using SkillSystem;
 
 namespace GameLogic
 {

@@ -1,7 +1,7 @@
+using SkillSystem;
 using System;
 using System.Collections.Generic;
 using ProtoCSClass;
-using Welritra;
 
 namespace GameLogic
 {

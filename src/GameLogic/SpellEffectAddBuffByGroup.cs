@@ -1,3 +1,4 @@
+using SkillSystem;
 namespace GameLogic
 {
     // 根据配置的Buff组按顺序添加Buff

@@ -1,4 +1,3 @@
-using Welritra;
 using System;
 using ProtoCSClass;
 

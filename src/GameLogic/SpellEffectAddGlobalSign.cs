@@ -1,4 +1,3 @@
-using Welritra;
 
 namespace GameLogic
 {

@@ -1,4 +1,3 @@
-using Welritra;
 using static GameLogic.BattleMapSvc;
 
 namespace GameLogic

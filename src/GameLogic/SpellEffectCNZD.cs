@@ -1,5 +1,4 @@
 using ProtoCSClass;
-using Welritra;
 using System.Collections.Generic;
 
 namespace GameLogic

@@ -1,4 +1,3 @@
-using Welritra;
 using ProtoCSClass;
 
 namespace GameLogic

@@ -2,7 +2,6 @@ using ProtoCSClass;
 #if LOGIC_SERVER
 using System.Diagnostics;
 using System;
-using GameMessage;
 #else
 
 #endif

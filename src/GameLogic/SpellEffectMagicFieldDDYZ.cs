@@ -2,8 +2,6 @@ using System.Collections.Generic;
 
 using ProtoCSClass;
 using Sog;
-using GameProtocol;
-using EntityAttr;
 
 namespace GameLogic
 {

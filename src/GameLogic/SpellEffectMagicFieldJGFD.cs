@@ -1,7 +1,5 @@
 using ProtoCSClass;
 using Sog;
-using GameProtocol;
-using EntityAttr;
 
 namespace GameLogic
 {

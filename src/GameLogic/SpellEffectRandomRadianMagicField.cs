@@ -2,8 +2,6 @@ using System;
 
 using ProtoCSClass;
 using Sog;
-using GameProtocol;
-using EntityAttr;
 using Int = System.Int32;
 
 namespace GameLogic

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using BTFrame;
 using ProtoCSClass;
 using Sog;
 

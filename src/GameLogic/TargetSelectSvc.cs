@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Welritra;
 using ProtoCSClass;
-using DBSchemeModel;
-using SchemeExampleSpace;
 
 namespace GameLogic
 {
