@@ -76,7 +76,7 @@ namespace GameLogic
 
                 int tf = f1 + tmpDelta;
 
-                hero.MapActor.SetFacing((Welritra.Fixed64)tf);
+                hero.MapActor.SetFacing((Sog.Fixed64)tf);
             }
         }
 
@@ -112,7 +112,7 @@ namespace GameLogic
             }
 
             // in enter map
-            Welritra.Fixed64Vector3 enterVelocity = Welritra.Fixed64Vector3.zero;
+            Sog.Fixed64Vector3 enterVelocity = Sog.Fixed64Vector3.zero;
             if (HeroStateSvc.CanMove(hero) == true)
             {
                 int dir = 1;
@@ -124,20 +124,20 @@ namespace GameLogic
                 }
 
                 // ai移动速度偏移
-                Welritra.Fixed64 moveSpeed = (Welritra.Fixed64)(hero.GetMoveSpeed() + 50 - (battle.Random.Next(100))) / (Welritra.Fixed64)1000;
+                Sog.Fixed64 moveSpeed = (Sog.Fixed64)(hero.GetMoveSpeed() + 50 - (battle.Random.Next(100))) / (Sog.Fixed64)1000;
                 // A stop position with z 0 counts as unset, and the hero walks straight along z.
                 // Otherwise it heads directly at the stop position.
-                if (hero.enterMapStopPos.z == (Welritra.Fixed64)0)
+                if (hero.enterMapStopPos.z == (Sog.Fixed64)0)
                 {
-                    enterVelocity = new Welritra.Fixed64Vector3((Welritra.Fixed64)0, (Welritra.Fixed64)0, moveSpeed * (Welritra.Fixed64)dir);
+                    enterVelocity = new Sog.Fixed64Vector3((Sog.Fixed64)0, (Sog.Fixed64)0, moveSpeed * (Sog.Fixed64)dir);
                 }
                 else
                 {
-                    Welritra.Fixed64Vector3 dirToTarget = (hero.enterMapStopPos - hero.MapActor.WorldPos).Normalized;
+                    Sog.Fixed64Vector3 dirToTarget = (hero.enterMapStopPos - hero.MapActor.WorldPos).Normalized;
                     enterVelocity = dirToTarget * moveSpeed;
                 }
 
-                hero.MapActor.ForceSetPosition(enterVelocity, Welritra.GameTime.LogicTimeOneFrameFixed64);
+                hero.MapActor.ForceSetPosition(enterVelocity, Sog.GameTime.LogicTimeOneFrameFixed64);
                 hero.SyncPosFacingFromAIMapActor();
 
                 if (hero.aiData._moving == false)
@@ -152,24 +152,24 @@ namespace GameLogic
 
             // While entering, the hero may be outside the walkable polygon. Its map position is
             // committed only once the position is valid.
-            if (Welritra.AIMapSvc.IsValidPos(hero.Battle._game, hero.MapActor.WorldPos, hero.Battle.polygonVertex) == true)
+            if (Sog.AIMapSvc.IsValidPos(hero.Battle._game, hero.MapActor.WorldPos, hero.Battle.polygonVertex) == true)
             {
-                Welritra.AIMapSvc.ChangePosition(hero.MapActor, hero.MapActor.WorldPos);
+                Sog.AIMapSvc.ChangePosition(hero.MapActor, hero.MapActor.WorldPos);
             }
 
             bool reachStopPos = false;
             // posZ is in thousandths and enterMapStopPos in world units, hence the *1000. Side 1
             // arrives after passing it upward, side 2 after passing it downward.
-            if (hero.initSide == 1 && hero.enterMapStopPos.z > (Welritra.Fixed64)0)
+            if (hero.initSide == 1 && hero.enterMapStopPos.z > (Sog.Fixed64)0)
             {
-                if ((Welritra.Fixed64)hero.posZ > hero.enterMapStopPos.z * (Welritra.Fixed64)1000)
+                if ((Sog.Fixed64)hero.posZ > hero.enterMapStopPos.z * (Sog.Fixed64)1000)
                 {
                     reachStopPos = true;
                 }
             }
-            else if (hero.initSide == 2 && hero.enterMapStopPos.z > (Welritra.Fixed64)0)
+            else if (hero.initSide == 2 && hero.enterMapStopPos.z > (Sog.Fixed64)0)
             {
-                if ((Welritra.Fixed64)hero.posZ < hero.enterMapStopPos.z * (Welritra.Fixed64)1000)
+                if ((Sog.Fixed64)hero.posZ < hero.enterMapStopPos.z * (Sog.Fixed64)1000)
                 {
                     reachStopPos = true;
                 }
@@ -464,11 +464,11 @@ namespace GameLogic
                     if (moveTargetChanged == false)
                     {
                         // 重算路线，只有player会动态选择目标，audience是动态释放技能调整位置
-                        Welritra.Fixed64Vector3 targetPos = hero.aiData._targetInView.MapActor.WorldPos;
+                        Sog.Fixed64Vector3 targetPos = hero.aiData._targetInView.MapActor.WorldPos;
                         // Re-path when the target has moved more than 0.8 world units since the
                         // path was set. Squares are compared to avoid a square root.
-                        Welritra.Fixed64 targetOffset = (hero.aiData._targetInViewOldPos - targetPos).SqrMagnitude;
-                        Welritra.Fixed64 recalcRange = (Welritra.Fixed64)0.8;
+                        Sog.Fixed64 targetOffset = (hero.aiData._targetInViewOldPos - targetPos).SqrMagnitude;
+                        Sog.Fixed64 recalcRange = (Sog.Fixed64)0.8;
                         if (targetOffset > recalcRange * recalcRange)
                         {
                             moveTargetChanged = true;
@@ -509,7 +509,7 @@ namespace GameLogic
 
                 if (hero.NeedTurnOnMoveAttack() == true) // turn-on-move-attack
                 {
-                    hero.MapActor.SetAlignWithTarget(Welritra.Fixed64Vector3.InvalidValue);
+                    hero.MapActor.SetAlignWithTarget(Sog.Fixed64Vector3.InvalidValue);
                 }
                 if (hero.aiData._moving == true)
                 {
@@ -577,7 +577,7 @@ namespace GameLogic
             }
 
             // 移动中不放技能
-            if (hero.MapActor.Velocity.SqrMagnitude > (Welritra.Fixed64)1)
+            if (hero.MapActor.Velocity.SqrMagnitude > (Sog.Fixed64)1)
             {
                 return;
             }
@@ -679,13 +679,13 @@ namespace GameLogic
                         && spellMaxDist > 1000 && !BattleSpellSvc.TargetPosInSpellRange(hero, input.target.posX, input.target.posZ, selectSpell))
                     {
                         // 落点在目标飞向自己的路线上，和自己的距离更近
-                        Welritra.Fixed64Vector3 myPos = hero.MapActor.WorldPos;
-                        Welritra.Fixed64Vector3 dirToPos = (castTarget.hero.MapActor.WorldPos - myPos).Normalized;
+                        Sog.Fixed64Vector3 myPos = hero.MapActor.WorldPos;
+                        Sog.Fixed64Vector3 dirToPos = (castTarget.hero.MapActor.WorldPos - myPos).Normalized;
                         // Pulls the point toward the caster to just inside max range. A max
                         // distance of 8000 places it 7.9 world units from the caster along the
                         // line to the target.
-                        Welritra.Fixed64 closeDist = (Welritra.Fixed64)(spellMaxDist - 100) / (Welritra.Fixed64)1000;
-                        Welritra.Vector3IntFloat intFloat = Welritra.GameUtils.FixedToIntFloat(myPos + dirToPos * closeDist);
+                        Sog.Fixed64 closeDist = (Sog.Fixed64)(spellMaxDist - 100) / (Sog.Fixed64)1000;
+                        Sog.Vector3IntFloat intFloat = Sog.GameUtils.FixedToIntFloat(myPos + dirToPos * closeDist);
 
                         if (AIScriptBattle._logLevel <= BattleConst.LLTrace)
                         {
@@ -815,7 +815,7 @@ namespace GameLogic
 
                     if (hero.NeedTurnOnMoveAttack() == true) // turn-on-move-attack
                     {
-                        hero.MapActor.SetAlignWithTarget(Welritra.Fixed64Vector3.InvalidValue);
+                        hero.MapActor.SetAlignWithTarget(Sog.Fixed64Vector3.InvalidValue);
                     }
                     // Only a moving hero is sent to Idle here. An attacking hero stays in
                     // Attacking with no target, and UpdateAttacking moves it to Idle.
@@ -932,7 +932,7 @@ namespace GameLogic
             // Forces the configured position and selects at once, regardless of the throttle, then
             // runs idle logic in the same tick.
             MonsterBaseDesc monsterDesc = MonsterBaseDescMgr.Instance.GetConfig(hero.DescId);
-            Welritra.Fixed64Vector3 pos = Welritra.GameUtils.IntFloatToFixedPos(monsterDesc.afterStopForcePosX, monsterDesc.afterStopForcePosZ);
+            Sog.Fixed64Vector3 pos = Sog.GameUtils.IntFloatToFixedPos(monsterDesc.afterStopForcePosX, monsterDesc.afterStopForcePosZ);
             BattleMapSvc.ForceSetPosition(hero, pos);
 
             hero.aiData._selectTargetTimeLeft = 300;
@@ -1004,7 +1004,7 @@ namespace GameLogic
         private static void UpdateCharge(BattleHero hero)
         {
             int frame = 1;
-            Welritra.Fixed64 moveTime = Welritra.GameTime.LogicTimeMoveFixed64;
+            Sog.Fixed64 moveTime = Sog.GameTime.LogicTimeMoveFixed64;
 
             // One movement step per tick. The loop also stops as soon as the charge ended inside
             // the step.
@@ -1020,12 +1020,12 @@ namespace GameLogic
 
         private static void ChargeSelectAroundHero(BattleObj battle, BattleHero hero, List<BattleHero> heroes, int radius)
         {
-            Welritra.Vector3IntFloat pos = new Welritra.Vector3IntFloat(hero.posX, 0, hero.posZ);
+            Sog.Vector3IntFloat pos = new Sog.Vector3IntFloat(hero.posX, 0, hero.posZ);
             // Candidates are those within the charger's model radius plus the effect radius.
             TargetSelectSvc.SelectCircle(battle, hero, null, pos, hero.ModelRadius + radius, heroes);
 
 
-            Welritra.Fixed64 radPerDeg = Welritra.FixedMath.Deg2Rad;
+            Sog.Fixed64 radPerDeg = Sog.FixedMath.Deg2Rad;
             int cutAngle = 170;
 
             if (hero.Battle._game.GetLogicFrame() - hero.aiData._skillMoveStartFrame > 100)
@@ -1033,20 +1033,20 @@ namespace GameLogic
                 cutAngle = 270;
             }
 
-            Welritra.Fixed64 cosCutAngle = Welritra.FixedMath.Cos((Welritra.Fixed64)((360f - cutAngle) / 2f) * radPerDeg);
-            Welritra.Fixed64Vector3 heroAimDir = hero.aiData._skillMoveVelocity.Normalized;
+            Sog.Fixed64 cosCutAngle = Sog.FixedMath.Cos((Sog.Fixed64)((360f - cutAngle) / 2f) * radPerDeg);
+            Sog.Fixed64Vector3 heroAimDir = hero.aiData._skillMoveVelocity.Normalized;
 
             // Iterates backwards so RemoveAt does not skip the element that slides into the
             // removed slot.
             for (int i = heroes.Count - 1; i >= 0; i--)
             {
-                Welritra.Fixed64Vector3 dirOther = heroes[i].MapActor.WorldPos.DirToXZ(hero.MapActor.WorldPos);
-                Welritra.Fixed64 distOther = dirOther.Magnitude;
+                Sog.Fixed64Vector3 dirOther = heroes[i].MapActor.WorldPos.DirToXZ(hero.MapActor.WorldPos);
+                Sog.Fixed64 distOther = dirOther.Magnitude;
                 // Keeps only heroes whose DirToXZ direction is at least (360 - cutAngle) / 2
                 // degrees away from the charge direction. With cutAngle 170 that is 95 degrees
                 // (cos about -0.087), keeping a 170-degree sector. After 100 frames it is 45
                 // degrees (cos about 0.707), keeping 270 degrees.
-                if (Welritra.Fixed64Vector3.Dot(heroAimDir, (dirOther / distOther)) > cosCutAngle)
+                if (Sog.Fixed64Vector3.Dot(heroAimDir, (dirOther / distOther)) > cosCutAngle)
                 {
                     heroes.RemoveAt(i);
                     continue;
@@ -1058,7 +1058,7 @@ namespace GameLogic
         {
             // The next position is computed first but applied only at the end. The blocking
             // returns below therefore leave the charger where it is for this tick.
-            Welritra.Fixed64Vector3 pos = hero.MapActor.WorldPos + hero.aiData._skillMoveVelocity * Welritra.GameTime.LogicTimeMoveFixed64;
+            Sog.Fixed64Vector3 pos = hero.MapActor.WorldPos + hero.aiData._skillMoveVelocity * Sog.GameTime.LogicTimeMoveFixed64;
             SpellCastParam castParam = hero.spellCastingInst._castParam;
             // The charge ends when its timer runs out or the cast that started it is gone.
             if (hero.aiData._skillMoveTimeLeft == 0 || castParam == null)
@@ -1111,18 +1111,18 @@ namespace GameLogic
                 case ChargeType.PushBackEnemy:
                     // Pushed enemies move by the same step as the charger, so they are carried
                     // along in front of it.
-                    Welritra.Fixed64Vector3 toLocal = hero.aiData._skillMoveVelocity * Welritra.GameTime.LogicTimeMoveFixed64;
+                    Sog.Fixed64Vector3 toLocal = hero.aiData._skillMoveVelocity * Sog.GameTime.LogicTimeMoveFixed64;
                     foreach (BattleHero other in enemyAroundSelf)
                     {
                         if (HeroStateSvc.ImmuneBeForceMove(other) == true)
                         {
                             continue;
                         }
-                        Welritra.Fixed64Vector3 posTo = other.MapActor._steerUnit.UnitData.position + toLocal;
+                        Sog.Fixed64Vector3 posTo = other.MapActor._steerUnit.UnitData.position + toLocal;
 
                         // A push that would leave the walkable polygon is skipped for that hero
                         // only. The charge continues.
-                        if (Welritra.AIMapSvc.IsValidPos(battle._game, posTo, battle.polygonVertex) == false)
+                        if (Sog.AIMapSvc.IsValidPos(battle._game, posTo, battle.polygonVertex) == false)
                         {
                             continue;
                         }
@@ -1134,16 +1134,16 @@ namespace GameLogic
                     {
                         // Enemies are pushed radially away from the charger by a third of its step
                         // this frame.
-                        Welritra.Fixed64 moveDist = (hero.aiData._skillMoveVelocity * Welritra.GameTime.LogicTimeMoveFixed64).Magnitude / (Welritra.Fixed64)3;
+                        Sog.Fixed64 moveDist = (hero.aiData._skillMoveVelocity * Sog.GameTime.LogicTimeMoveFixed64).Magnitude / (Sog.Fixed64)3;
                         foreach (BattleHero other in enemyAroundSelf)
                         {
                             if (HeroStateSvc.ImmuneBeForceMove(other) == true)
                             {
                                 continue;
                             }
-                            Welritra.Fixed64Vector3 pos1 = other.MapActor._steerUnit.UnitData.position;
-                            Welritra.Fixed64Vector3 posTo = other.MapActor._steerUnit.UnitData.position + moveDist * (pos1 - hero.MapActor.WorldPos).Normalized;
-                            if (Welritra.AIMapSvc.IsValidPos(battle._game, posTo, battle.polygonVertex) == false)
+                            Sog.Fixed64Vector3 pos1 = other.MapActor._steerUnit.UnitData.position;
+                            Sog.Fixed64Vector3 posTo = other.MapActor._steerUnit.UnitData.position + moveDist * (pos1 - hero.MapActor.WorldPos).Normalized;
+                            if (Sog.AIMapSvc.IsValidPos(battle._game, posTo, battle.polygonVertex) == false)
                             {
                                 continue;
                             }
@@ -1168,7 +1168,7 @@ namespace GameLogic
                     List<BattleHero> friendsAroundSelf = BattleHeroSvc.GetAliveFriendNoSelf(hero.Battle, hero);
                     ChargeSelectAroundHero(battle, hero, friendsAroundSelf, chargeInfo.effectRadius);
 
-                    Welritra.Fixed64 moveDist1 = (hero.aiData._skillMoveVelocity * Welritra.GameTime.LogicTimeMoveFixed64).Magnitude / (Welritra.Fixed64)3;
+                    Sog.Fixed64 moveDist1 = (hero.aiData._skillMoveVelocity * Sog.GameTime.LogicTimeMoveFixed64).Magnitude / (Sog.Fixed64)3;
 
                     foreach (BattleHero other in friendsAroundSelf)
                     {
@@ -1176,9 +1176,9 @@ namespace GameLogic
                         {
                             continue;
                         }
-                        Welritra.Fixed64Vector3 pos1 = other.MapActor._steerUnit.UnitData.position;
-                        Welritra.Fixed64Vector3 posTo = other.MapActor._steerUnit.UnitData.position + moveDist1 * (pos1 - hero.MapActor.WorldPos).Normalized;
-                        if (Welritra.AIMapSvc.IsValidPos(battle._game, posTo, battle.polygonVertex) == false)
+                        Sog.Fixed64Vector3 pos1 = other.MapActor._steerUnit.UnitData.position;
+                        Sog.Fixed64Vector3 posTo = other.MapActor._steerUnit.UnitData.position + moveDist1 * (pos1 - hero.MapActor.WorldPos).Normalized;
+                        if (Sog.AIMapSvc.IsValidPos(battle._game, posTo, battle.polygonVertex) == false)
                         {
                             continue;
                         }
@@ -1193,7 +1193,7 @@ namespace GameLogic
 
         private static void UpdateJump(BattleHero hero)
         {
-            Welritra.Fixed64Vector3 pos = hero.MapActor.WorldPos + hero.aiData._skillMoveVelocity * Welritra.GameTime.LogicTimeOneFrameFixed64;
+            Sog.Fixed64Vector3 pos = hero.MapActor.WorldPos + hero.aiData._skillMoveVelocity * Sog.GameTime.LogicTimeOneFrameFixed64;
 
             // The step is applied before the end check, so the last frame still moves. No walkable
             // check is made during a jump.
@@ -1209,7 +1209,7 @@ namespace GameLogic
         private static void UpdateKnockBack(BattleHero hero)
         {
             int frame = 1;
-            Welritra.Fixed64 moveTime = Welritra.GameTime.LogicTimeMoveFixed64;
+            Sog.Fixed64 moveTime = Sog.GameTime.LogicTimeMoveFixed64;
 
             for (int i = 0; i < frame; ++i)
             {
@@ -1236,16 +1236,16 @@ namespace GameLogic
 
         private static void UpdateKnockBackMoveFrame(BattleObj battle, BattleHero hero)
         {
-            Welritra.Fixed64Vector3 pos = hero.MapActor.WorldPos + hero.aiData._skillMoveVelocity * Welritra.GameTime.LogicTimeMoveFixed64;
+            Sog.Fixed64Vector3 pos = hero.MapActor.WorldPos + hero.aiData._skillMoveVelocity * Sog.GameTime.LogicTimeMoveFixed64;
 
             // Leaving the walkable polygon ends the knockback at once. A blocked standing spot
             // only skips this frame's step, and the timer keeps running.
-            if (Welritra.AIMapSvc.IsValidPos(battle._game, pos, battle.polygonVertex) == true)
+            if (Sog.AIMapSvc.IsValidPos(battle._game, pos, battle.polygonVertex) == true)
             {
                 // Positions are converted to integer thousandths to match the posX/posZ units,
                 // e.g. 1.25 becomes 1250.
-                if (AIHeroMoveSvc.PosValidCanStandKnockBack(hero, (int)(long)(pos.x * (Welritra.Fixed64)1000),
-                    (int)(long)(pos.z * (Welritra.Fixed64)1000), 200) == false)
+                if (AIHeroMoveSvc.PosValidCanStandKnockBack(hero, (int)(long)(pos.x * (Sog.Fixed64)1000),
+                    (int)(long)(pos.z * (Sog.Fixed64)1000), 200) == false)
                 {
                     return;
                 }
@@ -1282,7 +1282,7 @@ namespace GameLogic
             }
 
             hero.aiData._flyActionInfo.OnTick();
-            Welritra.Fixed64Vector3 pos = hero.aiData._flyActionInfo.GetNowPos();
+            Sog.Fixed64Vector3 pos = hero.aiData._flyActionInfo.GetNowPos();
             BattleMapSvc.ForceSetPosition(hero, pos);
         }
 

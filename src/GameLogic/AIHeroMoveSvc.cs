@@ -2,10 +2,8 @@ namespace GameLogic
 {
     using System.Collections.Generic;
     using System.Linq;
-    using Apex.Steering;
     using ProtoCSClass;
     using Sog;
-    using UnityEngine;
 
     /// <summary>
     /// Positions and radii are handled in two scales. Integer fields such as posX, ModelRadius and

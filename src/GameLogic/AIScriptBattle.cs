@@ -6,7 +6,6 @@ using Sog;
 using ProtoCSClass;
 using LitJson;
 using BinarySerialize;
-using Apex.WorldGeometry;
 namespace GameLogic
 {
 	//战斗脚本入口

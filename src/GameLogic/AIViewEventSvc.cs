@@ -6,7 +6,7 @@ namespace GameLogic
         /// <summary>
         /// Forwards to the battle. A null scriptBattle throws NullReferenceException.
         /// </summary>
-        public static void NotifyAIViewEvent(AIScriptBattle scriptBattle, Welritra.IAIViewEvent notifyEvent)
+        public static void NotifyAIViewEvent(AIScriptBattle scriptBattle, IAIViewEvent notifyEvent)
         {
             scriptBattle.NotifyAIViewEvent(notifyEvent);
         }

@@ -237,15 +237,6 @@ namespace GameLogic
         AnyDirection = 3,   // 朝向
     }
 
-    internal enum SpellObjType
-    {
-        None = 0,
-        Spell = 1,
-        Effect = 2,
-        Buff = 3,
-        SpecialAction = 4,
-    }
-
     internal enum HeroColorType
     {
         None = 0,

@@ -1,7 +1,6 @@
 using ProtoCSClass;
 using Sog;
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace GameLogic
 {
@@ -290,13 +289,6 @@ namespace GameLogic
     internal class MagicFieldParam
     {
         public int survieTime;
-    }
-
-    internal enum HeroActionType
-    {
-        Idle,       // 空闲
-        Move,       // 移动中
-        Attack,     // 攻击中
     }
 
     /// <summary>

@@ -1,7 +1,6 @@
 using ProtoCSClass;
 using Sog;
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace GameLogic
 {

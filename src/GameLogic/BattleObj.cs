@@ -2,7 +2,6 @@ using ProtoCSClass;
 using Sog;
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 namespace GameLogic
 {

@@ -1,16 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine;
 using Sog;
 using SkillSystem;
-using SpellDesc = global::SpellDesc;
-using EffectDesc = global::EffectDesc;
-using SpellEffectDesc = global::SpellEffectDesc;
 using ProtoCSClass;
 
 namespace GameLogic
 {
+    using SpellDesc = global::SpellDesc;
+    using EffectDesc = global::EffectDesc;
+    using SpellEffectDesc = global::SpellEffectDesc;
     /// <summary>
     /// Holds no state of its own. Everything read or changed lives on the battle, heroes, spells
     /// and cast params passed in.

@@ -1,4 +1,5 @@
 
+using Sog;
 
 namespace GameLogic
 {

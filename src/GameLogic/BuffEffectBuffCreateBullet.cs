@@ -123,17 +123,17 @@ namespace GameLogic
             int xOffset = desc.param4; //投射物起始坐标偏移量
             int battleTime = desc.param5; //战斗时间
 
-            Welritra.Fixed64Vector3 position = starHero.MapActor.WorldPos;
+            Sog.Fixed64Vector3 position = starHero.MapActor.WorldPos;
             if (xOffset > 0)
             {
                 //投射物偏移位置
-                Welritra.Fixed64Vector3 toLine = (target.MapActor.WorldPos - starHero.MapActor.WorldPos);
+                Sog.Fixed64Vector3 toLine = (target.MapActor.WorldPos - starHero.MapActor.WorldPos);
                 // If the start hero and the target share a position, the direction has no length,
                 // so the start hero's facing is used instead of normalizing a zero vector.
                 if (toLine.IsZero())
                 {
                     //表示面朝向
-                    toLine = Welritra.GameUtils.FacingToVec3(starHero.facing);
+                    toLine = Sog.GameUtils.FacingToVec3(starHero.facing);
                 }
                 else
                 {
@@ -142,7 +142,7 @@ namespace GameLogic
 
                 // Turns the aim direction by the negative bulletCreateAngle around the origin,
                 // giving the direction of the start offset.
-                Welritra.Fixed64Vector3 offsetPoint = Welritra.GameUtils.RotateAboutPoint2DDegrees(toLine, Welritra.Fixed64Vector3.zero, -spell.bulletCreateAngle);
+                Sog.Fixed64Vector3 offsetPoint = Sog.GameUtils.RotateAboutPoint2DDegrees(toLine, Sog.Fixed64Vector3.zero, -spell.bulletCreateAngle);
 
                 //投射物起始坐标点
                 position += offsetPoint * xOffset / Fixed64.kOneThousand;
@@ -150,7 +150,7 @@ namespace GameLogic
             else
             {
                 // With no offset, the start keeps the hero's x and z but drops its height to 0.
-                position = new Welritra.Fixed64Vector3(position.x, 0, position.z);
+                position = new Sog.Fixed64Vector3(position.x, 0, position.z);
             }
 
 

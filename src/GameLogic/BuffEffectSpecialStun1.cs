@@ -38,7 +38,7 @@ namespace GameLogic
             List<BattleHero> heroList = AIHeroTargetSelect.HeroSelectNearHero(buff.caster, true, true);
             foreach (var h in heroList)
             {                
-                if (Welritra.ILMath.IsCollisionCircleCircle(h.posX, h.posZ, h.ModelRadius, buff.caster.posX,
+                if (Sog.ILMath.IsCollisionCircleCircle(h.posX, h.posZ, h.ModelRadius, buff.caster.posX,
                     buff.caster.posZ, desc.param3))
                 {
                     heroCount++;

@@ -1,6 +1,7 @@
 using SkillSystem;
 using System.Collections.Generic;
 using System.Diagnostics;
+using Sog;
 using System.Linq;
 
 namespace GameLogic

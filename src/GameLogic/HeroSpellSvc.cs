@@ -20,7 +20,7 @@ namespace GameLogic
             HeroDesc heroDesc = HeroDescMgr.Instance.GetConfig(descId);
             if (heroDesc == null)
             {
-                Welritra.TraceLog.Error("HeroSpellSvc.GetHeroAllSpell {0} no HeroDesc", descId);
+                Sog.TraceLog.Error("HeroSpellSvc.GetHeroAllSpell {0} no HeroDesc", descId);
                 // Nothing else can be resolved without a HeroDesc, so an empty list is returned.
                 return spellGet;
             }
@@ -33,7 +33,7 @@ namespace GameLogic
             }
             else
             {
-                Welritra.TraceLog.Error("HeroSpellSvc.GetHeroAllSpellTest hero desc {0} no normal spell", descId);
+                Sog.TraceLog.Error("HeroSpellSvc.GetHeroAllSpellTest hero desc {0} no normal spell", descId);
             }
 
             if (heroInfo.Artifact.ArtifactDescId > 0)

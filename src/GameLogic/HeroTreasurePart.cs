@@ -26,7 +26,7 @@ namespace GameLogic
                     TreasurePartDesc desc = TreasurePartDescMgr.Instance.GetConfig(slotData.PartSlots[i].Id);
                     if (desc == null)
                     {
-                        Welritra.TraceLog.Error("HeroTreasurePart.CalcTreasurePartProp no this TreasurePartDesc {0}", slotData.PartSlots[i].Id);
+                        Sog.TraceLog.Error("HeroTreasurePart.CalcTreasurePartProp no this TreasurePartDesc {0}", slotData.PartSlots[i].Id);
                         continue;
                     }
                     // Several parts can share one treasure, so the condition result is cached per
@@ -63,7 +63,7 @@ namespace GameLogic
                     TreasureDesc desc = TreasureDescMgr.Instance.GetConfig(slotData.TreasureSlots[i].Id);
                     if (desc == null)
                     {
-                        Welritra.TraceLog.Error("HeroTreasurePart.GetTreasureSpell no desc {0}", slotData.TreasureSlots[i].Id);
+                        Sog.TraceLog.Error("HeroTreasurePart.GetTreasureSpell no desc {0}", slotData.TreasureSlots[i].Id);
                         continue;
                     }
                     spellGet.Add(new IDValue32IL() { id = desc.skillId, value = slotData.TreasureSlots[i].SkillLevel });
@@ -103,13 +103,13 @@ namespace GameLogic
             TreasurePartStarLevelPropDesc desc = TreasurePartStarLevelPropDescMgr.Instance.GetConfig(quality, level);
             if (desc == null)
             {
-                Welritra.TraceLog.Error("HeroTreasurePart.GetBaseRate not desc quality {0} level {1}", quality, level);
+                Sog.TraceLog.Error("HeroTreasurePart.GetBaseRate not desc quality {0} level {1}", quality, level);
                 return 0;
             }
 
             if (desc.growth.Length < star || star <= 0)
             {
-                Welritra.TraceLog.Error("HeroTreasurePart.GetBaseRate star {0} over", star);
+                Sog.TraceLog.Error("HeroTreasurePart.GetBaseRate star {0} over", star);
                 return 0;
             }
 
@@ -124,7 +124,7 @@ namespace GameLogic
             TreasurePartStarProp desc = TreasurePartStarPropMgr.Instance.GetConfig(starCode, star);
             if(desc == null)
             {
-                Welritra.TraceLog.Error("HeroTreasurePart.GetExPropRate not desc starCode {0} star {1}", starCode, star);
+                Sog.TraceLog.Error("HeroTreasurePart.GetExPropRate not desc starCode {0} star {1}", starCode, star);
                 return 0;
             }
 

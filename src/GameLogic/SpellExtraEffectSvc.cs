@@ -181,7 +181,7 @@ namespace GameLogic
             // from dividing by zero.
             if (defStart <= 0)
             {
-                Welritra.TraceLog.Error("SpellExtraEffectSvc.GetValueByHeroLoseDefRate hero:{0} error startDef:{1}", hero.DescId, defStart);
+                Sog.TraceLog.Error("SpellExtraEffectSvc.GetValueByHeroLoseDefRate hero:{0} error startDef:{1}", hero.DescId, defStart);
                 return 0;
             }
             if (def >= defStart)

@@ -1,0 +1,6 @@
+namespace GameLogic
+{
+    public enum EquipmentAttr
+    {
+    }
+}

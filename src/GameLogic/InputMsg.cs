@@ -1,0 +1,10 @@
+namespace GameLogic
+{
+    class InputMsg
+    {
+    }
+
+    interface IAIViewEvent
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Sog
+{
+    public class AIMapActor
+    {
+    }
+}

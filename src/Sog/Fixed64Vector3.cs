@@ -1,0 +1,6 @@
+namespace Sog
+{
+    public class Fixed64Vector3
+    {
+    }
+}

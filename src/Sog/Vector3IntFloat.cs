@@ -1,0 +1,6 @@
+namespace Sog
+{
+    public class Vector3IntFloat
+    {
+    }
+}

@@ -1,0 +1,5 @@
+using Sog;
+
+class SpellEffectDesc
+{
+}

@@ -1,0 +1,6 @@
+namespace BinarySerialize
+{
+    public static class BinSerialize
+    {
+    }
+}
