@@ -664,7 +664,7 @@ namespace GameLogic
             output.heroSpell = new System.Collections.Generic.List<ProtoCSClass.IDValue32IL>();
             for (var n = 0; n < allSpells.Count; ++n)
             {
-                if (global::SpellDescMgr.Instance.GetConfig(allSpells[n].id, allSpells[n].value) != null) //技能降阶按钮不显示需要检查
+                if (SkillSystem.SpellDescMgr.Instance.GetConfig(allSpells[n].id, allSpells[n].value) != null) //技能降阶按钮不显示需要检查
                 {
                     var spellInfo = new ProtoCSClass.IDValue32IL();
                     spellInfo.id = allSpells[n].id;

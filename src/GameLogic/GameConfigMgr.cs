@@ -190,6 +190,7 @@ namespace GameLogic
 
             m_allConfigMgr.Add("EquipmentIntensifyDesc.txt", EquipmentIntensifyDescMgr.Instance);
             m_allConfigMgr.Add("EquipSuitDesc.txt", EquipSuitDescMgr.Instance);
+            m_allConfigMgr.Add("EquipEnchantSuitDesc.txt", EquipEnchantSuitDescMgr.Instance);
             m_allConfigMgr.Add("EquipmentUpStarDesc.txt", EquipmentUpStarDescMgr.Instance);
             m_allConfigMgr.Add("HeroEquipPropEnhance.txt", HeroEquipPropEnhanceMgr.Instance);
             // 法宝
