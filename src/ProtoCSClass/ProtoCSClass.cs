@@ -429,6 +429,12 @@ namespace ProtoCSClass
         /// count of members 0 to 51. A member added before Max needs Max raised to keep this.
         /// </summary>
         Max = 52,
+        /// <summary>
+        /// Bounds used by HeroImmuneStateSvc: valid ids lie strictly between TYPE1_NOMAL (None)
+        /// and TYPE2_COUNT (Max), which also sizes its counter array.
+        /// </summary>
+        TYPE1_NOMAL = None,
+        TYPE2_COUNT = Max,
     }
 
     public enum CSBattleResultType
