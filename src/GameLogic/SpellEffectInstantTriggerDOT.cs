@@ -1,3 +1,5 @@
+using ProtoCSClass;
+
 namespace GameLogic
 {
 	class SpellEffectInstantTriggerDOT : SpellEffectOnTarget

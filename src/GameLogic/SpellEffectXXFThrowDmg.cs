@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using ProtoCSClass;
 using Sog;
 
 namespace GameLogic
