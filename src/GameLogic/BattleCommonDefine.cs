@@ -379,4 +379,204 @@ namespace GameLogic
         Max = 7,
     }
 
+    /// <summary>
+    /// Comparison operator of a spell condition (SpellConditionSvc.CompareValue): the sign of v1
+    /// against v2, so -1 asks for less than and 1 for greater than.
+    /// </summary>
+    internal enum Rop
+    {
+        LE = -2,
+        LT = -1,
+        EQ = 0,
+        GT = 1,
+        GE = 2,
+    }
+
+    /// <summary>
+    /// Equality operator of a spell condition (SpellConditionSvc.CheckEqual). Like the has-buff
+    /// flags, a nonzero value asks for a match.
+    /// </summary>
+    internal enum Eop
+    {
+        NE = 0,
+        EQ = 1,
+    }
+
+    /// <summary>
+    /// Shape of an effect's target area (EffectDesc.areaType, SpellDesc.testEffectAreaType). P2P
+    /// is the single-target hit; None and NONE both mean no shape.
+    /// </summary>
+    internal enum EffectAreaType
+    {
+        None = 0,
+        NONE = 0,
+        P2P = 1,                // 点对点, 单体
+        Circle = 2,             // 圆形
+        Rect = 3,               // 矩形
+        Sector = 4,             // 扇形
+        SectorWithSelect = 5,
+        Tricyclic = 6,          // 三个圆
+        CircleOffset = 7,
+        RectWithSelect = 8,
+        TYSWSelect = 9,
+        RectWithBuffOwner = 10,
+        ZAxlesRange = 11,
+        SelectCamp = 12,
+    }
+
+    /// <summary>
+    /// Centre of a Circle area (EffectDesc.areaParam2). 0 keeps the resolved target point.
+    /// </summary>
+    internal enum Efft_SPAreaCircle
+    {
+        CX_Caster = 1,          // 施法开始时施法者所在位置
+        CX_CopyTarget = 2,      // 施法者当前位置
+    }
+
+    /// <summary>
+    /// Direction of a Sector area (EffectDesc.areaParam3). 0 aims at the resolved target point.
+    /// </summary>
+    internal enum Efft_SPAreaSector
+    {
+        SX_CasterFacing = 1,    // 施法者朝向
+    }
+
+    /// <summary>
+    /// The row of a lineup slot pair, also the index into the per-row counts: LineupPos 1-2 is
+    /// Front, 3-4 Mid and 5-6 Back ((LineupPos - 1) / 2).
+    /// </summary>
+    internal enum BattleSceneGridRow
+    {
+        Front = 0,
+        Mid = 1,
+        Back = 2,
+    }
+
+    /// <summary>
+    /// The extra lineup slot three rows behind the centre, where a boss stands.
+    /// </summary>
+    internal enum BossLinePosIndex
+    {
+        BossLinePos = 10,
+    }
+
+    /// <summary>
+    /// MainlandDesc.mainlandType values the battle tells apart.
+    /// </summary>
+    internal enum MainlandType
+    {
+        Mainland_hangup = 1,        // 挂机
+        Mainland_Dungeon = 2,       // 副本
+        Mainland_Endless = 3,       // 无尽
+        Mainland_Wilderness = 4,    // 荒野
+        Mainland_Abyss = 5,         // 深渊
+    }
+
+    /// <summary>
+    /// MainlandDesc.scriptId of mainlands whose rules live outside ScriptMgr's battle scripts
+    /// (those are MainlandScriptID 1 to 6).
+    /// </summary>
+    internal enum MainlandTypeScriptId
+    {
+        ArenaIntegralScript = 7,    // 积分竞技场
+    }
+
+    /// <summary>
+    /// MainlandDesc.passConditionType / failConditionType. 0 means no condition.
+    /// </summary>
+    internal enum MainlandFinishCondition
+    {
+        SpecialHero = 1,        // 指定英雄(descId)全部死亡
+        NpcHero = 2,            // 指定NPC英雄死亡
+        DescIdHpLess = 3,       // 保护英雄: 血量不低于passConditionParam2, 由技能判定胜利
+        SpecialMonsterEx = 4,   // 指定怪物死亡(死亡列表)
+    }
+
+    /// <summary>
+    /// Monster ids the battle creates by itself.
+    /// </summary>
+    internal enum MonsterDescID
+    {
+        Abyss = 90001,          // 深渊事件首领, 怪物与特性同id
+    }
+
+    /// <summary>
+    /// The view action reported for a hero (BattleHeroExt.GetViewAction).
+    /// </summary>
+    internal enum ViewAction
+    {
+        Units_Idle = 0,
+        Units_Move = 1,
+        Units_Skill = 2,
+    }
+
+    /// <summary>
+    /// How SpellEffectChangeSurvie changes a summon's lifetime (param1).
+    /// </summary>
+    internal enum SurvieOperateType
+    {
+        Increase = 1,           // 增加 param2
+        Set = 2,                // 设为 param2
+    }
+
+    /// <summary>
+    /// HurtDataOne.specialState: 0 for a plain record.
+    /// </summary>
+    internal enum SpecialState
+    {
+        Immuned = 1,            // 免疫, 未掉血
+    }
+
+    /// <summary>
+    /// HurtDataOne.type of records that only show new values: MaxPropChange carries the new Hp and
+    /// HpMax without a hit, under the hero prop IO type.
+    /// </summary>
+    internal enum HurtShowType
+    {
+        MaxPropChange = 1101,   // BattleIOType.HeroProp
+    }
+
+    /// <summary>
+    /// How a buff added by an effect updates a copy already on the target. None, the only mode,
+    /// leaves it to the relation in the buff's own desc.
+    /// </summary>
+    internal enum E_BuffUpdateMode
+    {
+        None = 0,
+    }
+
+    /// <summary>
+    /// AbsorbDmgInfo.absorbDmgType: which hits a damage-to-save buff takes in.
+    /// </summary>
+    internal static class DmgToSaveType
+    {
+        public const int None = 0;              // 全部
+        public const int CanAbsorbSpellId = 1;  // 仅指定技能(absorbDmgParam1)
+    }
+
+    /// <summary>
+    /// BattleSpell.isInstant and other yes/no config columns.
+    /// </summary>
+    internal static class YesOrNoEnum
+    {
+        public const int No = 0;
+    }
+
+    /// <summary>
+    /// ISpellObj.IsDirectional: Attack marks a spell that hits along a direction.
+    /// </summary>
+    internal static class SpellDirectionalAttack
+    {
+        public const int Attack = 1;
+    }
+
+    /// <summary>
+    /// Result of the cast checks such as BattleSpellSvc.CheckSpellCastTarget: 0 passes, any other
+    /// value fails.
+    /// </summary>
+    internal static class FormulaResult
+    {
+        public const int Success = 0;
+    }
+
 }

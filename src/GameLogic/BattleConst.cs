@@ -11,3 +11,17 @@ namespace GameLogic
         public static int LLNoLog = 10;
     }
 }
+
+namespace GameLogic
+{
+    /// <summary>
+    /// Scale constants of the battle formulas.
+    /// </summary>
+    internal static class BConst
+    {
+        /// <summary>
+        /// Per-mille rates: a rate of 200 adds 200 / ThousandRate = 20%.
+        /// </summary>
+        public const int ThousandRate = 1000;
+    }
+}

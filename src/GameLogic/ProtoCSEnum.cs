@@ -100,10 +100,14 @@ namespace GameLogic
        ,NormalSpellRangeHaveEnemy = 88
     }
 
-    internal enum SpellConsumeType
+    /// <summary>
+    /// Cost type of a spell's cost slot (IConsumeDesc.Cost1Type / Cost2Type). Hp only needs the
+    /// caster alive and then takes a per-mille share of max health like HpRate, never below 1 hp.
+    /// </summary>
+    internal enum ConsumeType
     {
         None = 0
-       ,HpRateKeepAlive = 1
+       ,Hp = 1
        ,HpRate = 2
        ,HpRateRand = 3
        ,Rune = 4
@@ -165,6 +169,11 @@ namespace GameLogic
         Active = 0
        ,Passive = 1
        ,Buff = 2
+        /// <summary>
+        /// The normal attack, kept apart from the other active spells by effects that treat it on
+        /// its own (next-attack bonuses, spell-level lookups).
+        /// </summary>
+       ,NormalAttack = 3
     }
 
     internal enum SpellObjType
