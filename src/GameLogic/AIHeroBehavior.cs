@@ -699,7 +699,7 @@ namespace GameLogic
             }
 
             // A sequence number is consumed even if the target check below fails.
-            uint seq = battle.GenCastSpellSeq();
+            int seq = battle.GenCastSpellSeq();
             castParam = new SpellCastParam(seq);
             castParam.caster = hero;
             castParam.spellObj = selectSpell;

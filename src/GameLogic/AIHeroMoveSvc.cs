@@ -1,3 +1,5 @@
+using Sog;
+
 namespace GameLogic
 {
     using System.Collections.Generic;

@@ -1,3 +1,5 @@
+using Sog;
+
 namespace GameLogic
 {
     using ProtoCSClass;
@@ -33,7 +35,7 @@ namespace GameLogic
         /// </summary>
         private static void UpdateMove(BattleHero hero)
         {
-            if (hero.aiData._magicFieldMoveType != MagicFieldMoveType.Invalid)
+            if (hero.aiData._magicFieldMoveType != MagicFieldMoveType.None)
             {
                 if (hero.aiData._magicFieldMoveType == MagicFieldMoveType.MoveToTarget)
                 {
@@ -257,7 +259,7 @@ namespace GameLogic
             }
             else
             {
-                if (hero.aiData._magicFieldDestroyEvent != MagicFieldDestroyEvent.Invalid)
+                if (hero.aiData._magicFieldDestroyEvent != MagicFieldDestroyEvent.None)
                 {
                     if (hero.aiData._magicFieldDestroyEvent == MagicFieldDestroyEvent.NoEnemyAround)
                     {

@@ -376,7 +376,7 @@ namespace GameLogic
         }
 
         // 单位进地图
-        public static void HeroEnterMap(BattleObj battle, BattleHero hero)
+        public static void HeroEnterMap(this BattleObj battle, BattleHero hero)
         {
             switch (hero.heroType)
             {

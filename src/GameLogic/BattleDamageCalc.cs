@@ -522,7 +522,7 @@ namespace GameLogic
                 isCrit = isCrit,
                 isBlock = isBlock,
                 blockSubRate = (int)blockSubRate,
-                type = EJumpTipType.MAGIC,
+                type = (int)CSOpType.Hurt,
                 hitIdx = 1
             };
 
@@ -744,7 +744,7 @@ namespace GameLogic
                 hurtType = 1,
                 spellId = spellObj.SpellId,
                 spellLv = spellObj.Level,
-                type = EJumpTipType.MAGIC,
+                type = (int)CSOpType.Hurt,
                 hitIdx = 1
             };
             // A non-crit leaves isCrit at the HurtDataOne default.

@@ -11,7 +11,7 @@ namespace GameLogic
 
         #region 基础
 
-        public static bool IsSystemNpc(BattleHero hero)
+        public static bool IsSystemNpc(this BattleHero hero)
         {
             return (hero.heroType == HeroType.MagicField);
         }
@@ -25,7 +25,7 @@ namespace GameLogic
             // heroes are never friends.
             if (heroA.objId == heroB.objId)
                 return true;
-            return heroA.fightSide == heroB.fightSide && heroA.fightSide != BattleSide.Npc;
+            return heroA.fightSide == heroB.fightSide && heroA.fightSide != (int)BattleSide.AllEnemy;
         }
 
         /// <summary>
@@ -50,7 +50,7 @@ namespace GameLogic
             {
                 return battle.herosB;
             }
-            else if (side == (int)BattleSide.Npc)
+            else if (side == (int)BattleSide.AllEnemy)
             {
                 return battle.pubEnemy;
             }
@@ -205,14 +205,14 @@ namespace GameLogic
             return false;
         }
 
-        public static DamageInfluenceFactor GetDmgInfluenceFactor(BattleHero hero, DamageInfluenceType infType)
+        public static DamageInfluenceFactor GetDmgInfluenceFactor(this BattleHero hero, DamageInfluenceType infType)
         {
             if (IsValidDmgInfluenceType(infType))
                 return hero.dmgInfluence.data[(int)infType - 1];
             return null;
         }
 
-        public static bool AddDamageInfluence(BattleHero hero, DamageInfluenceType infType, DamageInfluenceNode node)
+        public static bool AddDamageInfluence(this BattleHero hero, DamageInfluenceType infType, DamageInfluenceNode node)
         {
             DamageInfluenceFactor factor = GetDmgInfluenceFactor(hero, infType);
             if (factor == null)
@@ -241,7 +241,7 @@ namespace GameLogic
             return true;
         }
 
-        public static void RemoveDamageInfluence(BattleHero hero, DamageInfluenceType infType, uint buffObjId, int effectIdx)
+        public static void RemoveDamageInfluence(this BattleHero hero, DamageInfluenceType infType, uint buffObjId, int effectIdx)
         {
             DamageInfluenceFactor factor = GetDmgInfluenceFactor(hero, infType);
             if (factor == null)
@@ -271,13 +271,13 @@ namespace GameLogic
         {
             // A node with no condition never matches. HpRateLessThan compares against the per
             // mille HP rate.
-            if (node.cond == DamageInfluenceCondType.None)
+            if (node.cond == (int)DamageInfluenceCond.none)
                 return false;
             switch (node.cond)
             {
-                case DamageInfluenceCondType.HeroObjId:
+                case (int)DamageInfluenceCond.targetId:
                     return other.objId == node.condParam1;
-                case DamageInfluenceCondType.HpRateLessThan:
+                case (int)DamageInfluenceCond.targetHpLessRate:
                     return BattleHeroExt.GetHpRate(other) < node.condParam1;
             }
             return false;
@@ -472,7 +472,7 @@ namespace GameLogic
                         soulHurt.damage = (int)dmg;
                         soulHurt.damageType = hurt.damageType;
                         soulHurt.lostHpType = hurt.lostHpType;
-                        soulHurt.type = (int)OperIndex.Hurt;
+                        soulHurt.type = (int)CSOpType.Hurt;
                         soulHurt.hitIdx = 1;
                         DoHurt(battle, caster, other, castParam, hitIdx, soulHurt);
                         battle.NotifyHurtOutput(soulHurt);
@@ -518,7 +518,7 @@ namespace GameLogic
                     data1.damage = (int)(hurtDmg * data.value / 1000);
                     data1.damageType = hurt.damageType;
                     data1.lostHpType = hurt.lostHpType;
-                    data1.type = (int)OperIndex.Hurt;
+                    data1.type = (int)CSOpType.Hurt;
                     data1.hitIdx = 1;
                     DoHurt(battle, caster, other, castParam, hitIdx, data1);
                     BattleObjExt.NotifyHurtOutput(battle, data1);
@@ -817,7 +817,7 @@ namespace GameLogic
                 hurt.spellLv = healBuffLv;
                 hurt.damage = (int)healHp;
                 hurt.hurtType = 1;
-                hurt.type = (int)OperIndex.Hurt;
+                hurt.type = (int)CSOpType.Hurt;
                 OnHeal(target.Battle, caster, friend, castParam, hitIdx, hurt);
                 BattleObjExt.NotifyHurtOutput(target.Battle, hurt);
                 if (AIScriptBattle._logLevel <= BattleConst.LLTrace)
@@ -840,7 +840,7 @@ namespace GameLogic
                 hurt.spellLv = castParam.spellObj.Level;
                 hurt.damage = healHp;
                 hurt.hurtType = 1;
-                hurt.type = (int)OperIndex.Hurt;
+                hurt.type = (int)CSOpType.Hurt;
                 OnHeal(target.Battle, caster, friend, castParam, hitIdx, hurt);
                 BattleObjExt.NotifyHurtOutput(target.Battle, hurt);
                 SpellBuffSvc.RemoveBuff(target.Battle, target, healBuffId, 0, BuffRemoveEvent.SpellRemove, castParam.SpellId);
@@ -874,7 +874,7 @@ namespace GameLogic
                 hurt.spellLv = castParam.spellObj.Level;
                 hurt.damage = (int)healHp;
                 hurt.hurtType = 1;
-                hurt.type = (int)OperIndex.Hurt;
+                hurt.type = (int)CSOpType.Hurt;
                 OnHeal(target.Battle, pandaHealChain.caster, friend, castParam, hitIdx, hurt);
                 BattleObjExt.NotifyHurtOutput(target.Battle, hurt);
                 SpellBuffSvc.RemoveBuff(target.Battle, target, pandaHealChain.effectBuffId, 0, BuffRemoveEvent.SpellRemove, castParam.SpellId);
@@ -1041,7 +1041,7 @@ namespace GameLogic
             hurtData.effectPosZ = caster.posZ;
             hurtData.spellId = castParam.spellObj.SpellId;
             hurtData.spellLv = castParam.spellObj.Level;
-            hurtData.type = (int)OperIndex.Hurt;
+            hurtData.type = (int)CSOpType.Hurt;
             if (HeroStateSvc.IsInState(target, HeroStateID.HealToDmg))
             {
                 hurtData.damage = (int)value;
@@ -1441,7 +1441,7 @@ namespace GameLogic
                             damage = dmg,
                             damageType = ctx.hurt.damageType,
                             lostHpType = ctx.hurt.lostHpType,
-                            type = (int)OperIndex.Hurt,
+                            type = (int)CSOpType.Hurt,
                             hitIdx = 1
                         },
                         hitIdx = ctx.hitIdx
@@ -1688,7 +1688,7 @@ namespace GameLogic
             bearHurt.damage = (int)bearDmg;
             bearHurt.damageType = hurt.damageType;
             bearHurt.lostHpType = hurt.lostHpType;
-            bearHurt.type = (int)OperIndex.Hurt;
+            bearHurt.type = (int)CSOpType.Hurt;
             bearHurt.hitIdx = 1;
         }
 

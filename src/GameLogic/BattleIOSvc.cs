@@ -593,7 +593,7 @@ namespace GameLogic
             for (var n = 0; n < input.heroInfos.Count; ++n)
             {
                 var heroInfo = input.heroInfos[n];
-                var heroProp = new Sog.HeroProp();
+                var heroProp = new HeroProp();
                 CalculatePlayerPropUtils.CalculateHeroProp(ref heroInfo, heroProp, input.treasureInfo, input.commanderInfo, input.blessLevel);
                 for (var m = 0; m < addProps.Count; ++m)
                 {
@@ -646,7 +646,7 @@ namespace GameLogic
             var input = SerializeObj.DeSerialize<ProtoCSClass.CalcHeroPropInput>(inputJson);
             var output = new ProtoCSClass.CalcHeroPropOutput();
             output.seq = input.seq;
-            var heroProp = new Sog.HeroProp();
+            var heroProp = new HeroProp();
             if (CalculatePlayerPropUtils.CalculateHeroProp(ref input.heroInfo, heroProp, input.treasureInfo, input.commanderInfo, input.blessLevel))
             {
                 output.serialNum = input.heroInfo.Dbhero.SerialNum;
@@ -660,7 +660,7 @@ namespace GameLogic
                 output.power = heroProp.power;
             }
 
-            var allSpells = Sog.HeroSpellSvc.GetHeroAllSpell(ref input.heroInfo, input.treasureInfo, input.commanderInfo);
+            var allSpells = HeroSpellSvc.GetHeroAllSpell(ref input.heroInfo, input.treasureInfo, input.commanderInfo);
             output.heroSpell = new System.Collections.Generic.List<ProtoCSClass.IDValue32IL>();
             for (var n = 0; n < allSpells.Count; ++n)
             {
@@ -1139,7 +1139,7 @@ namespace GameLogic
                 BattleLogExtension.Error(battle, "BattleIOSvc.HandleHeroCastSpell battle {0} caster {1} desc {2} no manual active spell", battle.BattleId, caster.DescId, input.spellId);
                 return;
             }
-            if (spellObj.castPosType == SpellCastPosType.Caster || spellObj.castPosType == SpellCastPosType.TargetPosition)
+            if (spellObj.castPosType == SpellCastPosType.Target || spellObj.castPosType == SpellCastPosType.TargetPosition)
             {
                 var selectTarget = BattleHeroSvc.GetHeroByObjID(battle, caster.successTestTargetObjId);
                 if (selectTarget == null)
@@ -1242,7 +1242,7 @@ namespace GameLogic
 
             if (input.target.heroId == 0)
             {
-                if (spellObj.castPosType == SpellCastPosType.Caster || spellObj.castPosType == SpellCastPosType.TargetPosition)
+                if (spellObj.castPosType == SpellCastPosType.Target || spellObj.castPosType == SpellCastPosType.TargetPosition)
                 {
                     var selectTarget = AutoSelectSingleCastTarget(battle, caster, spellObj, input.target.posX, input.target.posZ);
                     if (selectTarget == null)

@@ -78,7 +78,7 @@ namespace GameLogic
             MainlandDesc _desc = battle.mainlandDesc;
             // Every creature with the protected desc id gets the minimum HP rate needed to win.
             // Duplicates are all set.
-            if(_desc.passConditionType ==(int)EMainlandPassCondition.ProtectHero)
+            if(_desc.passConditionType ==(int)MainlandFinishCondition.DescIdHpLess)
             {
                 foreach(BattleHero _hero in battle.creatures)
                 {
@@ -695,7 +695,7 @@ namespace GameLogic
             hero.RelatedHeroDescId = monsterDesc.heroId;
             hero.name = monsterDesc.name;
             hero.ModelRadius = monsterDesc.modelRadius;
-            hero.noBlock = monsterDesc.noBlock == (int)GameDefine.DesBoolType.BoolTrue ? true : false;
+            hero.noBlock = monsterDesc.noBlock == (int)CSBoolean.true_ ? true : false;
             hero.race = (RaceType)monsterDesc.race;
             hero.profProp = (ProfProp)monsterDesc.prof;
             hero.profType = (ProfType)monsterDesc.profType;

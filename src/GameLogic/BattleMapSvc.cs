@@ -68,7 +68,7 @@ namespace GameLogic
             hero.SyncPosFacingFromAIMapActor();
         }
 
-        public static bool IsValidPos(BattleHero hero, Fixed64Vector3 pos)
+        public static bool IsValidPos(this BattleHero hero, Fixed64Vector3 pos)
         {
             var battle = hero.Battle;
 

@@ -160,22 +160,22 @@ namespace GameLogic
             re.iconList = new List<int>();
             if (hero.propIconData.atkUpBuffList.Count > 0)
             {
-                re.iconList.Add((int)PropIconNotifyType.AtkUp);
+                re.iconList.Add((int)BuffPropIconType.AtkUp);
             }
             
             if (hero.propIconData.defUpBuffList.Count > 0)
             {
-                re.iconList.Add((int)PropIconNotifyType.DefUp);
+                re.iconList.Add((int)BuffPropIconType.DefUp);
             }
             
             if (hero.propIconData.atkDownBuffList.Count > 0)
             {
-                re.iconList.Add((int)PropIconNotifyType.AtkDown);
+                re.iconList.Add((int)BuffPropIconType.AtkDown);
             }
             
             if (hero.propIconData.defDownBuffList.Count > 0)
             {
-                re.iconList.Add((int)PropIconNotifyType.DefDown);
+                re.iconList.Add((int)BuffPropIconType.DefDown);
             }
             
             battle.NotifyOutput(BattleIOType.HeroPropIconList, SerializeObj.Serialize(re));
@@ -259,7 +259,7 @@ namespace GameLogic
         public static bool IsBattleFinished(this BattleObj battle)
         {
             // Finished when marked for destroy or once any finish type is set.
-            return battle.needDestroy || battle.finishType != BattleFinishType.BattleFinish_None;
+            return battle.needDestroy || battle.finishType != (int)BattleResultType.None;
         }
 
         /// <summary>

@@ -161,12 +161,12 @@ namespace GameLogic
 
             // Kill relics fire when the killer started on side A, and death relics when the dead
             // hero did. One death can fire both. caster must not be null.
-            if (BattleConst.BattleSideA == caster.initSide)
+            if ((int)BattleSide.SideA == caster.initSide)
             {
                 RelicOnKillHero(battle, battle.herosA, caster, hero);
             }
 
-            if (BattleConst.BattleSideA == hero.initSide)
+            if ((int)BattleSide.SideA == hero.initSide)
             {
                 RelicOnHeroDead(battle, battle.herosA, caster, hero);
             }

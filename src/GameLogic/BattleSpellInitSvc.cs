@@ -2,6 +2,7 @@ using SkillSystem;
 using System;
 using System.Collections.Generic;
 using ProtoCSClass;
+using Sog;
 
 namespace GameLogic
 {

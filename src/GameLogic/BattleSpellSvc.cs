@@ -379,7 +379,7 @@ namespace GameLogic
             trigger.SetTriggerSpellObj( castParam.spellObj );
 
             if(IsDamageSpell(spell) 
-                && (int)spell.castPosType == (int)SpellCastPos.None
+                && (int)spell.castPosType == (int)SpellCastPosType.Target
                 && castParam.selectTarget != null
                 )
             {
@@ -1068,8 +1068,8 @@ namespace GameLogic
             SpellCastTargetType castTarget = spell.castTargetType;
             SpellCastPosType castPos = spell.castPosType;
 
-            if( (int)castTarget == (int)SpellCastTarget.None ) {
-                if( (int)castPos == (int)SpellCastPos.None || castPos == SpellCastPosType.TargetPosition  ) {
+            if( (int)castTarget == (int)SpellCastTargetType.None ) {
+                if( (int)castPos == (int)SpellCastPosType.Target || castPos == SpellCastPosType.TargetPosition  ) {
                     return -1;
                 }
             }
@@ -1092,7 +1092,7 @@ namespace GameLogic
                     castParam.selectPosition = new Vector3IntFloat{ x = target.posX, z = target.posZ };
                 }
 
-            } else if( (int)castPos == (int)SpellCastPos.None ) {
+            } else if( (int)castPos == (int)SpellCastPosType.Target ) {
                 // Cast position None always targets a hero, whose existence has already been
                 // checked above.
                 BattleHero mirrorHero = BattleHeroSvc.GetHeroByObjID(battle, target.heroId, true);
@@ -1108,8 +1108,8 @@ namespace GameLogic
         {
             SpellCastTargetType castTarget = spell.castTargetType;
             SpellCastPosType castPos = spell.castPosType;
-            if( (int)castTarget == (int)SpellCastTarget.None ) {
-                if( (int)spell.castPosType == (int)SpellCastPos.None || spell.castPosType == SpellCastPosType.TargetPosition  ) {
+            if( (int)castTarget == (int)SpellCastTargetType.None ) {
+                if( (int)spell.castPosType == (int)SpellCastPosType.Target || spell.castPosType == SpellCastPosType.TargetPosition  ) {
                     if( AIScriptBattle._logLevel <= BattleConst.LLTrace ) {
                         BattleLogExtension.Trace( battle, "BattleSpellSvc.CheckTargetAndPosition is None" );
                     }
@@ -1171,7 +1171,7 @@ namespace GameLogic
             return 0;
         }
 
-        public static SpellCastParam CheckCastSpellAction(BattleObj battle, BattleHero caster, HeroCastSpellInput input, bool aiCast, bool selectTest )
+        public static SpellCastParam CheckCastSpellAction(BattleObj battle, BattleHero caster, HeroCastSpellInput input, bool aiCast, bool selectTest = false )
         {
             int spellId = input.spellId;
 
@@ -1328,7 +1328,7 @@ namespace GameLogic
                 return 0;
             }
 
-            if( hero.aiData._action == HeroAIAction.None ) {
+            if( hero.aiData._action == HeroActionType.EnterMap ) {
                 return 0;
             }
 
@@ -1337,7 +1337,7 @@ namespace GameLogic
             }
 
             // Cast positions that need a hero also need at least one castable target in view.
-            if( (int)hero.manualActiveSpell.castPosType == (int)SpellCastPos.None || hero.manualActiveSpell.castPosType == SpellCastPosType.TargetPosition ) {
+            if( (int)hero.manualActiveSpell.castPosType == (int)SpellCastPosType.Target || hero.manualActiveSpell.castPosType == SpellCastPosType.TargetPosition ) {
                 List<BattleHero> castArea = TargetSelectSvc.SelectSpellCastTarget(battle, hero, hero.aiData._targetInView, hero.manualActiveSpell);
                 if( castArea == null || castArea.Count == 0 ) {
                     return 0;

@@ -93,7 +93,7 @@ namespace GameLogic
             }
 
             // Only Mainland battles count killed monsters, and only heroes that started on SideB.
-            if (battle.initBattleData.Type == ProtoCSClass.CSBattleType.Mainland && hero.initSide == BattleSide.SideB)
+            if (battle.initBattleData.Type == ProtoCSClass.CSBattleType.Mainland && hero.initSide == (int)BattleSide.SideB)
             {
                 battle.battleStats.KillMonsterNum++;
             }

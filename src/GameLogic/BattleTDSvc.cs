@@ -126,7 +126,7 @@ namespace GameLogic
                 // The index moves on before the monster is created, so a spawn is never processed
                 // twice.
                 curWave.spawnIndex += 1;
-                BattleHero newMonster = BattleInitSvc.CreateMonster(battle, nextSpawn.monsterId, nextSpawn.featureId, nextSpawn.propId, BattleSide.SideB, nextSpawn.posX, nextSpawn.posZ, 180, null);
+                BattleHero newMonster = BattleInitSvc.CreateMonster(battle, nextSpawn.monsterId, nextSpawn.featureId, nextSpawn.propId, (int)BattleSide.SideB, nextSpawn.posX, nextSpawn.posZ, 180, null);
                 BattleControl.HeroEnterMap(battle, newMonster);
                 BattleIOSvc.OnHeroEnterOne(battle, newMonster);
             }

@@ -349,16 +349,16 @@ namespace GameLogic
 
             switch (iconType)
             {
-                case (int)PropIconType.AtkUp:
+                case (int)BuffPropIconType.AtkUp:
                     buffList = atkUpBuffList;
                     break;
-                case (int)PropIconType.DefUp:
+                case (int)BuffPropIconType.DefUp:
                     buffList = defUpBuffList;
                     break;
-                case (int)PropIconType.AtkDown:
+                case (int)BuffPropIconType.AtkDown:
                     buffList = atkDownBuffList;
                     break;
-                case (int)PropIconType.DefDown:
+                case (int)BuffPropIconType.DefDown:
                     buffList = defDownBuffList;
                     break;
             }

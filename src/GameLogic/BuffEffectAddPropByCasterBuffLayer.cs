@@ -26,7 +26,7 @@ namespace GameLogic
                 buffId = buff.DescId,
                 buffObjId = buff.objId,
                 index = 0,
-                cond = (int)SpellConditionType.CASTER_BUFF_LAYER,
+                cond = (int)SpellExtraEffectType.CasterBuffLayer,
                 condParam1 = id,
                 effectSpellType = desc.param2,
                 param1 = desc.param3,

@@ -25,7 +25,7 @@ namespace GameLogic
                 buffId = buff.DescId,
                 buffObjId = buff.objId,
                 index = 0,
-                cond = (int)SpellConditionType.TOTAL_DMG,
+                cond = (int)SpellExtraEffectType.CasterTotalDamgRate,
                 condParam1 = id,
                 effectSpellType = desc.param2,
                 param1 = desc.param3,

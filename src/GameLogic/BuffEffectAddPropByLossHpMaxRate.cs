@@ -26,7 +26,7 @@ namespace GameLogic
                 buffId = buff.DescId,
                 buffObjId = buff.objId,
                 index = 0,
-                cond = (int)SpellConditionType.TARGET_LOSS_HP_RATE,
+                cond = (int)SpellExtraEffectType.TargetLoseHpMaxRate,
                 condParam1 = id,
                 effectSpellType = desc.param2,
                 param1 = desc.param3

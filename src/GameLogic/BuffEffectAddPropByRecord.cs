@@ -29,7 +29,7 @@ namespace GameLogic
                 buffId = buff.DescId,
                 buffObjId = buff.objId,
                 index = 0,
-                cond = (int)SpellConditionType.TARGET_LOSE_HP_RATE,
+                cond = (int)SpellExtraEffectType.RecordValue,
                 condParam1 = id,
                 effectSpellType = desc.param2,
                 param1 = rate

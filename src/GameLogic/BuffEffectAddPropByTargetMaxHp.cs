@@ -36,7 +36,7 @@ namespace GameLogic
                 buffId = buff.DescId,
                 buffObjId = buff.objId,
                 index = 0,
-                cond = (int)SpellConditionType.HP_USER_MAX,
+                cond = (int)SpellExtraEffectType.TargetMaxHpRate,
                 condParam1 = id,
                 effectSpellType = desc.param2,
                 param1 = desc.param3,

@@ -1,5 +1,6 @@
 using ProtoCSClass;
 using System.Collections.Generic;
+using Sog;
 
 namespace GameLogic
 {

@@ -102,7 +102,7 @@ namespace GameLogic
         //
 
         //能否选中为目标
-        public static bool CanSelected(BattleHero hero)
+        public static bool CanSelected(this BattleHero hero)
         {
             // A hero that has left the battle can never be targeted, whatever its states are.
             if(IsInState(hero, HeroStateID.NoSelected) || hero.isLeave)
@@ -114,7 +114,7 @@ namespace GameLogic
         }
 
         //这里是是否被禁止action，业务逻辑检测时使用
-        public static bool CanMove(BattleHero hero)
+        public static bool CanMove(this BattleHero hero)
         {
             // Movement is blocked by a state, by the ForBitMove prop, or by the AI force timer,
             // each checked on its own.
@@ -137,7 +137,7 @@ namespace GameLogic
 
         //检测是否可以释放技能和动作
         //spell需要根据caster, target, locationpos等条件计算
-        public static bool CanCastSpellAction(BattleHero hero, BattleSpell spell)
+        public static bool CanCastSpellAction(BattleHero hero, BattleSpell spell = null)
         {
             // Order matters here. SystemNoAction blocks everything, even ImmuneBeControlled.
             // ImmuneBeControlled then allows the cast before any silence, disarm or no-spell
@@ -383,7 +383,7 @@ namespace GameLogic
             }
         }
 
-        public static bool IsInState(BattleHero hero, ProtoCSClass.HeroStateID id)
+        public static bool IsInState(this BattleHero hero, ProtoCSClass.HeroStateID id)
         {
             return IsValidID(id) && hero.state.value[(int)id] > 0;
         }
@@ -423,7 +423,7 @@ namespace GameLogic
         /// <summary>
         /// This reads the counters directly, so it relies on these ids being inside the array.
         /// </summary>
-        public static bool IsInControlState(BattleHero hero)
+        public static bool IsInControlState(this BattleHero hero)
         {
             if(hero.state.value[(int)HeroStateID.Stun] > 0 ||
                 hero.state.value[(int)HeroStateID.Frozen] > 0 ||

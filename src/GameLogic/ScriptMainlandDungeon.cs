@@ -236,7 +236,7 @@ namespace GameLogic
                 // pinned in place, and its HP is stored per mille. 24000 of 40000 stores 600.
                 if (HeroAddSide == 1 && HeroLinePos == 10 && HeroLinePos == battle.creatures[i].GetLinepos() && battle.creatures[i].initSide == 1)
                 {
-                    if ((int)battle.creatures[i].aiData._action > (int)AIActionType.InitData)
+                    if ((int)battle.creatures[i].aiData._action > (int)HeroActionType.EnterMap)
                     {
                         //停止AI同时禁止移动
                         AIHeroMoveSvc.StopMove(battle.creatures[i], true);
@@ -247,7 +247,7 @@ namespace GameLogic
                 }
                 if (HeroAddSide == 2 && HeroLinePos == 10 && HeroLinePos == battle.creatures[i].GetLinepos() && battle.creatures[i].initSide == 2)
                 {
-                    if ((int)battle.creatures[i].aiData._action > (int)AIActionType.InitData)
+                    if ((int)battle.creatures[i].aiData._action > (int)HeroActionType.EnterMap)
                     {
                         //停止AI同时禁止移动
                         AIHeroMoveSvc.StopMove(battle.creatures[i], true);

@@ -9,9 +9,31 @@ namespace GameLogic
         /// Returns null when either config is missing, when the target is immune, or when a Unique
         /// buff is already present.
         /// </summary>
-        public static BattleBuff CreateBuff(BattleObj battle, BattleHero caster, BattleHero target, int buffId, int buffLevel, int addLayer, int duration, SpellCastParam castParam, int hitIdx)
+        public static BattleBuff CreateBuff(BattleObj battle, BattleHero caster, BattleHero target, int buffId, int buffLevel, int addLayer, int duration, SpellCastParam castParam, int hitIdx = 1)
         {
             return CreateBuffInner(battle, caster, target, buffId, buffLevel, addLayer, duration, castParam, hitIdx);
+        }
+
+        /// <summary>
+        /// For callers that name an update mode instead of a level: the buff is created at level 1
+        /// (or the nearest configured level), and a copy already on the target is updated as its
+        /// desc's relation says.
+        /// </summary>
+        public static BattleBuff CreateBuff(BattleObj battle, BattleHero caster, BattleHero target, int buffId, int addLayer, E_BuffUpdateMode updateMode, int duration, SpellCastParam castParam, int hitIdx)
+        {
+            CheckUpdateMode(battle, buffId, updateMode);
+            return CreateBuffInner(battle, caster, target, buffId, 1, addLayer, duration, castParam, hitIdx);
+        }
+
+        /// <summary>
+        /// None is the only update mode. Any other configured value is logged and handled as None.
+        /// </summary>
+        internal static void CheckUpdateMode(BattleObj battle, int buffId, E_BuffUpdateMode updateMode)
+        {
+            if (updateMode != E_BuffUpdateMode.None)
+            {
+                BattleLogExtension.Error(battle, "SpellBuffCreator.CreateBuff buff {0} unknown update mode {1}, the desc relation applies", buffId, (int)updateMode);
+            }
         }
 
         private static BattleBuff CreateBuffInner(BattleObj battle, BattleHero caster, BattleHero target, int buffId, int buffLevel, int addLayer, int duration, SpellCastParam castParam, int hitIdx)
@@ -432,7 +454,7 @@ namespace GameLogic
             output.remainTime = buff.remainTime;
             output.effectPosX = buff.owner.posX;
             output.effectPosZ = buff.owner.posZ;
-            output.type = ProtoType.Protocol.AddBuff;
+            output.type = (int)BattleIOType.AddBuff;
             output.hitIdx = 1;
             return output;
         }

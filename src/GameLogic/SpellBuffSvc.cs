@@ -2,6 +2,7 @@ using SkillSystem;
 using System;
 using System.Collections.Generic;
 using ProtoCSClass;
+using Sog;
 
 namespace GameLogic
 {
@@ -29,7 +30,7 @@ namespace GameLogic
         /// <summary>
         /// Returns the first live buff with this id. Buffs already flagged needRemove are skipped.
         /// </summary>
-        public static BattleBuff GetBuff(BattleHero hero, int descId)
+        public static BattleBuff GetBuff(this BattleHero hero, int descId)
         {
             foreach (var buff in hero.buffList)
             {
@@ -104,7 +105,7 @@ namespace GameLogic
             return debuffNum;
         }
 
-        public static int RemoveBuff(BattleObj battle, BattleHero hero, int buffId, int layer, BuffRemoveEvent removeEvent, int timeParam, int spellStage)
+        public static int RemoveBuff(BattleObj battle, BattleHero hero, int buffId, int layer, BuffRemoveEvent removeEvent, int timeParam = 0, int spellStage = 0)
         {
             if (AIScriptBattle._logLevel <= BattleConst.LLTrace)
             {
@@ -170,7 +171,7 @@ namespace GameLogic
             return removeLayer;
         }
 
-        public static int RemoveBuffObj(BattleObj battle, BattleHero hero, BattleBuff buff, int layer, BuffRemoveEvent removeEvent, int timeParam, int spellStage, EffectTrigger trigger = null)
+        public static int RemoveBuffObj(BattleObj battle, BattleHero hero, BattleBuff buff, int layer, BuffRemoveEvent removeEvent, int timeParam = 0, int spellStage = 0, EffectTrigger trigger = null)
         {
             if (AIScriptBattle._logLevel <= BattleConst.LLTrace)
             {
@@ -533,7 +534,7 @@ namespace GameLogic
                     else
                     {
                         ret = true;
-                        for (int i = 0; i < addBuffCfg.buffType2.Count; ++i)
+                        for (int i = 0; i < addBuffCfg.buffType2.Length; ++i)
                         {
                             if (addBuffCfg.buffType2[i] == 2)
                             {
@@ -1033,7 +1034,7 @@ namespace GameLogic
                 {
                     foreach (var type2 in buff.buffType2)
                     {
-                        if (type2 == (int)buffType)
+                        if (type2 == buffType)
                         {
                             RemoveBuffObj(battle, hero, buff, 0, BuffRemoveEvent.SpellRemove, 0, 1);
                             break;

@@ -84,7 +84,7 @@ namespace GameLogic
         /// 检测目标条件
         /// </summary>
         public static bool CheckCasterTargetCondition(BattleObj battle, BattleHero caster, BattleHero target, 
-                                                             int condType, int param1, int param2, SpellCastParam castParam)
+                                                             int condType, int param1, int param2, SpellCastParam castParam = null)
         {
             return CheckConditionInner(battle, caster, target, condType, param1, param2, castParam);
         }
@@ -587,11 +587,11 @@ namespace GameLogic
             var lineType = BattleLinePosSvc.GetHeroLineType(hero);
             int val = 0;
             // A hero whose initial side is neither A nor B counts as 0 heroes on its line.
-            if (hero.initSide == (int)TeamFightSide.TeamFightSideA)
+            if (hero.initSide == (int)BattleSide.SideA)
             {
                 val = BattleLinePosSvc.GetLineHeroNum(battle.herosA, lineType);
             }
-            else if (hero.initSide == (int)TeamFightSide.TeamFightSideB)
+            else if (hero.initSide == (int)BattleSide.SideB)
             {
                 val = BattleLinePosSvc.GetLineHeroNum(battle.herosB, lineType);
             }
@@ -1123,7 +1123,7 @@ namespace GameLogic
             // sign flips for any hero not starting on side A, so a given side value names the same
             // half relative to each hero's own start.
             var centerZ = (lineConfig.InitACenterZ + lineConfig.sideBCenterDistance / 2 - caster.posZ);
-            if (caster.initSide != (int)TeamFightSide.TeamFightSideA)
+            if (caster.initSide != (int)BattleSide.SideA)
             {
                 centerZ *= -1;
             }
@@ -1193,11 +1193,11 @@ namespace GameLogic
             // Despite the case name, this checks the caster's own initial side. It passes only
             // when every other hero there is dead or has left, and it fails for an empty or
             // unknown side.
-            if (hero.initSide == (int)TeamFightSide.TeamFightSideA)
+            if (hero.initSide == (int)BattleSide.SideA)
             {
                 lst = hero.Battle.herosA;
             }
-            else if (hero.initSide == (int)TeamFightSide.TeamFightSideB)
+            else if (hero.initSide == (int)BattleSide.SideB)
             {
                 lst = hero.Battle.herosB;
             }

@@ -90,7 +90,7 @@ namespace GameLogic
         /// the id and level. CreateBuff is given desc.level rather than buffLevel.
         /// </summary>
         public static BattleBuff AddBuff(BattleObj battle, BattleHero caster, BattleHero target, int buffId, 
-            int buffLevel, int addLayer, int duration, SpellCastParam castParam, int hitIdx)
+            int buffLevel, int addLayer, int duration, SpellCastParam castParam, int hitIdx = 1)
         {
             if (AIScriptBattle._logLevel <= BattleConst.LLTrace)
             {
@@ -108,6 +108,17 @@ namespace GameLogic
                                                           , buffId, desc.level
                                                           , addLayer, duration, castParam, hitIdx);
             return buff;
+        }
+
+        /// <summary>
+        /// For callers that name an update mode instead of a level: adds the buff at level 1 (or
+        /// the nearest configured level); see SpellBuffCreator.CheckUpdateMode.
+        /// </summary>
+        public static BattleBuff AddBuff(BattleObj battle, BattleHero caster, BattleHero target, int buffId,
+            int addLayer, E_BuffUpdateMode updateMode, int duration, SpellCastParam castParam, int hitIdx)
+        {
+            SpellBuffCreator.CheckUpdateMode(battle, buffId, updateMode);
+            return AddBuff(battle, caster, target, buffId, 1, addLayer, duration, castParam, hitIdx);
         }
     }
 }

@@ -37,7 +37,7 @@ namespace GameLogic
             // A branch configured with buff 0 adds nothing.
             if (buffId > 0)
             {
-                AddBuff(battle, caster, target, buffId, buffLv, layer, buffTime, castParam, hitIdx);
+                SpellEffectAddBuff.AddBuff(battle, caster, target, buffId, buffLv, layer, buffTime, castParam, hitIdx);
             }
         }
     }

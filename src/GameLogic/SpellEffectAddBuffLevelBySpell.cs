@@ -39,7 +39,7 @@ namespace GameLogic
             switch ((SpellListType)spellType)
             {
                 case SpellListType.NormalAttack:
-                case SpellListType.PassiveSpell:
+                case SpellListType.Passive:
                     {
                         spellObj = BattleSpellSvc.GetHeroSpell(srcHero, spellId);
                     }

@@ -15,7 +15,7 @@ namespace GameLogic
             // caster's defence.
             EffectDesc desc1 = new EffectDesc
             {
-                effectType = (int)BattleEffectType.Damage,
+                effectType = (int)EffectType.Damage,
                 param1 = desc.param1,
                 param2 = desc.param2,
                 param3 = desc.param3,

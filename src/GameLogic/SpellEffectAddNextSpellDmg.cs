@@ -33,7 +33,7 @@ namespace GameLogic
         /// </summary>
         protected static void AddNextSpellDmg(BattleObj battle, BattleHero hero,ISpellObj spellObj,int spellType, int spellId, int propType, int value, int effectNum = 1 ,int effectCd = 0)
         {
-            if(propType <= (int)BaseProps.None || propType >= (int)BaseProps.Max)
+            if(propType <= (int)AddPropType.None || propType >= (int)AddPropType.Max)
             {
                 battle.Error("BuffEffectAddNextSpellDmg.AddNextSpellDmg propType:{0} error", propType);
                 return;
@@ -49,7 +49,7 @@ namespace GameLogic
             if(spellType == (int)SpellListType.NormalAttack)
             {
                 nextList = hero.nextNorAtkAddProp;
-            }else if(spellType == (int)SpellListType.ActiveSpell)
+            }else if(spellType == (int)SpellListType.Active)
             {
                 nextList = hero.nextSpellAddProp;
             }

@@ -15,10 +15,10 @@ namespace GameLogic
             // included. Any other side value is logged and skipped.
             switch (caster.initSide)
             {
-                case (int)BattleConst.OppSide.SideA:
+                case (int)BattleSide.SideA:
                     heroes = battle.herosA;
                     break;
-                case (int)BattleConst.OppSide.SideB:
+                case (int)BattleSide.SideB:
                     heroes = battle.herosB;
                     break;
             }

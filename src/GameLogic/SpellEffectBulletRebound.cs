@@ -1,4 +1,5 @@
 using static GameLogic.BattleMapSvc;
+using Sog;
 
 namespace GameLogic
 {

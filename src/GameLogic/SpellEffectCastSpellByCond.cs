@@ -1,4 +1,5 @@
 using ProtoCSClass;
+using Sog;
 
 namespace GameLogic
 {

@@ -47,7 +47,7 @@ namespace GameLogic
             hdo.effectPosZ = target.posZ;
             hdo.spellId = spellObj.SpellId;
             hdo.spellLv = spellObj.Level;
-            hdo.type = (int)BattleConst.HurtType.Reduce;
+            hdo.type = (int)CSOpType.Hurt;
             hdo.hitIdx = 1;
             return hdo;
         }

@@ -14,7 +14,7 @@ namespace GameLogic
 			if (desc.param4 == 1)
 				interruptTarget = caster;
 			if (success){
-				BattleSpellControl.InterruptSpell(battle, interruptTarget, ProtoCSClass.SpellInterruptEvent.SystemInterrup, caster);
+				BattleSpellControl.InterruptSpell(battle, interruptTarget, SpellInterruptEvent.SystemInterrup, caster);
 			}
 		}
 	}

@@ -12,7 +12,7 @@ namespace GameLogic{
 			// Bullet type, speed, angle and distance come from the hero's spell param1, which must
 			// have a valid bullet type.
 			BattleSpell spell=BattleSpellSvc.GetHeroSpell(caster,desc.param1);
-			if(spell==null || spell.bulletType==SpellBulletType.Invalidate){
+			if(spell==null || spell.bulletType==SpellBulletType.None){
 				battle.Error("SpellEffectCreateBulletPosDir.DoEffect caster {0}-{1} error spell {2}",
 					caster.objId,caster.DescId,desc.param1);
 				return;

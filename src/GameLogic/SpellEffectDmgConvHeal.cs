@@ -1,4 +1,5 @@
 using ProtoCSClass;
+using Sog;
 
 namespace GameLogic
 {
@@ -61,7 +62,7 @@ namespace GameLogic
                 attackId = caster.objId,
                 targetId = target.objId,
                 damage = heal,
-                hurtType = HurtType.Normal,
+                hurtType = (int)CSHurtType.Hurt,
                 spellId = spell.SpellId,
                 spellLv = spell.Level,
                 type = (int)DamageType.GenDamage,

@@ -1,3 +1,4 @@
+using Sog;
 
 namespace GameLogic
 {

@@ -35,7 +35,7 @@ namespace GameLogic
             HurtDataOne data = new HurtDataOne() {
                 attackId = castParam.AttackerId, targetId = target.objId, damage = dmg,
                 spellId = castParam.spellObj.SpellId, spellLv = castParam.spellObj.Level,
-                hurtType = (int)DamageHurtType.NoHurtType, type = 1001, hitIdx = 1,
+                hurtType = (int)CSHurtType.Hurt, type = 1001, hitIdx = 1,
             };
             BattleHeroSvc.OnHurt(battle, newCaster, target, castParam, hitIdx, data);          
             battle.NotifyHurtOutput(data);

@@ -87,7 +87,7 @@ namespace GameLogic
             }
             HurtDataOne data = new HurtDataOne() {
                 attackId = caster.objId, targetId = tar.objId, damage = (int)heal, damageType = 0,
-                hurtType = (int)DamageHurtType.HealBySpecialSpell,
+                hurtType = (int)CSHurtType.Heal,
                 spellId = castParam.spellObj.SpellId,
                 spellLv = castParam.spellObj.Level,
                 type = 1001, hitIdx = 1,

@@ -43,7 +43,7 @@ namespace GameLogic
                 targetId = tar.objId,
                 damage = (int)heal,
                 damageType = 0,
-                hurtType = (int)DamageHurtType.HealBySpecialSpell,
+                hurtType = (int)CSHurtType.Heal,
                 spellId = castParam.spellObj.SpellId,
                 spellLv = castParam.spellObj.Level,
                 type = 1001, hitIdx = 1,

@@ -27,7 +27,7 @@ namespace GameLogic
                 damageType = (int)DamageType.Normal,
                 spellId = castParam.spellObj.SpellId,
                 spellLv = castParam.spellObj.Level,
-                hurtType = (int)DamageHurtSrc.Normal,
+                hurtType = (int)CSHurtType.Hurt,
                 type = (int)DamageType.Real,
                 hitIdx = 0 + 1,
             };
@@ -98,7 +98,7 @@ namespace GameLogic
             // Base damage uses a DamageReal desc with only param1 to param3 copied.
             var param = new EffectDesc
             {
-                effectType = (int)EffectCfgType.DamageReal,
+                effectType = (int)EffectType.Damage,
                 param1 = desc.param1,
                 param2 = desc.param2,
                 param3 = desc.param3,

@@ -13,7 +13,7 @@ namespace GameLogic
         {
             EffectDesc desc1 = new EffectDesc
             {
-                effectType = (int)BattleEffectType.Damage,
+                effectType = (int)EffectType.Damage,
                 param1 = desc.param1,
                 param2 = desc.param2,
                 param3 = desc.param3,

@@ -13,7 +13,7 @@ namespace GameLogic
             // Damage; param4-6 are used here for the buff bonus.
             EffectDesc desc1 = new EffectDesc
             {
-                effectType = (int)BattleEffectType.Damage,
+                effectType = (int)EffectType.Damage,
                 param1 = desc.param1,
                 param2 = desc.param2,
                 param3 = desc.param3,

@@ -125,7 +125,7 @@ namespace GameLogic
                 damage = dmg,
                 spellId = castParam.spellObj.SpellId,
                 spellLv = castParam.spellObj.Level,
-                hurtType = (int)DamageHurtSrc.Normal,
+                hurtType = (int)CSHurtType.Hurt,
                 type = (int)DamageType.Real,
                 hitIdx = 0 + 1,
             };
@@ -178,7 +178,7 @@ namespace GameLogic
                     targetId = hero.objId,
                     damage = (int)finalHeal,
                     damageType = (int)DamageType.Normal,
-                    hurtType = (int)DamageHurtSrc.Heal,
+                    hurtType = (int)CSHurtType.Heal,
                     spellId = castParam.spellObj.SpellId,
                     spellLv = castParam.spellObj.Level,
                     type = (int)DamageType.Real,

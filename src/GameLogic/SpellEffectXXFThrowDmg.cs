@@ -23,7 +23,7 @@ namespace GameLogic
             var dmgNow = dmgAll * (1000 - rate) / 1000;
             var buffTimeNow = buffTime * (1000 - rate) / 1000;
             var dmgDesc = new EffectDesc();
-            dmgDesc.effectType = (int)SpellEffectType.Damage;
+            dmgDesc.effectType = (int)EffectType.Damage;
             dmgDesc.param2 = (int)DamageType.Magic;
             dmgDesc.param3 = dmgNow;
             var dmg1 = BattleDamageCalc.CalcDamage(battle, caster, target, castParam, dmgDesc);

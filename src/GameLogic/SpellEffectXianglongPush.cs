@@ -69,7 +69,7 @@ namespace GameLogic
                         // A one-off physical damage desc with param6 as the amount; magic fields
                         // never take it.
                         var dmgDesc = new EffectDesc();
-                        dmgDesc.effectType = (int)SpellEffectType.Damage;
+                        dmgDesc.effectType = (int)EffectType.Damage;
                         dmgDesc.param2 = (int)DamageType.Phy;
                         dmgDesc.param3 = desc.param6;
                         var dmg1 = BattleDamageCalc.CalcDamage(battle, caster, hero, castParam, dmgDesc);

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using ProtoCSClass;
 using Sog;
 
 namespace GameLogic
@@ -22,7 +23,7 @@ namespace GameLogic
             var offset = desc.areaParam2;
             var isLaser = desc.param6 == 1;
             var heros = BattleHeroSvc.GetEnemy(battle, caster);
-            var effectMy = new EffectDesc() { effectType = (int)SpellEffectType.Damage, param1 = 0, param2 = damage, param3 = damageType };
+            var effectMy = new EffectDesc() { effectType = (int)EffectType.Damage, param1 = 0, param2 = damage, param3 = damageType };
             var endPos = new Vector3IntFloat();
             // The first segment runs from the caster toward the target for areaParam2, not to the
             // target itself; endPos gets its far end.
@@ -58,7 +59,7 @@ namespace GameLogic
                 }
                 else
                 {
-                    var effect = new EffectDesc() { effectType = (int)SpellEffectType.Damage, param1 = 0, param2 = damage, param3 = damageType };
+                    var effect = new EffectDesc() { effectType = (int)EffectType.Damage, param1 = 0, param2 = damage, param3 = damageType };
                     for (var hi = 0; hi < heroList2.Count; hi++)
                     {
                         var h = heroList2[hi];

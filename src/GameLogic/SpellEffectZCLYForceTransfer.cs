@@ -90,8 +90,8 @@ namespace GameLogic
             // handed out in list order, counted separately per side. Once a side runs out of
             // slots, its remaining fighters stay where they are. A fighter whose initSide is
             // neither side is never moved.
-            MainlandPosGroupDesc pg1 = MainlandPosGroupDescMgr.Instance.GetConfig(posGroupId, (int)BattleSideType.PlayerSide);
-            MainlandPosGroupDesc pg2 = MainlandPosGroupDescMgr.Instance.GetConfig(posGroupId, (int)BattleSideType.RivalSide);
+            MainlandPosGroupDesc pg1 = MainlandPosGroupDescMgr.Instance.GetConfig(posGroupId, (int)BattleSide.SideA);
+            MainlandPosGroupDesc pg2 = MainlandPosGroupDescMgr.Instance.GetConfig(posGroupId, (int)BattleSide.SideB);
             if (pg1 == null || pg2 == null) {
                 battle.Error("SpellEffectZCLYForceTransfer.OnForceTransfer error pos {0}", posGroupId);
                 return;
@@ -105,7 +105,7 @@ namespace GameLogic
                 if (hero.aiData._moving) {
                     AIHeroMoveSvc.StopMove(hero, true);
                 }
-                if (hero.initSide == (int)BattleSideType.PlayerSide && side1Index < pg1.posX.Length) {
+                if (hero.initSide == (int)BattleSide.SideA && side1Index < pg1.posX.Length) {
                     Fixed64Vector3 fixedpos = GameUtils.IntFloatToFixedPos(pg1.posX[side1Index], pg1.posZ[side1Index]);
                     ++side1Index;
                     // Each placed fighter loses its view target and its current cast, then
@@ -114,7 +114,7 @@ namespace GameLogic
                     BattleSpellControl.InterruptSpell(battle, hero, SpellInterruptEvent.SystemInterrup, caster);
                     BattleMapSvc.ForceSetPosition(hero, fixedpos);
                     hero.SetAIAction(HeroActionType.Idle);
-                } else if (hero.initSide == (int)BattleSideType.RivalSide && side2Index < pg2.posX.Length) {
+                } else if (hero.initSide == (int)BattleSide.SideB && side2Index < pg2.posX.Length) {
                     Fixed64Vector3 fixedpos = GameUtils.IntFloatToFixedPos(pg2.posX[side2Index], pg2.posZ[side2Index]);
                     ++side2Index;
                     hero.aiData._targetInView = null;

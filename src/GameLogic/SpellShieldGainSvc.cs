@@ -20,7 +20,7 @@ namespace GameLogic
                 var tempNode = factor.infList[i];
                 switch (tempNode.cond)
                 {
-                    case (int)DamageInfluenceCond.SubHpRate:
+                    case (int)ShieldGainType.SubHpRate:
                     {
                         resultShield += CalcShieldSubHpRate(hero, preShield, tempNode);
                         break;

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using ProtoCSClass;
 using Sog;
+// The hero is the battle object the filters compare; the casts name it by that role.
+using IBattleObj = GameLogic.BattleHero;
 
 namespace GameLogic
 {
@@ -409,7 +411,7 @@ namespace GameLogic
       if (spell.castPosType == SpellCastPosType.AnyPosition || spell.castPosType == SpellCastPosType.AnyDirection)
         spellTarget.heroId = 0U;
       // A non-zero result from the cast check counts as zero hits.
-      return BattleSpellSvc.CheckSpellCastTarget(caster.Battle, caster, (ISpellObj) spell, spellTarget, spellParam) == 0 ? BattleSpellSvc.SelectEffectTargetForView(caster.Battle, caster, spellParam).Count : 0;
+      return BattleSpellSvc.CheckSpellCastTarget(caster.Battle, caster, spell, spellTarget, spellParam) == 0 ? BattleSpellSvc.SelectEffectTargetForView(caster.Battle, caster, spellParam).Count : 0;
     }
 
     private static int GetEnemyCreateSummonNum(BattleHero target, int descId, int radius)
