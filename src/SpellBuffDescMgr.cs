@@ -107,7 +107,7 @@ internal class SpellBuffDescMgr : Sog.IConfigManager
 		return true;
 	}
 
-	public SpellBuffDesc GetConfig(int key1, int key2)
+	public SpellBuffDesc GetConfig(int key1, int key2 = 1)
 	{
 		SortedList<int, ItemData> items = null;
 		m_ItemTable.TryGetValue(key1, out items);

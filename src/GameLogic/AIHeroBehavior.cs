@@ -1,3 +1,4 @@
+using ProtoCSClass;
 namespace GameLogic
 {
     using System.Collections.Generic;

@@ -133,7 +133,7 @@ namespace GameLogic
             return false;
         }
         
-        public static bool PosValidCanStand(BattleHero hero, Fixed64Vector3 pos, int permitOverDistance)
+        public static bool PosValidCanStand(BattleHero hero, Fixed64Vector3 pos, int permitOverDistance = 100)
         {
             if (!AIMapSvc.IsValidPos(hero.Battle._game, pos, hero.Battle.polygonVertex))
             {
@@ -682,7 +682,7 @@ namespace GameLogic
             BattleIOSvc.OnHeroStartMove(hero.Battle, hero, targetPos);
         }
         
-        public static void StopMove(BattleHero hero, bool setSpeedToZero)
+        public static void StopMove(BattleHero hero, bool setSpeedToZero = true)
         {
             hero.MapActor.StopMove(setSpeedToZero);
             // Keeps the AI moving flag in step with the actor.

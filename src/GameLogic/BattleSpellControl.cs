@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Sog;
+using ProtoCSClass;
 
 namespace GameLogic
 {

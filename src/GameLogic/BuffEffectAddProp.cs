@@ -117,7 +117,7 @@ namespace GameLogic
         }
 
         // 添加属性 propIdCache 缓存加的prop类型 chgValueCache 缓存改的属性值
-        protected void AddProp(BattleObj battle, BattleBuff buff, int propId, long propNewVal, ref long propIdCache, ref long chgValueCache, bool doEffect, bool showCli)
+        protected void AddProp(BattleObj battle, BattleBuff buff, int propId, long propNewVal, ref long propIdCache, ref long chgValueCache, bool doEffect, bool showCli = true)
         {
             // The first call fixes which prop this slot tracks. A later call for a different prop
             // is refused, so the cached amount always belongs to one prop.

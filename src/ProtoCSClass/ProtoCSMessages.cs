@@ -304,7 +304,7 @@ namespace ProtoCSClass
     /// </summary>
     public class CSBattleReplay
     {
-        public BattleInfoAll BattleInfo = new BattleInfoAll();
+        public BattleInfoAll BattleInfoAll = new BattleInfoAll();
         public List<CSBattleJsonInput> BattleInput = new List<CSBattleJsonInput>();
     }
 
