@@ -177,7 +177,8 @@ namespace GameLogic
             battleParam = global::BattleParamDescMgr.Instance.ItemTable[0];
             mainlandDesc = global::MainlandDescMgr.Instance.GetConfig(initBattleData.MainlandId);
 
-            mainlandScriptId = mainlandDesc.scriptId;
+            // With no MainlandDesc the battle stays unscripted; AIScriptBattle.InitBattleObj reports it.
+            mainlandScriptId = mainlandDesc != null ? mainlandDesc.scriptId : 0;
             // A dungeon script id above zero replaces the mainland's own script. Zero, or a
             // missing DungeonInfo, keeps the mainland script.
             if (battleInfo.DungeonInfo != null && battleInfo.DungeonInfo.BattleScriptDungeon > 0)
