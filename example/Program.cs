@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using GameLogic;
 using Sog;
 
@@ -93,9 +94,61 @@ namespace Example
                         PrintEvents(script);
                     }
                     break;
+                case "loglevel":
+                    AIScriptBattle.SetLogLevel(int.Parse(arg));
+                    break;
+                case "ilinit":
+                    script.OnILRuntimeInitFinished(int.Parse(arg), true);
+                    break;
+                case "config":
+                    string[] keyValue = arg.Split(new[] { ' ' }, 2);
+                    script.SetConfigParams(keyValue[0], keyValue.Length > 1 ? keyValue[1] : string.Empty);
+                    break;
+                case "version":
+                    Console.WriteLine("version {0}", script.GetApkBuildVersion());
+                    break;
+                case "serialize":
+                    string[] timesJson = arg.Split(new[] { ' ' }, 2);
+                    Console.WriteLine("serialize {0}", script.TestSerializeTime(timesJson[1], int.Parse(timesJson[0])));
+                    break;
+                case "initserialize":
+                    script.InitSerialize();
+                    break;
+                case "maps":
+                    Console.WriteLine("maps {0}", string.Join(" ", script.GetGridMapList()));
+                    break;
+                case "battle":
+                    BattleObj battle = AIScriptBattle.GetBattle();
+                    Console.WriteLine("battle {0}", battle == null ? "none" : battle.BattleId + " mainland " + battle.MainlandId + " finished " + battle.IsBattleFinished());
+                    break;
+                case "perf":
+                    Perf(arg.Split(' '));
+                    break;
                 default:
                     TraceLog.Error("example: unknown command {0}", command);
                     break;
+            }
+        }
+
+        /// <summary>
+        /// perf NAME ARGS: runs the ILRuntimeTest timing routine NAME, which logs its times.
+        /// </summary>
+        static void Perf(string[] words)
+        {
+            MethodInfo method = typeof(ILRuntimeTest).GetMethod(words[0]);
+            ParameterInfo[] parameters = method.GetParameters();
+            object[] values = new object[parameters.Length];
+            for (int i = 0; i < parameters.Length; i++)
+            {
+                values[i] = Convert.ChangeType(words[i + 1], parameters[i].ParameterType);
+            }
+            try
+            {
+                Console.WriteLine("perf {0} {1}", words[0], method.Invoke(null, values));
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
             }
         }
 
