@@ -555,7 +555,22 @@ namespace GameLogic
             m_propRelation[(int)CSPropIDType.TalentAtkSpeedRate] = hpEnergyAtkSpeedRate;
             m_propRelation[(int)CSPropIDType.AssistAtkSpeedRate] = hpEnergyAtkSpeedRate;
 
-
+            // Each input of a relation (base, equip, total, extra and their rates) maps to it too,
+            // so writing an input recomputes the final value.
+            foreach (HeroPropIDRelation hpr in new List<HeroPropIDRelation>(m_propRelation))
+            {
+                if (hpr == null)
+                {
+                    continue;
+                }
+                foreach (int input in new int[] { hpr.PropBase, hpr.PropBaseRate, hpr.PropEquip, hpr.PropEquipRate, hpr.PropTotal, hpr.PropTotalRate, hpr.PropExtra, hpr.PropExtraRate })
+                {
+                    if (input != (int)CSPropIDType.None)
+                    {
+                        m_propRelation[input] = hpr;
+                    }
+                }
+            }
         }
 
         /// <summary>
