@@ -919,6 +919,7 @@ namespace GameLogic
                     hurt.chgShield += -1 * shieldBuff.shieldRemain;
                     damage -= shieldBuff.shieldRemain;
                     shieldBuff.shieldRemain = 0;
+                    SpellBuffEvent.OnBreakShield(battle, caster, target, castParam, hitIdx, hurt.attackId, shieldBuff.shieldType);
 
                     EffectTrigger data = BattleSpellSvc.CreateEffectTrigger(caster, target, castParam, hitIdx);
                     data.extraParam1 = shieldBuff.DescId;

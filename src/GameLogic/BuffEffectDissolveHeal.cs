@@ -65,6 +65,14 @@ namespace GameLogic
 
         public static void SynShowDissolveHealChange(BattleObj battle, BattleBuff buff, long chgValue)
         {
+            DissolveHealOutput output = new DissolveHealOutput();
+            output.heroObjId = buff.owner.objId;
+            output.buffObjId = buff.objId;
+            output.buffId = buff.DescId;
+            output.chgValue = chgValue;
+            output.nowValue = buff.dissolveHealRemain;
+            output.maxValue = buff.dissolveHealMax;
+            battle.NotifyDissolveHealChange(output);
         }
     }
 }

@@ -60,6 +60,7 @@ namespace GameLogic
 			Fixed64Vector3 endPos = AIHeroMoveSvc.CalcValidKnockBackTargetPos(target, dir, desc.param1);
 			AIHeroMoveSvc.StartKnockBack(caster, castParam.spellObj, target, endPos, 
 				desc.param2, castParam.SpellId, castParam.SpellLevel);
+			SpellBuffEvent.OnKnockback(battle, caster, target, castParam, hitIdx, castParam.AttackerId);
 		}
 	}
 }

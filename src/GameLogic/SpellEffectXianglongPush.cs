@@ -61,6 +61,7 @@ namespace GameLogic
                         validDis = desc.param3;
                         validPos = AIHeroMoveSvc.CalcValidKnockBackTargetPos(hero, foceDir, validDis);
                         AIHeroMoveSvc.StartKnockBack(caster, castParam.spellObj, hero, validPos, 300, castParam.SpellId, castParam.SpellLevel);
+                        SpellBuffEvent.OnKnockback(battle, caster, hero, castParam, hitIdx, castParam.AttackerId);
                         SpellBuffCreator.CreateBuff(battle, caster, hero, 111, 1, 1, 1000, castParam, hitIdx);//击飞时增加一个免击飞的Buff
                     }
                     //伤害计算

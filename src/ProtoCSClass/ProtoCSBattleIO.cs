@@ -677,10 +677,17 @@ namespace ProtoCSClass
 
     /// <summary>
     /// Sent with BattleIOType.DissolveHealChange when a dissolve-heal buff's remaining heal
-    /// changes. BuffEffectDissolveHeal builds no payload yet, so it carries no fields.
+    /// changes: chgValue is the change (negative when heal is absorbed or the buff ends),
+    /// nowValue what is left and maxValue the buff's full amount.
     /// </summary>
     public class DissolveHealOutput
     {
+        public uint heroObjId;
+        public uint buffObjId;
+        public int buffId;
+        public long chgValue;
+        public long nowValue;
+        public long maxValue;
     }
 
     /// <summary>
