@@ -35,9 +35,13 @@ namespace GameLogic
             InitRandomNoMoveTime(battle);
             InitMainlandExt(battle);
 
-            if (battle.mainlandScript != null && battle.mainlandScript._OnBattleInit != null)
+            // A script init that returns -1 refuses the battle: InitFetal marks initError, and the
+            // init-fail check below reports it.
+            if (battle.mainlandScript != null && battle.mainlandScript._OnBattleInit != null
+                && battle.mainlandScript._OnBattleInit(battle) == -1)
             {
-                battle.mainlandScript._OnBattleInit(battle);
+                battle.InitFetal("BattleInitSvc.InitBattle battle {0} mainland {1} script {2} init fail",
+                    battle.BattleId, battle.MainlandId, battle.mainlandScriptId);
             }
             
           
