@@ -124,6 +124,12 @@ namespace Example
                 case "perf":
                     Perf(arg.Split(' '));
                     break;
+                case "addspell":
+                    Console.WriteLine("addspell {0}", BattleIOSvc.HandleAddSpell(AIScriptBattle.GetBattle(), ProtoCSClass.SerializeObj.DeSerialize<ProtoCSClass.AddSpellInput>(arg)));
+                    break;
+                case "spells":
+                    Console.WriteLine("spells {0}", BattleIOSvc.GetHeroSpellList(ProtoCSClass.SerializeObj.DeSerialize<ProtoCSClass.GetHeroSpellInput>(arg)));
+                    break;
                 default:
                     TraceLog.Error("example: unknown command {0}", command);
                     break;
