@@ -451,6 +451,7 @@ namespace GameLogic
                     {
                         hurtData.chgHp = nextProp - prevProp;
                     }
+                    battle.NotifyHurtOutput(hurtData);
                 }
             }
             return 0;
