@@ -31,19 +31,23 @@ namespace GameLogic
     {
         
         /// <summary>
-        /// Keyed by mainlandLineposDescId and filled on first use by GetLinePos. A missing desc
-        /// adds no entry, so the next call tries to build it again.
+        /// Keyed by mainlandLineposDescId and filled on first use by GetLinePos or
+        /// GetMainlandLinePosCfg. A missing desc adds no entry, so the next call tries to build it
+        /// again.
         /// </summary>
         static Dictionary<int, MainlandLinePosCfg> linePosMap = new Dictionary<int, MainlandLinePosCfg>();
         
         /// <summary>
-        /// Returns null until GetLinePos has built the entry for this desc id; this method never
-        /// builds it.
+        /// Builds the entry for this desc id on first use, as GetLinePos does, so battles that
+        /// place no unit by lineup (tower defence) still find it; null when the desc is missing.
         /// </summary>
         public static MainlandLinePosCfg GetMainlandLinePosCfg(BattleObj battle)
         {
             MainlandLinePosCfg config = null;
-            linePosMap.TryGetValue(battle.mainlandLineposDescId, out config);
+            if (!linePosMap.TryGetValue(battle.mainlandLineposDescId, out config))
+            {
+                config = InitLinePosDesc(battle);
+            }
             return config;
         }
 
