@@ -139,15 +139,15 @@ namespace Sog
             SteerTowardTarget();
         }
 
-        /// <summary>Stops the current move. With setSpeedToZero the walk speed goes to 0 as well, until SetToWalk.</summary>
+        /// <summary>
+        /// Stops the current move; the velocity is zero at once. setSpeedToZero is kept for the
+        /// callers: this map has no inertia, so the actor stops at once either way, and the walk
+        /// speed stays for the next MoveTo (an AI that stopped to attack walks on afterwards).
+        /// </summary>
         public void StopMove(bool setSpeedToZero)
         {
             m_moveTarget = null;
             _steerUnit.UnitData.velocity = new Fixed64Vector3();
-            if (setSpeedToZero)
-            {
-                m_walkSpeed = Fixed64.zero;
-            }
         }
 
         public void SetFacing(Fixed64 facing)
