@@ -878,6 +878,19 @@ namespace GameLogic
             }
         }
 
+        internal static void OnTDHeroOut(BattleObj battle, uint objId, int ret)
+        {
+            if (AIScriptBattle.needJsonOutput)
+            {
+                var output = new TDHeroOutOutput();
+                output.ret = ret;
+                output.objId = objId;
+                output.costValue = battle.tdData.costValue;
+                var strJson = SerializeObj.Serialize(output);
+                BattleObjExt.NotifyOutput(battle, BattleIOType.TDHeroOutOutput, strJson);
+            }
+        }
+
         internal static void OnSubDelayEnterTime(BattleObj battle, int subTime)
         {
             if (AIScriptBattle.needJsonOutput)

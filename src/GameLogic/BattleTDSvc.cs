@@ -31,13 +31,20 @@ namespace GameLogic
             // Replaces any earlier TDData, so wave progress restarts from a fresh object.
             battle.tdData = new TDData();
 
-            // The card summary is built and sent only when JSON output is on; it reads
-            // tdHero.outCost, so HeroEnterCardList must run first.
+            NotifyCardInfo(battle);
+        }
+
+        /// <summary>
+        /// Sends the cards still held. Built and sent only when JSON output is on; it reads
+        /// tdHero.outCost, so HeroEnterCardList must run first.
+        /// </summary>
+        static void NotifyCardInfo(BattleObj battle)
+        {
             if (AIScriptBattle.needJsonOutput)
             {
                 TDHeroCardInfo tdHeroCardInfo = new TDHeroCardInfo();
 
-                foreach (var hero in battle.herosA)
+                foreach (var hero in battle.heroACardList)
                 {
                     TDHeroCardOne one = new TDHeroCardOne();
                     one.objId = hero.objId;
@@ -200,9 +207,42 @@ namespace GameLogic
             return new List<int>();
         }
 
+        /// <summary>
+        /// Puts a held card on the field when tdData.costValue pays its outCost: the card leaves
+        /// heroACardList and the hero enters the map. Otherwise the request is refused (ret -1).
+        /// </summary>
         public static void ProcessHeroOutReq(BattleObj battle, TDHeroOutInput heroOut)
         {
+            if (battle.combatType != MainlandCombatType.TowerDefense)
+            {
+                return;
+            }
 
+            TDData tdData = battle.tdData;
+            BattleHero hero = battle.heroACardList.Find(h => h.objId == heroOut.objId);
+            if (hero == null)
+            {
+                battle.Debug("BattleTDSvc.ProcessHeroOutReq battle {0} hero {1} not in card list", battle.BattleId, heroOut.objId);
+                BattleIOSvc.OnTDHeroOut(battle, heroOut.objId, -1);
+                return;
+            }
+
+            if (tdData.costValue < hero.tdHero.outCost)
+            {
+                battle.Debug("BattleTDSvc.ProcessHeroOutReq battle {0} hero {1} cost {2} > costValue {3}", battle.BattleId, heroOut.objId, hero.tdHero.outCost, tdData.costValue);
+                BattleIOSvc.OnTDHeroOut(battle, heroOut.objId, -1);
+                return;
+            }
+
+            tdData.costValue -= hero.tdHero.outCost;
+            hero.tdHero.outFight = true;
+            battle.heroACardList.Remove(hero);
+
+            BattleControl.HeroEnterMap(battle, hero);
+            BattleSpecialStatisticsSvc.InitStatist(hero);
+            BattleIOSvc.OnHeroEnterOne(battle, hero);
+            BattleIOSvc.OnTDHeroOut(battle, heroOut.objId, 0);
+            NotifyCardInfo(battle);
         }
     }
 }

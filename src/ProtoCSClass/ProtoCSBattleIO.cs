@@ -594,6 +594,17 @@ namespace ProtoCSClass
     }
 
     /// <summary>
+    /// Answer to TDHeroOutInput: ret 0 means the card entered the field, -1 that it was refused;
+    /// costValue is what is left to pay with.
+    /// </summary>
+    public class TDHeroOutOutput
+    {
+        public int ret;
+        public uint objId;
+        public int costValue;
+    }
+
+    /// <summary>
     /// One prop change tip: the PropTipTypeDesc tip type and whether the prop rose or fell.
     /// </summary>
     public class PropChangeType
