@@ -634,6 +634,7 @@ namespace GameLogic
             var aveOut = new Sog.AVE_JsonIO();
             aveOut.IOType = 1104;
             aveOut.DataJson = outputJson;
+            scriptBattle.NotifyAIViewEvent(aveOut);
         }
 
         internal static object CalcHeroProp(object inputJson)

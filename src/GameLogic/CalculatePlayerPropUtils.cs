@@ -43,10 +43,10 @@ namespace GameLogic
 			// starts at full health. Moving this earlier leaves Hp below the final maximum.
 			heroProp.SetValueNoCheck(CSPropIDType.Hp, heroProp.GetValueNoCheck(CSPropIDType.HpMax),true);
 			heroProp.SetValueNoCheck(CSPropIDType.InitHpMax, heroProp.GetValueNoCheck(CSPropIDType.HpMax), true); 
-			// Power is read after all props are final. The same value is also stored in m_Prop[7],
-			// and the two must be kept equal.
+			// Power is read after all props are final. The same value is also stored in the Power
+			// slot, and the two must be kept equal.
 			heroProp.power = CalculateHeroPower(heroProp);
-			heroProp.m_Prop[7] = heroProp.power;
+			heroProp.m_Prop[(int)CSPropIDType.Power] = heroProp.power;
 			// Requires BattleParamDesc to have an entry at index 0. Every hero and monster gets
 			// the same EnergyMax from it.
 			BattleParamDesc battleParamDesc = BattleParamDescMgr.Instance.ItemTable[0];
@@ -194,7 +194,7 @@ namespace GameLogic
 			monsterProp.SetValueNoCheck(CSPropIDType.Hp, monsterProp.GetValueNoCheck(CSPropIDType.HpMax),true);
 			monsterProp.SetValueNoCheck(CSPropIDType.InitHpMax, monsterProp.GetValueNoCheck(CSPropIDType.HpMax), true); 
 			monsterProp.power = CalculateHeroPower(monsterProp);
-			monsterProp.m_Prop[7] = monsterProp.power;
+			monsterProp.m_Prop[(int)CSPropIDType.Power] = monsterProp.power;
 			BattleParamDesc battleParamDesc = BattleParamDescMgr.Instance.ItemTable[0];
 			monsterProp.SetValueNoCheck(CSPropIDType.EnergyMax, battleParamDesc.energyMax, true);
 			return true;
@@ -236,7 +236,7 @@ namespace GameLogic
 			monsterProp.SetValueNoCheck(CSPropIDType.Hp, monsterProp.GetValueNoCheck(CSPropIDType.HpMax),true);
 			monsterProp.SetValueNoCheck(CSPropIDType.InitHpMax, monsterProp.GetValueNoCheck(CSPropIDType.HpMax), true); 
 			monsterProp.power = CalculateHeroPower(monsterProp);
-			monsterProp.m_Prop[7] = monsterProp.power;
+			monsterProp.m_Prop[(int)CSPropIDType.Power] = monsterProp.power;
 			BattleParamDesc battleParamDesc = BattleParamDescMgr.Instance.ItemTable[0];
 			monsterProp.SetValueNoCheck(CSPropIDType.EnergyMax, battleParamDesc.energyMax, true);
 			return true;
