@@ -7,8 +7,37 @@ namespace GameLogic
     static class HeroAtlasPart
     {
         //获取图鉴属性
+        /// <summary>
+        /// Every entry of an atlas group the owner has raised to its unlcokLV or above adds its
+        /// props whose addPropTarget is the hero's race; then the main-city institute props.
+        /// </summary>
         public static void GetHeroAtlasProp(HeroDesc desc, ref HeroInfo heroInfo, HeroProp itemProp)
         {
+            for (int i = 0; i < heroInfo.Atlas.Count; i++)
+            {
+                var group = HeroAtlasGroupDescMgr.Instance.GetGroup(heroInfo.Atlas[i].Id);
+                if (group == null)
+                {
+                    TraceLog.Error("GetHeroAtlasProp error,no HeroAtlasGroupDesc group {0} heroId {1}", heroInfo.Atlas[i].Id, desc.id);
+                    continue;
+                }
+                foreach (var v in group.Values)
+                {
+                    if (v.unlcokLV > heroInfo.Atlas[i].Value)
+                    {
+                        continue;
+                    }
+                    for (int j = 0; j < v.addPropType.Length; j++)
+                    {
+                        if (v.addPropTarget[j] == desc.race && v.addPropType[j] > 0)
+                        {
+                            itemProp.AddValue((CSPropIDType)v.addPropType[j], v.addPropNum[j]);
+                        }
+                    }
+                }
+            }
+
+            AddHeroInstituteProp(desc, ref heroInfo, itemProp, heroInfo.Institute);
         }
 
         public static List<int> GetHeroInstituteSkillIds(HeroDesc desc)

@@ -7,10 +7,27 @@ namespace GameLogic
         // 英雄自身时的计算面板属性，用于DB计算
         public static void GetHeroSelfAddProp(HeroDesc desc, ref DBHero hero, HeroProp heroProp)
         {
+            GetSkillAddProp(desc, ref hero, heroProp);
+            GetResonanceAddProp(desc, ref hero, heroProp);
+            // Each fetter group reached adds the award of its condition slot.
+            for (int i = 0; i < hero.Fetter.Count; ++i)
+            {
+                GetOneFetterAddProp(desc, hero.Fetter[i].Id, hero.Fetter[i].Value, heroProp, 1);
+            }
+            // Each renown position adds the row of its level.
+            for (int i = 0; i < hero.Renown.Count; ++i)
+            {
+                GetOneRenownAddProp(desc, hero.Renown[i].Value, hero.Renown[i].Id, heroProp, 1);
+            }
         }
 
+        /// <summary>
+        /// The talent steps (the hero's skill tree): the current step's props and the rewards of
+        /// every step up to it.
+        /// </summary>
         static void GetSkillAddProp(HeroDesc desc, ref DBHero hero, HeroProp itemProp)
         {
+            GetAllTalentAddProp(desc, ref hero, itemProp);
         }
 
         /// <summary>

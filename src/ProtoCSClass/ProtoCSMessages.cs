@@ -67,6 +67,14 @@ namespace ProtoCSClass
         /// Star talent levels, eight 4-bit levels per entry.
         /// </summary>
         public List<int> StarTalentByteArray = new List<int>();
+        /// <summary>
+        /// Fetters reached: Id is the fetter group (HeroFetterDesc), Value the condition slot reached.
+        /// </summary>
+        public List<IDValue32> Fetter = new List<IDValue32>();
+        /// <summary>
+        /// Renown positions: Id is the position, Value its level.
+        /// </summary>
+        public List<IDValue32> Renown = new List<IDValue32>();
     }
 
     /// <summary>
@@ -154,6 +162,14 @@ namespace ProtoCSClass
         public DBHero Dbhero = new DBHero();
         public List<DBEquipment> Equipment = new List<DBEquipment>();
         public DBArtifact Artifact = new DBArtifact();
+        /// <summary>
+        /// The owner's atlas groups: Id is the group (HeroAtlasGroupDesc groupID), Value its atlas level.
+        /// </summary>
+        public List<IDValue32> Atlas = new List<IDValue32>();
+        /// <summary>
+        /// The owner's main-city institute skills: Id is the skill id, Value its level.
+        /// </summary>
+        public List<IDValue32> Institute = new List<IDValue32>();
         public int LineupPos;
         public int PosX;
         public int PosZ;
