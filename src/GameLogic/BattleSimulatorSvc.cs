@@ -291,7 +291,7 @@ namespace GameLogic
                         var treasureSlot = new DBTreasureSlot();
                         treasureSlot.Id = treasureId;
                         treasureSlot.SkillLevel = treasureLevels[i];
-                        var cfg = treasures[treasureId];
+                        var cfg = TreasureDescMgr.Instance.GetConfig(treasureId);
                         treasureInfo.SlotData.TreasureSlots.Add(treasureSlot);
                         for (int k = 0; k < cfg.treasurePartCount; k++)
                         {

@@ -64,9 +64,11 @@ namespace ProtoCSClass
         /// </summary>
         public List<IDValue32> Equipment = new List<IDValue32>();
         /// <summary>
-        /// Star talent levels, eight 4-bit levels per entry.
+        /// Star talent levels, eight 4-bit levels per entry. It starts with the three entries that
+        /// hold talents 1 to 18 (EntityItemOperate.MaxStarTalentCount), since SetStarTalentLevel
+        /// never grows it.
         /// </summary>
-        public List<int> StarTalentByteArray = new List<int>();
+        public List<int> StarTalentByteArray = new List<int> { 0, 0, 0 };
         /// <summary>
         /// Fetters reached: Id is the fetter group (HeroFetterDesc), Value the condition slot reached.
         /// </summary>
