@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 using GameLogic;
+using ProtoCSClass;
 using Sog;
 
 namespace Example
@@ -65,6 +66,10 @@ namespace Example
             {
                 case "init":
                     Send(script, InputMsgType.InitBattle, new InputMsgInitBattle { battleInfo = File.ReadAllText(arg) });
+                    break;
+                case "simulate":
+                    BattleInfoAll simulated = BattleSimulatorSvc.GetBattleInfoBySimulatorReq(SerializeObj.DeSerialize<CsBattleSimulatorReq>(File.ReadAllText(arg)));
+                    Send(script, InputMsgType.InitBattle, new InputMsgInitBattle { battleInfo = SerializeObj.Serialize(simulated) });
                     break;
                 case "test":
                     Send(script, InputMsgType.InitTestBattle, new InputMsgInitTestBattle { mainlandId = int.Parse(arg) });

@@ -1,0 +1,37 @@
+using LitJson;
+using ProtoCSClass;
+using Xunit;
+
+namespace GameLogic.Tests
+{
+    public class SimulatorTests
+    {
+        /// <summary>
+        /// example/simulate.json: Blade and Cleric with quality 1 equipment, the treasure run and
+        /// star phase 1 on side A against a bare Cleric on side B, started the way the host does.
+        /// </summary>
+        [Fact]
+        public void SimulatorRequestRunsToAWinner()
+        {
+            BattleHost host = new BattleHost();
+            CsBattleSimulatorReq req = SerializeObj.DeSerialize<CsBattleSimulatorReq>(BattleHost.ExampleFile("simulate.json"));
+            BattleInfoAll info = BattleSimulatorSvc.GetBattleInfoBySimulatorReq(req);
+            Assert.Equal(CSBattleType.Simulator, info.Type);
+            Assert.Equal(2, info.HerosA.List[0].Equipment.Count);
+            Assert.Equal(1000111, Assert.Single(info.TreasureInfoA.SlotData.PartSlots).Id);
+            // Star phase 1 sets talent 1 of hero 157 to level 1.
+            Assert.Equal(1, info.HerosA.List[0].Dbhero.StarTalentByteArray[0]);
+
+            host.Send(InputMsgType.InitBattle, new InputMsgInitBattle { battleInfo = SerializeObj.Serialize(info) });
+            host.Send(InputMsgType.StartBattle);
+            host.Frames(900);
+
+            JsonData sideB = JsonMapper.ToObject(host.Of(1004)[1])["heros"][0];
+            Assert.Equal(2, (int)sideB["side"]);
+            Assert.Equal(2, (int)sideB["linePos"]);
+            Assert.Equal(22000, (int)sideB["posZ"]);
+            string end = Assert.Single(host.Of(1006));
+            Assert.Equal(1, (int)JsonMapper.ToObject(end)["battleStats"]["Result"]);
+        }
+    }
+}
