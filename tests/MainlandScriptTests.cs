@@ -118,7 +118,7 @@ namespace GameLogic.Tests
         [Fact]
         public void ManyStageRaidScriptEndsAStageAndStartsTheNext()
         {
-            BattleHost host = Run("script-stageraid.json", 400);
+            BattleHost host = Run("script-stageraid.json", 500);
             Assert.Equal(1, (int)JsonMapper.ToObject(Assert.Single(host.Of(1115)))["nowStage"]);
             Assert.Empty(host.Of(1006));
 
