@@ -54,11 +54,6 @@ namespace Sog
             return result;
         }
 
-        public static Fixed64 Sqrt(Fixed64 value)
-        {
-            return Fixed64.Sqrt(value);
-        }
-
         /// <summary>Sine of an angle in radians.</summary>
         public static Fixed64 Sin(Fixed64 radians)
         {
