@@ -13,28 +13,6 @@ class HeroEquipPropEnhanceMgr : IConfigManager
     /// </summary>
     protected SortedList<int, HeroEquipPropEnhanceMgr.ItemData> m_ItemTable = new SortedList<int, HeroEquipPropEnhanceMgr.ItemData>();
 
-    /// <summary>
-    /// 获取配置表数据
-    /// </summary>
-    public SortedList<int, HeroEquipPropEnhance> ItemTable
-    {
-        // Rows are copied only while m_ItemDescTable is empty, and the copy is reused until Init
-        // clears it. In key-only mode the copied objects are filled in place only when GetConfig
-        // reads their row.
-        get
-        {
-            if (m_ItemDescTable.Count == 0)
-            {
-                foreach (KeyValuePair<int, ItemData> value in m_ItemTable)
-                {
-                    m_ItemDescTable.Add(value.Key, value.Value.Item);
-                }
-            }
-            return m_ItemDescTable;
-        }
-    }
-
-    protected SortedList<int, HeroEquipPropEnhance> m_ItemDescTable = new SortedList<int, HeroEquipPropEnhance>();
     private static readonly object syslock = new object();
     private static HeroEquipPropEnhanceMgr _instance = null;
 
@@ -69,7 +47,6 @@ class HeroEquipPropEnhanceMgr : IConfigManager
         // Both tables are cleared first so that a second Init does not mix rows from two files.
         m_ErrorCount = 0;
         m_ItemTable.Clear();
-        m_ItemDescTable.Clear();
         m_tf = new TabTextFile(fileName, fileContent);
         while (m_tf.Next())
         {

@@ -47,28 +47,7 @@ class HeroFetterDescMgr : IConfigManager
     }
 
     protected SortedList<int, SortedList<int, ItemData>> m_ItemTable = new SortedList<int, SortedList<int, ItemData>>();
-    protected SortedList<int, SortedList<int, HeroFetterDesc>> m_ItemDescTable = new SortedList<int, SortedList<int, HeroFetterDesc>>();
     private TabTextFile m_tf;
-
-    /// <summary>
-    /// Builds every heroId group not yet cached before returning. Once the group counts match, the
-    /// loop is skipped.
-    /// </summary>
-    public SortedList<int, SortedList<int, HeroFetterDesc>> ItemTable
-    {
-        get
-        {
-            if(m_ItemDescTable.Count != m_ItemTable.Count)
-            {
-                foreach(KeyValuePair<int, SortedList<int, ItemData>> kv in m_ItemTable)
-                {
-                    if(!m_ItemDescTable.ContainsKey(kv.Key))
-                        GetGroup(kv.Key);
-                }
-            }
-            return m_ItemDescTable;
-        }
-    }
 
     /// <summary>
     /// Both tables are cleared first, so a second Init replaces the earlier data instead of merging
@@ -78,7 +57,6 @@ class HeroFetterDescMgr : IConfigManager
     {
         m_ErrorCount = 0;
         m_ItemTable.Clear();
-        m_ItemDescTable.Clear();
 
         m_tf = new TabTextFile(fileName, fileContent);
         while (m_tf.Next())
@@ -144,52 +122,5 @@ class HeroFetterDescMgr : IConfigManager
         }
 
         return itemData.Item;
-    }
-
-    /// <summary>
-    /// Returns 0 for an unknown heroId. It also builds and caches that group.
-    /// </summary>
-    public int GetCountKey1(int key1)
-    {
-        int ret = 0;
-        SortedList<int, HeroFetterDesc> group = GetGroup(key1);
-        if (group != null)
-            ret = group.Count;
-
-        return ret;
-    }
-
-    /// <summary>
-    /// Returns null for an unknown heroId. On the first call it parses any unread rows and caches
-    /// the group. Every caller then gets that same list object.
-    /// </summary>
-    public SortedList<int, HeroFetterDesc> GetGroup(int key1)
-    {
-        SortedList<int, ItemData> subTable;
-        m_ItemTable.TryGetValue(key1, out subTable);
-        if (subTable == null)
-            return null;
-        else if (m_ItemDescTable.ContainsKey(key1))
-            return m_ItemDescTable[key1];
-
-        SortedList<int, HeroFetterDesc> ret = new SortedList<int, HeroFetterDesc>();
-        foreach(KeyValuePair<int, ItemData> kv in subTable)
-        {
-            if (!kv.Value.ReadAlready)
-                GetConfig(key1, kv.Key);
-            ret.Add(kv.Key, kv.Value.Item);
-        }
-
-        m_ItemDescTable.Add(key1, ret);
-
-        return ret;
-    }
-
-    /// <summary>
-    /// Checks keys only and never parses the row.
-    /// </summary>
-    public bool Has(int key1, int key2)
-    {
-        return m_ItemTable.ContainsKey(key1) && m_ItemTable[key1].ContainsKey(key2);
     }
 }
