@@ -120,7 +120,7 @@ namespace GameLogic.Tests
             JsonData hurt = JsonMapper.ToObject(Assert.Single(host.Of(1001)));
             Assert.Equal(1, (int)hurt["targetId"]);
             Assert.Equal(-100, (int)hurt["chgHp"]);
-            Assert.Equal(1100, (int)hurt["newHp"]);
+            Assert.Equal(1220, (int)hurt["newHp"]);
 
             TextWriter err = Console.Error;
             StringWriter log = new StringWriter();
@@ -133,7 +133,7 @@ namespace GameLogic.Tests
             {
                 Console.SetError(err);
             }
-            Assert.Contains("PrintHeroProp hero 157-1 name Blade level 1|Hp 1100|HpMax 1200|Speed 2000|Atk 200", log.ToString());
+            Assert.Contains("PrintHeroProp hero 157-1 name Blade level 1|Hp 1220|HpMax 1320|Speed 2000|Atk 210", log.ToString());
         }
 
         [Fact]

@@ -41,16 +41,19 @@ namespace GameLogic.Tests
             host.Input(6, "{\"seq\":1,\"heroInfo\":" + Hero(TwoPieces) + "," + Treasure + "}");
 
             JsonData output = JsonMapper.ToObject(Assert.Single(host.Of(1101)));
-            // HpMax 1200 base + 300 armor + 100 part + 200 commander + 100 fetter + 50 institute skill.
-            Assert.Equal(1950, Prop(output, 2));
-            // Atk 100 base + 40 weapon + 20 part + 15 star talent + 10 atlas + 5 institute level.
-            Assert.Equal(190, Prop(output, 3));
-            // Def 30 base + 10 armor + 5 part + 8 commander card; CriRate 100 base + 50 part.
-            Assert.Equal(53, Prop(output, 4));
+            // HpMax 1200 base + 120 level growth + 300 armor + 100 part + 200 commander + 100 fetter
+            // + 50 institute skill.
+            Assert.Equal(2070, Prop(output, 2));
+            // Atk 100 base + 10 level growth + 40 weapon + 20 part + 15 star talent + 10 atlas + 5
+            // institute level.
+            Assert.Equal(200, Prop(output, 3));
+            // Def 30 base + 3 level growth + 10 armor + 5 part + 8 commander card; CriRate 100 base
+            // + 50 part.
+            Assert.Equal(56, Prop(output, 4));
             Assert.Equal(150, Prop(output, 7));
-            // (1950/10 + 53*5) + 190*3*1225/1000.
-            Assert.Equal(1158, (long)output["power"]);
-            Assert.Equal(1158, Prop(output, 29));
+            // (2070/10 + 56*5) + 200*3*1225/1000.
+            Assert.Equal(1222, (long)output["power"]);
+            Assert.Equal(1222, Prop(output, 29));
         }
 
         [Fact]
@@ -64,8 +67,8 @@ namespace GameLogic.Tests
             JsonData one = JsonMapper.ToObject(host.Of(1103)[1]);
             Assert.Equal(3, (int)two["seq"]);
             Assert.Equal(1, (int)two["type"]);
-            Assert.Equal(1158, (long)two["power"]);
-            Assert.Equal(1011, (long)one["power"]);
+            Assert.Equal(1222, (long)two["power"]);
+            Assert.Equal(1075, (long)one["power"]);
         }
 
         [Fact]

@@ -33,5 +33,27 @@ namespace GameLogic.Tests
             string end = Assert.Single(host.Of(1006));
             Assert.Equal(1, (int)JsonMapper.ToObject(end)["battleStats"]["Result"]);
         }
+
+        /// <summary>
+        /// A commander stands on side A with the props of MonsterPropDesc 10001 and
+        /// MonsterFeatureDesc 1002, and its CommanderPropDesc row adds 200 HpMax to each hero.
+        /// </summary>
+        [Fact]
+        public void CommanderJoinsWithItsProps()
+        {
+            BattleHost host = new BattleHost();
+            CsBattleSimulatorReq req = SerializeObj.DeSerialize<CsBattleSimulatorReq>(BattleHost.ExampleFile("simulate.json"));
+            req.CommmanderId = 1000201;
+            req.CommmanderLevel = 1;
+            host.Send(InputMsgType.InitBattle, new InputMsgInitBattle { battleInfo = SerializeObj.Serialize(BattleSimulatorSvc.GetBattleInfoBySimulatorReq(req)) });
+            host.Send(InputMsgType.StartBattle);
+
+            BattleHero commander = Assert.Single(AIScriptBattle.GetBattle().commanderList);
+            Assert.Equal(5000, commander.GetPropNoCheck(CSPropIDType.HpMax));
+            Assert.Equal(100, commander.GetPropNoCheck(CSPropIDType.Atk));
+            Assert.Equal(1920, (int)JsonMapper.ToObject(host.Of(1004)[0])["heros"][0]["maxHp"]);
+            host.Frames(900);
+            Assert.Equal(1, (int)JsonMapper.ToObject(Assert.Single(host.Of(1006)))["battleStats"]["Result"]);
+        }
     }
 }
