@@ -142,7 +142,7 @@ namespace Example
         }
 
         /// <summary>
-        /// perf NAME ARGS: runs the ILRuntimeTest timing routine NAME, which logs its times.
+        /// perf NAME ARGS: runs the ILRuntimeTest timing routine NAME; TestPrimes and TestMath log their times.
         /// </summary>
         static void Perf(string[] words)
         {

@@ -26,5 +26,11 @@ namespace GameLogic.Tests
             Assert.Contains("\"type\":2", json);
             Assert.Equal(json, script.TestSerializeTime(json, 0));
         }
+
+        [Fact]
+        public void InitSerializeWarmsUpWithoutAnError()
+        {
+            Assert.Null(Record.Exception(() => new AIScriptBattle().InitSerialize()));
+        }
     }
 }

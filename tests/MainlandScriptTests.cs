@@ -103,6 +103,15 @@ namespace GameLogic.Tests
 
             Assert.Equal(2, Result(host));
             Assert.True(AIScriptBattle.GetBattle().IsBattleFinished());
+
+            // A Diffculty past the end of PropId is refused the same way.
+            JsonData info = JsonMapper.ToObject(BattleHost.ExampleFile("script-dungeon.json"));
+            info["DungeonInfo"]["Diffculty"] = 1;
+            host = new BattleHost();
+            host.Send(InputMsgType.InitBattle, new InputMsgInitBattle { battleInfo = info.ToJson() });
+            host.Send(InputMsgType.StartBattle);
+            host.Frames(30);
+            Assert.Equal(2, Result(host));
         }
 
         [Fact]

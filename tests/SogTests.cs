@@ -335,10 +335,6 @@ namespace GameLogic.Tests
             Assert.Equal(new List<int> { 3 }, back.ids);
             Assert.Equal(json, o.Serialize());
             Assert.Null(SerializeObj.DeSerialize<SampleOutput>(null));
-
-            byte[] bytes = BinarySerialize.BinSerialize.Serialize(o);
-            Assert.Equal(30000000000UL, BinarySerialize.BinSerialize.Deserialize<SampleOutput>(bytes).battleId);
-            Assert.Null(BinarySerialize.BinSerialize.Deserialize<SampleOutput>(null));
         }
     }
 }

@@ -9,10 +9,11 @@ namespace GameLogic.Tests
     /// </summary>
     public class TowerDefenceTests
     {
-        static BattleHost StartTD()
+        static BattleHost StartTD(string mainlandId = "900001")
         {
             BattleHost host = new BattleHost();
-            host.Send(InputMsgType.InitBattle, new InputMsgInitBattle { battleInfo = BattleHost.ExampleFile("td.json") });
+            string info = BattleHost.ExampleFile("td.json").Replace("\"MainlandId\": 900001", "\"MainlandId\": " + mainlandId);
+            host.Send(InputMsgType.InitBattle, new InputMsgInitBattle { battleInfo = info });
             host.Send(InputMsgType.StartBattle);
             return host;
         }
@@ -30,6 +31,22 @@ namespace GameLogic.Tests
             Assert.Equal(0, (int)heroOut["ret"]);
             Assert.Equal(5, (int)heroOut["costValue"]);
             Assert.Equal(2, host.Of(1050).Count);
+            Assert.Equal(2, host.Of(1051).Count);
+            string end = Assert.Single(host.Of(1006));
+            Assert.Equal(1, (int)JsonMapper.ToObject(end)["battleStats"]["Result"]);
+        }
+
+        /// <summary>
+        /// Mainland 1900001 is 900001 with no wait after a wave: the last wave still ends the battle.
+        /// </summary>
+        [Fact]
+        public void TDBattleWithNoWaitEndsAfterTheLastWave()
+        {
+            BattleHost host = StartTD("1900001");
+            host.Frames(30);
+            host.Input(16, "{\"objId\":2}");
+            host.Frames(1400);
+
             Assert.Equal(2, host.Of(1051).Count);
             string end = Assert.Single(host.Of(1006));
             Assert.Equal(1, (int)JsonMapper.ToObject(end)["battleStats"]["Result"]);

@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.Threading;
 using Sog;
 using ProtoCSClass;
-using LitJson;
+using ILLitJson;
 using BinarySerialize;
 namespace GameLogic
 {

@@ -91,13 +91,12 @@ namespace GameLogic
                 return;
             }
 
-            // waveIndex advances even past the last wave. After that, endedWaveIndex no longer
-            // matches, so this check returns early on every later call.
-            tdData.waveIndex += 1;
-            if (tdData.waveIndex >= tdData.waves.Length)
+            // waveIndex stops at the last wave, so the finish check still sees it.
+            if (tdData.waveIndex + 1 >= tdData.waves.Length)
             {
                 return;
             }
+            tdData.waveIndex += 1;
 
             if (AIScriptBattle._logLevel <= BattleConst.LLTrace)
             {

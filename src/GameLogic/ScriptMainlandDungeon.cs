@@ -104,6 +104,7 @@ namespace GameLogic
             {
                 TraceLog.Error("battleInitSvc dungeon error, diffcult {0} count {1}",
                     diffculty, battle.initBattleData.DungeonInfo.PropId.Count);
+                return -1;
             }
             int propId = battle.initBattleData.DungeonInfo.PropId[diffculty];
             //如果主角是敌方则需要调整怪物副本的属性
