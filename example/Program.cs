@@ -130,10 +130,10 @@ namespace Example
                     Perf(arg.Split(' '));
                     break;
                 case "addspell":
-                    Console.WriteLine("addspell {0}", BattleIOSvc.HandleAddSpell(AIScriptBattle.GetBattle(), ProtoCSClass.SerializeObj.DeSerialize<ProtoCSClass.AddSpellInput>(arg)));
+                    Console.WriteLine("addspell {0}", BattleIOSvc.HandleAddSpell(AIScriptBattle.GetBattle(), SerializeObj.DeSerialize<AddSpellInput>(arg)));
                     break;
                 case "spells":
-                    Console.WriteLine("spells {0}", BattleIOSvc.GetHeroSpellList(ProtoCSClass.SerializeObj.DeSerialize<ProtoCSClass.GetHeroSpellInput>(arg)));
+                    Console.WriteLine("spells {0}", BattleIOSvc.GetHeroSpellList(SerializeObj.DeSerialize<GetHeroSpellInput>(arg)));
                     break;
                 default:
                     TraceLog.Error("example: unknown command {0}", command);
@@ -142,7 +142,8 @@ namespace Example
         }
 
         /// <summary>
-        /// perf NAME ARGS: runs the ILRuntimeTest timing routine NAME; TestPrimes and TestMath log their times.
+        /// perf NAME ARGS: runs the ILRuntimeTest timing routine NAME; TestPrimes and TestMath log
+        /// their times.
         /// </summary>
         static void Perf(string[] words)
         {

@@ -21,19 +21,7 @@ namespace GameLogic
         /// </summary>
         public static BattleBuff CreateBuff(BattleObj battle, BattleHero caster, BattleHero target, int buffId, int addLayer, E_BuffUpdateMode updateMode, int duration, SpellCastParam castParam, int hitIdx)
         {
-            CheckUpdateMode(battle, buffId, updateMode);
             return CreateBuffInner(battle, caster, target, buffId, 1, addLayer, duration, castParam, hitIdx);
-        }
-
-        /// <summary>
-        /// None is the only update mode. Any other configured value is logged and handled as None.
-        /// </summary>
-        internal static void CheckUpdateMode(BattleObj battle, int buffId, E_BuffUpdateMode updateMode)
-        {
-            if (updateMode != E_BuffUpdateMode.None)
-            {
-                BattleLogExtension.Error(battle, "SpellBuffCreator.CreateBuff buff {0} unknown update mode {1}, the desc relation applies", buffId, (int)updateMode);
-            }
         }
 
         private static BattleBuff CreateBuffInner(BattleObj battle, BattleHero caster, BattleHero target, int buffId, int buffLevel, int addLayer, int duration, SpellCastParam castParam, int hitIdx)

@@ -112,12 +112,11 @@ namespace GameLogic
 
         /// <summary>
         /// For callers that name an update mode instead of a level: adds the buff at level 1 (or
-        /// the nearest configured level); see SpellBuffCreator.CheckUpdateMode.
+        /// the nearest configured level); None is the only update mode.
         /// </summary>
         public static BattleBuff AddBuff(BattleObj battle, BattleHero caster, BattleHero target, int buffId,
             int addLayer, E_BuffUpdateMode updateMode, int duration, SpellCastParam castParam, int hitIdx)
         {
-            SpellBuffCreator.CheckUpdateMode(battle, buffId, updateMode);
             return AddBuff(battle, caster, target, buffId, 1, addLayer, duration, castParam, hitIdx);
         }
     }
