@@ -264,7 +264,7 @@ namespace GameLogic.Tests
             Assert.Equal(-2, (int)((Fixed64)(-5) / 2));
             Assert.Equal("-0.25", ((Fixed64)(-0.25)).ToString());
             Assert.Throws<DivideByZeroException>(() => (Fixed64)1 / Fixed64.zero);
-            Fixed64 cos = FixedMath.Cos(FixedMath.PI / 3);
+            Fixed64 cos = FixedMath.Cos(Fixed64.FromRaw(1047198));  // pi / 3
             Assert.True(Fixed64.Abs(cos - (Fixed64)0.5) <= Fixed64.FromRaw(2));
         }
 

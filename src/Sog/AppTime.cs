@@ -29,12 +29,6 @@ namespace Sog
             m_utcMs = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
         }
 
-        /// <summary>Unix time in ms at the last UpdateTime.</summary>
-        public long GetTimeMs()
-        {
-            return m_utcMs;
-        }
-
         /// <summary>Unix time in seconds at the last UpdateTime.</summary>
         public int GetTimeSecond()
         {

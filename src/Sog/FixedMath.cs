@@ -18,11 +18,8 @@ namespace Sog
         private const long DegreesRaw360 = 360L * Fixed64.One;
         private const long DegreesRaw90 = 90L * Fixed64.One;
 
-        public static readonly Fixed64 PI = Fixed64.FromRaw(3141593L);
         /// <summary>Radians per degree, pi / 180.</summary>
         public static readonly Fixed64 Deg2Rad = Fixed64.FromRaw(17453L);
-        /// <summary>Degrees per radian, 180 / pi.</summary>
-        public static readonly Fixed64 Rad2Deg = Fixed64.FromRaw(57295780L);
 
         /// <summary>Floor of the square root.</summary>
         public static UInt128 ISqrt(UInt128 value)
