@@ -107,6 +107,7 @@ namespace GameLogic
                 else if (BattleMapSvc.GetDistanceSqr(hero, hero3) < num)
                 {
                     hero2 = hero3;
+                    num = BattleMapSvc.GetDistanceSqr(hero, hero3);
                 }
             }
             return hero2;
