@@ -72,6 +72,14 @@ namespace GameLogic.Tests
 
             Assert.Single(replay.Of(998));
             Assert.Equal(1, (int)JsonMapper.ToObject(Assert.Single(replay.Of(1006)))["battleStats"]["Result"]);
+
+            // A battle started before the replay reached its input does not get that input.
+            BattleHost next = new BattleHost();
+            next.Send(InputMsgType.InitReplayBattle, new InputMsgInitReplayBattle { replayInfo = "{\"BattleInfoAll\":" + battleInfo + ",\"BattleInput\":" + end["battleInput"].ToJson() + "}" });
+            next.Send(InputMsgType.InitBattle, new InputMsgInitBattle { battleInfo = battleInfo });
+            next.Send(InputMsgType.StartBattle);
+            next.Frames(150);
+            Assert.Empty(next.Of(998));
         }
 
         [Fact]

@@ -95,6 +95,7 @@ namespace GameLogic
 			_battle = null;
             _battleForClientModeOnly = null;
 		    _initBattleInfo = null;
+		    _battleReplayInfo = null;
 		    _stackOverFlowCallCounter = 0;
 			_game.Init(appTime);
             // Perf slot 0 is the slot UpdateOneFrame starts and stops around each frame.
