@@ -426,8 +426,8 @@ namespace GameLogic
                 return;
             }
 
-            // Above HpMax the value becomes HpMax minus Hp. Example: max 1000 and Hp 700 give 300.
-            if (newValue > hpMax)
+            // Above HpMax minus Hp the value becomes HpMax minus Hp. Example: max 1000 and Hp 700 give 300.
+            if (newValue > hpMax - hp)
             {
                 hero.SetGrepHP(hpMax - hp);
                 return;
