@@ -1045,7 +1045,7 @@ namespace GameLogic
             hurtData.type = (int)CSOpType.Hurt;
             if (HeroStateSvc.IsInState(target, HeroStateID.HealToDmg))
             {
-                hurtData.damage = (int)value;
+                hurtData.damage = -1 * (int)value;
                 hurtData.lostHpType = 0;
                 hurtData.damageType = 0;
                 DealHurt(battle, caster, target, castParam, hitIdx, hurtData);
@@ -1637,6 +1637,15 @@ namespace GameLogic
                         for (int j = 0; j < scdIndexer.Count; ++j)
                         {
                             int scdIdx = scdIndexer[j];
+                            int oldIdx = scdMap[scdIdx];
+                            if (oldIdx != -1 && oldIdx != minIdx)
+                            {
+                                for (int k = 0; k < scdMap.Length; ++k)
+                                {
+                                    if (scdMap[k] == oldIdx)
+                                        scdMap[k] = minIdx;
+                                }
+                            }
                             scdMap[scdIdx] = minIdx;
                         }
                     }
