@@ -100,19 +100,26 @@ namespace GameLogic
 
             // Recomputes the total from the current buff.Layer and passes it through AddProp, so
             // only the difference is applied. No hero-side effect and no client notice is raised.
+            long addValueRate = BConst.ThousandRate;
+
+            if (buff.buffType == BuffType.Positive)
+            {
+                addValueRate += buff.caster.prop.GetValueNoCheck(CSPropIDType.DoPositiveAddRate);
+            }
+
             if (args.arg1 > 0 && args.arg2 != 0)
             {
-                AddProp(battle, buff, desc.param1, desc.param2 * buff.Layer, ref args.arg1, ref args.arg2, false, false);
+                AddProp(battle, buff, desc.param1, desc.param2 * buff.Layer * addValueRate / BConst.ThousandRate, ref args.arg1, ref args.arg2, false, false);
             }
 
             if (args.arg3 > 0 && args.arg4 != 0)
             {
-                AddProp(battle, buff, desc.param3, desc.param4 * buff.Layer, ref args.arg3, ref args.arg4, false, false);
+                AddProp(battle, buff, desc.param3, desc.param4 * buff.Layer * addValueRate / BConst.ThousandRate, ref args.arg3, ref args.arg4, false, false);
             }
 
             if (args.arg5 > 0 && args.arg6 != 0)
             {
-                AddProp(battle, buff, desc.param5, desc.param6 * buff.Layer, ref args.arg5, ref args.arg6, false, false);
+                AddProp(battle, buff, desc.param5, desc.param6 * buff.Layer * addValueRate / BConst.ThousandRate, ref args.arg5, ref args.arg6, false, false);
             }
         }
 
