@@ -30,10 +30,12 @@ namespace GameLogic
                 // The previous run is undone before recalculating, so the owner is not reduced
                 // twice and the caster does not gain twice.
                 buff.owner.AddProp((CSPropIDType)args.arg1, -args.arg2);
+                args.arg2 = 0;
             }
             if (args.arg4 > 0)
             {
                 buff.caster.AddProp((CSPropIDType)args.arg3, -args.arg4);
+                args.arg4 = 0;
             }
 
             long oldValue = buff.owner.GetProp((CSPropIDType)args.arg1);
