@@ -58,10 +58,14 @@ namespace GameLogic
                 battle.Trace("BuffEffectCooperativeAttack.RemoveEffectInner caster {0}-{1} target {2}-{3}",
                             buff.caster.objId, buff.caster.DescId, buff.owner.objId, buff.owner.DescId);
             }
-            // Without a partner, no pairing was made. Cleanup goes through the partner's list, not
-            // buff.caster.
+            // Without a partner, no pairing was made, so only the caster's list is cleaned. Otherwise
+            // cleanup goes through the partner's list, not buff.caster.
             if (buff.owner.cooperativePartner == null)
             {
+                if (buff.caster.aiData._herosNeedSyncAttackTarget != null)
+                {
+                    buff.caster.aiData._herosNeedSyncAttackTarget.Remove(buff.owner);
+                }
                 return;
             }
             var herosNeedSyncAttackTarget = buff.owner.cooperativePartner.aiData._herosNeedSyncAttackTarget;
