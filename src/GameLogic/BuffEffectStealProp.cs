@@ -36,8 +36,8 @@ namespace GameLogic
                 addValue = subValue;
             }
 
-            buff.owner.AddProp((CSPropIDType)(int)args.arg1, -subValue);
-            buff.caster.AddProp((CSPropIDType)(int)args.arg1, addValue);
+            buff.owner.AddProp((CSPropIDType)desc.param1, -subValue);
+            buff.caster.AddProp((CSPropIDType)desc.param1, addValue);
             // The exact amounts applied are stored so that removal undoes them instead of
             // recomputing from props that may have changed since.
             args.arg1 = desc.param1;
