@@ -147,7 +147,7 @@ namespace GameLogic
         static int GetStarTalentLevel( int num, int idx)
         {
             int v = 15 << 4 * idx;
-            return  (num & v )>> 4 * idx;
+            return  (int)((uint)(num & v )>> 4 * idx);
         }
 
         /// <summary>
