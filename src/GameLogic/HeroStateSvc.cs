@@ -443,7 +443,7 @@ namespace GameLogic
         {
             if (hero.state.value[(int)HeroStateID.Stun] > 0 ||
                 hero.state.value[(int)HeroStateID.Sleep] > 0 ||
-                hero.state.value[(int)HeroStateID.Silence] > 0 ||
+                hero.state.value[(int)HeroStateID.Frozen] > 0 ||
                 hero.state.value[(int)HeroStateID.SystemNoAction] > 0 ||
                 hero.state.value[(int)HeroStateID.HideShow] > 0)
             {
