@@ -634,9 +634,10 @@ namespace GameLogic
         }
 
         /// <summary>
-        /// Kills by dealing normal-attack damage from the opposing side until the target dies, so
-        /// the death goes through OnHurt like a real hit instead of a plain removal. A match in
-        /// herosB is hit by herosA casters, and a match in herosA by herosB casters.
+        /// Kills by dealing normal-attack damage from the opposing side until the target dies or a
+        /// full round of casters no longer lowers its hp and shield, so the death goes through
+        /// OnHurt like a real hit instead of a plain removal. A match in herosB is hit by herosA
+        /// casters, and a match in herosA by herosB casters.
         /// </summary>
         public static int KillHero(string[] cmdParams)
         {
@@ -660,8 +661,19 @@ namespace GameLogic
                 }
                 // A herosB match is attacked only if it is a Monster, a Summon or heroType 0.
                 // Other types with that id are left alive.
+                int roundStart = selectIdx;
+                long roundLife = KillHeroLife(killTarget);
                 while ((killTarget.heroType == HeroType.Monster || killTarget.heroType == HeroType.Summon || killTarget.heroType == 0) && !killTarget.IsDead())
                 {
+                    if (selectIdx - roundStart >= battle.herosA.Count)
+                    {
+                        if (KillHeroLife(killTarget) >= roundLife)
+                        {
+                            break;
+                        }
+                        roundStart = selectIdx;
+                        roundLife = KillHeroLife(killTarget);
+                    }
                     BattleHero caster = battle.herosA[selectIdx % battle.herosA.Count];
                     HeroDesc heroDesc = HeroDescMgr.Instance.GetConfig(caster.DescId);
                     if (heroDesc == null)
@@ -733,8 +745,19 @@ namespace GameLogic
                     continue;
                 }
                 // Unlike the herosB loop, a herosA match of any heroType is attacked.
+                int roundStart = selectIdx;
+                long roundLife = KillHeroLife(killTarget);
                 while (!killTarget.IsDead())
                 {
+                    if (selectIdx - roundStart >= battle.herosB.Count)
+                    {
+                        if (KillHeroLife(killTarget) >= roundLife)
+                        {
+                            break;
+                        }
+                        roundStart = selectIdx;
+                        roundLife = KillHeroLife(killTarget);
+                    }
                     BattleHero caster = battle.herosB[selectIdx % battle.herosB.Count];
                     MonsterBaseDesc monsterDesc = MonsterBaseDescMgr.Instance.GetConfig(caster.DescId);
                     if (monsterDesc == null)
@@ -1001,6 +1024,11 @@ namespace GameLogic
             // Goes through the same handler as the end of the ending movie; arguments are ignored.
             BattleIOSvc.HandleEndingMovieFinish(AIScriptBattle.GetBattle());
             return 0;
+        }
+
+        static long KillHeroLife(BattleHero hero)
+        {
+            return hero.GetHp() + hero.GetShieldValue();
         }
 
         /// <summary>
