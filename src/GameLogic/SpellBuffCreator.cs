@@ -443,7 +443,7 @@ namespace GameLogic
             output.effectPosX = buff.owner.posX;
             output.effectPosZ = buff.owner.posZ;
             output.type = (int)BattleIOType.AddBuff;
-            output.hitIdx = 1;
+            output.hitIdx = hitIdx;
             return output;
         }
     }
