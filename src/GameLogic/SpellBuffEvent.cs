@@ -265,12 +265,29 @@ namespace GameLogic
             int monsterAlive = 0;
             BattleHero lastPlayer = null;
             BattleHero lastMonster = null;
-            // Dead units and units with no buffs are skipped entirely. So they get no events and
-            // are not counted as alive below.
+            // Dead units are skipped entirely. Units with no buffs are counted as alive but get
+            // no events.
             for (int heroIdx = 0; heroIdx < battle.creatures.Count; heroIdx++)
             {
                 BattleHero hero = battle.creatures[heroIdx];
-                if (hero.IsDead() || hero.buffList.Count == 0)
+                if (hero.IsDead())
+                {
+                    continue;
+                }
+
+                //仅剩英雄单位触发
+                if (hero.initSide == 1)
+                {
+                    playerAlive++;
+                    lastPlayer = hero;
+                }
+                else if (hero.initSide == 2)
+                {
+                    monsterAlive++;
+                    lastMonster = hero;
+                }
+
+                if (hero.buffList.Count == 0)
                 {
                     continue;
                 }
@@ -286,18 +303,6 @@ namespace GameLogic
                 if ((!ReferenceEquals(caster, hero)) && target.beHurtHeros.Contains(hero.objId))
                 {
                     ActiveBuffOnEvent(battle, hero, ProtoCSClass.BuffEffectEvent.SecondaryAttack, target.DescId, trigger);
-                }
-
-                //仅剩英雄单位触发
-                if (hero.initSide == 1)
-                {
-                    playerAlive++;
-                    lastPlayer = hero;
-                }
-                else if (hero.initSide == 2)
-                {
-                    monsterAlive++;
-                    lastMonster = hero;
                 }
             }
 
