@@ -151,8 +151,8 @@ namespace GameLogic
             // The cost is per mille of max health. For example, HpMax 5000 and rate 200 take 1000.
             var hurt = caster.GetPropNoCheck(ProtoCSClass.CSPropIDType.HpMax) * rate / 1000;
             var newValue = oldValue - hurt;
-            // A cost larger than current health leaves the caster at 1 hp instead of below zero.
-            if (newValue < 0)
+            // A cost at or above current health leaves the caster at 1 hp instead of zero or below.
+            if (newValue <= 0)
             {
                 newValue = 1;
                 hurt = oldValue - 1;
@@ -200,7 +200,7 @@ namespace GameLogic
             // and leave 600.
             var hurt = oldValue * rate / 1000;
             var newValue = oldValue - hurt;
-            if (newValue < 0)
+            if (newValue <= 0)
             {
                 newValue = 1;
                 hurt = oldValue - 1;
