@@ -26,7 +26,7 @@ namespace GameLogic
                 if(casterSub > caster.GetPropNoCheck(CSPropIDType.Energy))
                 {
                     battle.Error("SpellEffectBtzbFullEnergy.DoEffectInner sub:{0} sub:{1} add:{2} cost:{3}",
-                                casterSub, targetSub, spell.CostEnergy);
+                                casterSub, caster.GetPropNoCheck(CSPropIDType.Energy), targetSub, spell.CostEnergy);
                 }
 
                 BattleEnergySvc.ChangeEnergy(caster, -1 * casterSub, ChgEnergyReason.CastSpell);
