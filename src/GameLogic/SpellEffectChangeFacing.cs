@@ -8,8 +8,8 @@ namespace GameLogic{
 					caster.objId,caster.DescId,target.objId,target.DescId);
 
 			// Only casters that turn during move-attack are turned, toward the target's own
-			// in-view target rather than the target.
-			if(caster.NeedTurnOnMoveAttack())
+			// in-view target rather than the target. A target with none turns nobody.
+			if(caster.NeedTurnOnMoveAttack() && target.aiData._targetInView != null)
 				caster.MapActor.SetAlignWithTarget(target.aiData._targetInView.MapActor.WorldPos);
 		}
 	}
