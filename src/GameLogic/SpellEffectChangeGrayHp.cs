@@ -16,11 +16,11 @@ namespace GameLogic
             }
 
             // Grey health is changed only when param1 names the grey-health property. It changes
-            // on the caster, by param2 per mille of its current value: 2000 with param2 500 adds
+            // on the target, by param2 per mille of its current value: 2000 with param2 500 adds
             // 1000.
             if (desc.param1 == (int)CSPropIDType.GrepHp)
             {
-                caster.AddGrepHP(caster.GetPropNoCheck(CSPropIDType.GrepHp) * desc.param2 / 1000);
+                target.AddGrepHP(target.GetPropNoCheck(CSPropIDType.GrepHp) * desc.param2 / 1000);
             }
 
             // The hurt output is sent whether or not grey health changed. It carries the target's
