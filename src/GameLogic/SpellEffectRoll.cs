@@ -104,6 +104,10 @@ namespace GameLogic
                 list.Add(posList[n]);
                 posList[n] = posList[index];
             }
+            if (posList.Count > 0)
+            {
+                list.Add(posList[0]);
+            }
 
             //跳过不用移动
             if (list.Count == 0)
