@@ -35,7 +35,7 @@ namespace GameLogic
         {
             if (node.param2 <= 0)
             {
-                return shield;
+                return 0;
             }
 
             var heroHP = hero.GetPropNoCheck(ProtoCSClass.CSPropIDType.Hp);
@@ -44,14 +44,14 @@ namespace GameLogic
             var subHpRate = (heroMaxHP - heroHP) * 1000 / heroMaxHP;
 
             // For example, param1 50, param2 100 and param3 20 give 50 + 6*20 = 170, capped by
-            // param4 when it is positive. A shield of 1000 then becomes 1170.
+            // param4 when it is positive. A shield of 1000 then gains 170.
             var rateIncrease = node.param1 + ((subHpRate / node.param2) * node.param3);
             if (node.param4 > 0 && rateIncrease > node.param4)
             {
                 rateIncrease = node.param4;
             }
 
-            return shield * (1000 + rateIncrease) / 1000;
+            return shield * rateIncrease / 1000;
         }
     }
 }
