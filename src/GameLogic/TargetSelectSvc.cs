@@ -1223,7 +1223,7 @@ namespace GameLogic
                 // Sorted by rising HP, then trimmed from the back to keep targetCondParam1 units.
                 // If that value is at least the count, num is zero or less and nothing is removed.
                 case SpellConditionType.LeastHp:
-                    targetList.Sort((h1, h2) => h1.GetHp() < h2.GetHp() ? -1 : 1);
+                    targetList.Sort((h1, h2) => h1.GetHp() < h2.GetHp() ? -1 : (h1.GetHp() > h2.GetHp() ? 1 : 0));
                     var num = targetList.Count -  desc.targetCondParam1;
                     for (var i = 0; i < num; i++)
                     {
