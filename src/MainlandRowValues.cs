@@ -1,5 +1,3 @@
-using Sog;
-
 /// <summary>
 /// Plain value holders; row readers overwrite these fields in place.
 /// </summary>
