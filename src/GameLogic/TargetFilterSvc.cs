@@ -1,9 +1,6 @@
-using System;
 using System.Collections.Generic;
 using ProtoCSClass;
 using Sog;
-// The hero is the battle object the filters compare; the casts name it by that role.
-using IBattleObj = GameLogic.BattleHero;
 
 namespace GameLogic
 {
@@ -144,31 +141,31 @@ namespace GameLogic
     /// Squared distance keeps the same order as distance without taking a root. Nearest comes
     /// first.
     /// </summary>
-    private static void FilterDistanceNear(BattleHero caster, List<BattleHero> targetList) => targetList.Sort((Comparison<BattleHero>) ((t1, t2) => BattleMapSvc.GetDistanceSqr((IBattleObj) caster, (IBattleObj) t1).CompareTo(BattleMapSvc.GetDistanceSqr((IBattleObj) caster, (IBattleObj) t2))));
+    private static void FilterDistanceNear(BattleHero caster, List<BattleHero> targetList) => targetList.Sort((t1, t2) => BattleMapSvc.GetDistanceSqr(caster, t1).CompareTo(BattleMapSvc.GetDistanceSqr(caster, t2)));
 
-    private static void FilterDistanceFar(BattleHero caster, List<BattleHero> targetList) => targetList.Sort((Comparison<BattleHero>) ((t1, t2) => BattleMapSvc.GetDistanceSqr((IBattleObj) caster, (IBattleObj) t2).CompareTo(BattleMapSvc.GetDistanceSqr((IBattleObj) caster, (IBattleObj) t1))));
+    private static void FilterDistanceFar(BattleHero caster, List<BattleHero> targetList) => targetList.Sort((t1, t2) => BattleMapSvc.GetDistanceSqr(caster, t2).CompareTo(BattleMapSvc.GetDistanceSqr(caster, t1)));
 
-    private static void FilterHpLess(BattleHero caster, List<BattleHero> targetList) => targetList.Sort((Comparison<BattleHero>) ((t1, t2) => t1.GetHp().CompareTo(t2.GetHp())));
+    private static void FilterHpLess(BattleHero caster, List<BattleHero> targetList) => targetList.Sort((t1, t2) => t1.GetHp().CompareTo(t2.GetHp()));
 
-    private static void FilterHpMore(BattleHero caster, List<BattleHero> targetList) => targetList.Sort((Comparison<BattleHero>) ((t1, t2) => t2.GetHp().CompareTo(t1.GetHp())));
+    private static void FilterHpMore(BattleHero caster, List<BattleHero> targetList) => targetList.Sort((t1, t2) => t2.GetHp().CompareTo(t1.GetHp()));
 
-    private static void FilterHpRateLess(BattleHero caster, List<BattleHero> targetList) => targetList.Sort((Comparison<BattleHero>) ((t1, t2) => t1.GetHpRate().CompareTo(t2.GetHpRate())));
+    private static void FilterHpRateLess(BattleHero caster, List<BattleHero> targetList) => targetList.Sort((t1, t2) => t1.GetHpRate().CompareTo(t2.GetHpRate()));
 
-    private static void FilterHpRateMore(BattleHero caster, List<BattleHero> targetList) => targetList.Sort((Comparison<BattleHero>) ((t1, t2) => t2.GetHpRate().CompareTo(t1.GetHpRate())));
+    private static void FilterHpRateMore(BattleHero caster, List<BattleHero> targetList) => targetList.Sort((t1, t2) => t2.GetHpRate().CompareTo(t1.GetHpRate()));
 
-    private static void FilterPropHigh(BattleHero caster, List<BattleHero> targetList, int propId) => targetList.Sort((Comparison<BattleHero>) ((t1, t2) => t2.GetProp((CSPropIDType) propId).CompareTo(t1.GetProp((CSPropIDType) propId))));
+    private static void FilterPropHigh(BattleHero caster, List<BattleHero> targetList, int propId) => targetList.Sort((t1, t2) => t2.GetProp((CSPropIDType) propId).CompareTo(t1.GetProp((CSPropIDType) propId)));
 
-    private static void FilterPropLow(BattleHero caster, List<BattleHero> targetList, int propId) => targetList.Sort((Comparison<BattleHero>) ((t1, t2) => t1.GetProp((CSPropIDType) propId).CompareTo(t2.GetProp((CSPropIDType) propId))));
+    private static void FilterPropLow(BattleHero caster, List<BattleHero> targetList, int propId) => targetList.Sort((t1, t2) => t1.GetProp((CSPropIDType) propId).CompareTo(t2.GetProp((CSPropIDType) propId)));
 
     /// <summary>
     /// Most enemies within the radius of the target comes first. The counts are recomputed on every
     /// comparison.
     /// </summary>
-    private static void FilterEnemyNumAroundMore(BattleHero caster, List<BattleHero> targetList, int radius) => targetList.Sort((Comparison<BattleHero>) ((t1, t2) =>
+    private static void FilterEnemyNumAroundMore(BattleHero caster, List<BattleHero> targetList, int radius) => targetList.Sort((t1, t2) =>
     {
       int enemyAroundTarget1 = TargetFilterSvc.GetEnemyAroundTarget(caster.Battle, caster, t1, radius);
       return TargetFilterSvc.GetEnemyAroundTarget(caster.Battle, caster, t2, radius).CompareTo(enemyAroundTarget1);
-    }));
+    });
 
     private static int GetEnemyAroundTarget(
       BattleObj battle,
@@ -179,34 +176,34 @@ namespace GameLogic
       return BattleHeroSvc.GetEnemyAroundPos(battle, hero, target.posX, target.posZ, radius);
     }
 
-    private static void FilterBackLineHero(BattleHero caster, List<BattleHero> targetList) => targetList.Sort((Comparison<BattleHero>) ((t1, t2) =>
+    private static void FilterBackLineHero(BattleHero caster, List<BattleHero> targetList) => targetList.Sort((t1, t2) =>
     {
-      int num1 = BattleLinePosSvc.IsBackLine((IBattleObj) t1) ? 0 : 1;
-      int num2 = BattleLinePosSvc.IsBackLine((IBattleObj) t2) ? 0 : 1;
+      int num1 = BattleLinePosSvc.IsBackLine(t1) ? 0 : 1;
+      int num2 = BattleLinePosSvc.IsBackLine(t2) ? 0 : 1;
       return num1.CompareTo(num2);
-    }));
+    });
 
-    private static void FilterMidLineHero(BattleHero caster, List<BattleHero> targetList) => targetList.Sort((Comparison<BattleHero>) ((t1, t2) =>
+    private static void FilterMidLineHero(BattleHero caster, List<BattleHero> targetList) => targetList.Sort((t1, t2) =>
     {
-      int num1 = BattleLinePosSvc.IsMidLine((IBattleObj) t1) ? 0 : 1;
-      int num2 = BattleLinePosSvc.IsMidLine((IBattleObj) t2) ? 0 : 1;
+      int num1 = BattleLinePosSvc.IsMidLine(t1) ? 0 : 1;
+      int num2 = BattleLinePosSvc.IsMidLine(t2) ? 0 : 1;
       return num1.CompareTo(num2);
-    }));
+    });
 
-    private static void FilterFrontLineHero(BattleHero caster, List<BattleHero> targetList) => targetList.Sort((Comparison<BattleHero>) ((t1, t2) =>
+    private static void FilterFrontLineHero(BattleHero caster, List<BattleHero> targetList) => targetList.Sort((t1, t2) =>
     {
-      int num1 = BattleLinePosSvc.IsFrontLine((IBattleObj) t1) ? 0 : 1;
-      int num2 = BattleLinePosSvc.IsFrontLine((IBattleObj) t2) ? 0 : 1;
+      int num1 = BattleLinePosSvc.IsFrontLine(t1) ? 0 : 1;
+      int num2 = BattleLinePosSvc.IsFrontLine(t2) ? 0 : 1;
       return num1.CompareTo(num2);
-    }));
+    });
 
     private static void FilterSameLineHero(BattleHero caster, List<BattleHero> targetList)
     {
       int linePos = caster.heroInfo.LineupPos;
-      targetList.Sort((Comparison<BattleHero>) ((t1, t2) =>
+      targetList.Sort((t1, t2) =>
       {
-        int num1 = BattleLinePosSvc.IsSameLine((IBattleObj) t1, (IBattleObj) caster) ? 0 : 1;
-        int num2 = BattleLinePosSvc.IsSameLine((IBattleObj) t2, (IBattleObj) caster) ? 0 : 1;
+        int num1 = BattleLinePosSvc.IsSameLine(t1, caster) ? 0 : 1;
+        int num2 = BattleLinePosSvc.IsSameLine(t2, caster) ? 0 : 1;
         if (num1 != num2)
           return num1.CompareTo(num2);
         int num3 = System.Math.Abs(t1.heroInfo.LineupPos - linePos);
@@ -215,19 +212,19 @@ namespace GameLogic
         // first, and a tie goes to the lower position. Caster at 3 with targets at 2 and 4: both
         // are 1 away, so 2 comes first.
         return num3 != num4 ? num3.CompareTo(num4) : t1.heroInfo.LineupPos.CompareTo(t2.heroInfo.LineupPos);
-      }));
+      });
     }
 
-    private static void FilterTopPosition(BattleHero caster, List<BattleHero> targetList) => targetList.Sort((Comparison<BattleHero>) ((t1, t2) =>
+    private static void FilterTopPosition(BattleHero caster, List<BattleHero> targetList) => targetList.Sort((t1, t2) =>
     {
       // Side-1 heroes have posZ negated before the ascending sort, so for them the largest posZ
       // comes first. Each target uses its own side, not the caster's.
       int num1 = t1.initSide == 1 ? -t1.posZ : t1.posZ;
       int num2 = t2.initSide == 1 ? -t2.posZ : t2.posZ;
       return num1.CompareTo(num2);
-    }));
+    });
 
-    private static void FilterDebuffNumMore(BattleHero caster, List<BattleHero> targetList) => targetList.Sort((Comparison<BattleHero>) ((t1, t2) => SpellBuffSvc.GetDeBuffNum(t2).CompareTo(SpellBuffSvc.GetDeBuffNum(t1))));
+    private static void FilterDebuffNumMore(BattleHero caster, List<BattleHero> targetList) => targetList.Sort((t1, t2) => SpellBuffSvc.GetDeBuffNum(t2).CompareTo(SpellBuffSvc.GetDeBuffNum(t1)));
 
     private static void FilterRandom(BattleHero caster, List<BattleHero> targetList)
     {
@@ -250,21 +247,21 @@ namespace GameLogic
       targetList.Add(battleHeroList1[0]);
     }
 
-    private static void FilterNoBuff(BattleHero caster, List<BattleHero> targetList, int buffId) => targetList.Sort((Comparison<BattleHero>) ((t1, t2) =>
+    private static void FilterNoBuff(BattleHero caster, List<BattleHero> targetList, int buffId) => targetList.Sort((t1, t2) =>
     {
       int num1 = SpellBuffSvc.GetBuff(t1, buffId) != null ? 1 : 0;
       int num2 = SpellBuffSvc.GetBuff(t2, buffId) != null ? 1 : 0;
       return num1.CompareTo(num2);
-    }));
+    });
 
-    private static void FilterHasBuff(BattleHero caster, List<BattleHero> targetList, int buffId) => targetList.Sort((Comparison<BattleHero>) ((t1, t2) =>
+    private static void FilterHasBuff(BattleHero caster, List<BattleHero> targetList, int buffId) => targetList.Sort((t1, t2) =>
     {
       int num1 = SpellBuffSvc.GetBuff(t1, buffId) != null ? 1 : 0;
       int num2 = SpellBuffSvc.GetBuff(t2, buffId) != null ? 1 : 0;
       return num2.CompareTo(num1);
-    }));
+    });
 
-    private static void FilterHasBuffAndCaster(BattleHero caster, List<BattleHero> targetList, int buffId) => targetList.Sort((Comparison<BattleHero>) ((t1, t2) =>
+    private static void FilterHasBuffAndCaster(BattleHero caster, List<BattleHero> targetList, int buffId) => targetList.Sort((t1, t2) =>
     {
       BattleBuff buff1 = SpellBuffSvc.GetBuff(t1, buffId);
       BattleBuff buff2 = SpellBuffSvc.GetBuff(t2, buffId);
@@ -279,7 +276,7 @@ namespace GameLogic
       int num3 = buff1 != null ? 1 : 0;
       int num4 = buff2 != null ? 1 : 0;
       return num4.CompareTo(num3);
-    }));
+    });
 
     /// <summary>
     /// Keeps only the target whose cast hits the most heroes. This works only for real spells; any
@@ -312,23 +309,23 @@ namespace GameLogic
       targetList.Add(battleHero);
     }
 
-    private static void FilterMeleePropHigh(List<BattleHero> targetList, int propId) => targetList.Sort((Comparison<BattleHero>) ((t1, t2) =>
+    private static void FilterMeleePropHigh(List<BattleHero> targetList, int propId) => targetList.Sort((t1, t2) =>
     {
       long prop1 = t1.GetProp((CSPropIDType) propId);
       long prop2 = t2.GetProp((CSPropIDType) propId);
       // When either hero has a range type of 0 or less, only the prop is compared, highest first.
       // Otherwise the lower range type comes first, then the higher prop.
       return (int) t1.rangeType <= 0 || (int) t2.rangeType <= 0 ? prop2.CompareTo(prop1) : (t1.rangeType == t2.rangeType ? prop2.CompareTo(prop1) : ((int) t1.rangeType).CompareTo((int) t2.rangeType));
-    }));
+    });
 
-    private static void FilterCreateTime(List<BattleHero> targetList, int isLess) => targetList.Sort((Comparison<BattleHero>) ((t1, t2) =>
+    private static void FilterCreateTime(List<BattleHero> targetList, int isLess) => targetList.Sort((t1, t2) =>
     {
       // By default a higher objId comes first. A positive isLess reverses this.
       int num = t2.objId.CompareTo(t1.objId);
       if (isLess > 0)
         num = -1 * num;
       return num;
-    }));
+    });
 
     private static void FilterNotEnemyPointSummon(
       BattleHero caster,
@@ -339,7 +336,7 @@ namespace GameLogic
       uint num = 0;
       if (caster.aiData != null && caster.aiData._targetInView != null && !caster.aiData._targetInView.IsDead())
         num = caster.aiData._targetInView.objId;
-      targetList.Sort((Comparison<BattleHero>) ((t1, t2) =>
+      targetList.Sort((t1, t2) =>
       {
         // Zero summons near t1 scores 1 here. The count is recomputed on every comparison.
         int num1 = TargetFilterSvc.GetEnemyCreateSummonNum(t1, descId, radius) != 0 ? 0 : 1;
@@ -351,7 +348,7 @@ namespace GameLogic
         // being the caster's living AI target is worth 1. So a non-target with no summons (2)
         // comes before the AI target with summons (1).
         return (num4 + (num2 << 1)).CompareTo(num3 + (num1 << 1));
-      }));
+      });
     }
 
     private static void FilterDistanceFarWhenHavEnemy(
@@ -359,7 +356,7 @@ namespace GameLogic
       List<BattleHero> targetList,
       int radius)
     {
-      targetList.Sort((Comparison<BattleHero>) ((t1, t2) =>
+      targetList.Sort((t1, t2) =>
       {
         // Targets with at least one enemy around them come first, then the farthest from the
         // caster.
@@ -368,9 +365,9 @@ namespace GameLogic
         int num2 = enemyAroundTarget <= 0 ? 0 : 1;
         if (num1 != num2)
           return num2.CompareTo(num1);
-        long num3 = BattleMapSvc.GetDistanceSqr((IBattleObj) caster, (IBattleObj) t1);
-        return BattleMapSvc.GetDistanceSqr((IBattleObj) caster, (IBattleObj) t2).CompareTo(num3);
-      }));
+        long num3 = BattleMapSvc.GetDistanceSqr(caster, t1);
+        return BattleMapSvc.GetDistanceSqr(caster, t2).CompareTo(num3);
+      });
     }
 
     private static void FilterBeControl(BattleHero caster, List<BattleHero> targetList)
@@ -378,16 +375,16 @@ namespace GameLogic
       uint num = 0;
       if (caster.aiData != null && caster.aiData._targetInView != null && !caster.aiData._targetInView.IsDead())
         num = caster.aiData._targetInView.objId;
-      targetList.Sort((Comparison<BattleHero>) ((t1, t2) =>
+      targetList.Sort((t1, t2) =>
       {
-        int num1 = HeroStateSvc.IsInControlState((IBattleObj) t1) ? 1 : 0;
-        int num2 = HeroStateSvc.IsInControlState((IBattleObj) t2) ? 1 : 0;
+        int num1 = HeroStateSvc.IsInControlState(t1) ? 1 : 0;
+        int num2 = HeroStateSvc.IsInControlState(t2) ? 1 : 0;
         int num3 = num > 0U && (int) t1.objId == (int) num ? 1 : 0;
         int num4 = num > 0U && (int) t2.objId == (int) num ? 1 : 0;
         // Same scoring as the summon rule: being under control is worth 2 and being the AI target
         // is worth 1, highest first.
         return (num4 + (num2 << 1)).CompareTo(num3 + (num1 << 1));
-      }));
+      });
     }
 
     private static int GetTestAreaTargetNumBySelectTarget(
@@ -435,14 +432,14 @@ namespace GameLogic
       List<BattleHero> targetList,
       int type)
     {
-      targetList.Sort((Comparison<BattleHero>) ((t1, t2) =>
+      targetList.Sort((t1, t2) =>
       {
         // Here the caster's side decides the negation. Type 1 sorts ascending and any other value
         // sorts descending.
         int num1 = caster.initSide == 2 ? -t1.posZ : t1.posZ;
         int num2 = caster.initSide == 2 ? -t2.posZ : t2.posZ;
         return type == 1 ? num1.CompareTo(num2) : num2.CompareTo(num1);
-      }));
+      });
     }
 
     private static void FilterSpecialRNBManual(
@@ -450,16 +447,16 @@ namespace GameLogic
       List<BattleHero> targetList,
       int type)
     {
-      targetList.Sort((Comparison<BattleHero>) ((t1, t2) =>
+      targetList.Sort((t1, t2) =>
       {
-        int num1 = BattleLinePosSvc.IsMidLine((IBattleObj) t1) ? 1 : 0;
-        int num2 = BattleLinePosSvc.IsMidLine((IBattleObj) t2) ? 1 : 0;
+        int num1 = BattleLinePosSvc.IsMidLine(t1) ? 1 : 0;
+        int num2 = BattleLinePosSvc.IsMidLine(t2) ? 1 : 0;
         if (num1 != num2)
           return num2.CompareTo(num1);
         // Mid-line heroes come first. Among them higher Atk comes first, and among the rest lower
         // HP rate comes first.
         return num1 == 1 ? t2.GetPropNoCheck(CSPropIDType.Atk).CompareTo(t1.GetPropNoCheck(CSPropIDType.Atk)) : t1.GetHpRate().CompareTo(t2.GetHpRate());
-      }));
+      });
     }
 
     public static void SortSynergyFriendTZB(BattleHero caster, List<BattleHero> heroes)
@@ -467,12 +464,12 @@ namespace GameLogic
       if (heroes.Count <= 1)
         return;
       // Heroes on the caster's line come first, then higher Atk.
-      heroes.Sort((Comparison<BattleHero>) ((t1, t2) =>
+      heroes.Sort((t1, t2) =>
       {
-        int num1 = BattleLinePosSvc.IsSameLine((IBattleObj) caster, (IBattleObj) t1) ? 1 : 0;
-        int num2 = BattleLinePosSvc.IsSameLine((IBattleObj) caster, (IBattleObj) t2) ? 1 : 0;
+        int num1 = BattleLinePosSvc.IsSameLine(caster, t1) ? 1 : 0;
+        int num2 = BattleLinePosSvc.IsSameLine(caster, t2) ? 1 : 0;
         return num1 != num2 ? num2.CompareTo(num1) : t2.GetPropNoCheck(CSPropIDType.Atk).CompareTo(t1.GetPropNoCheck(CSPropIDType.Atk));
-      }));
+      });
     }
 
     public static void FilterSpecialBoomTZB(
@@ -496,12 +493,12 @@ namespace GameLogic
             num = canSelectAiTarget.objId;
         }
         // Only moves the chosen id to the front. The order of the rest is not defined.
-        targetList.Sort((Comparison<BattleHero>) ((t1, t2) =>
+        targetList.Sort((t1, t2) =>
         {
           int num1 = (int) t1.objId == (int) num ? 1 : 0;
           int num2 = (int) t2.objId == (int) num ? 1 : 0;
           return num2.CompareTo(num1);
-        }));
+        });
       }
       else
         TargetFilterSvc.SortSynergyFriendTZB(caster, targetList);
@@ -512,10 +509,10 @@ namespace GameLogic
       List<BattleHero> targetList,
       int groupId)
     {
-      targetList.Sort((Comparison<BattleHero>) ((t1, t2) =>
+      targetList.Sort((t1, t2) =>
       {
-        bool flag1 = SpellBuffSvc.CheckHaveGroupBuff((IBattleObj) t1, groupId);
-        bool flag2 = SpellBuffSvc.CheckHaveGroupBuff((IBattleObj) t2, groupId);
+        bool flag1 = SpellBuffSvc.CheckHaveGroupBuff(t1, groupId);
+        bool flag2 = SpellBuffSvc.CheckHaveGroupBuff(t2, groupId);
         int num1 = flag1 ? 0 : 1;
         int num2 = flag2 ? 0 : 1;
         // Heroes without the group buff come first, then higher Atk.
@@ -523,7 +520,7 @@ namespace GameLogic
           return num2.CompareTo(num1);
         long propNoCheck1 = t1.GetPropNoCheck(CSPropIDType.Atk);
         return t2.GetPropNoCheck(CSPropIDType.Atk).CompareTo(propNoCheck1);
-      }));
+      });
     }
 
     public static void FilterHasBuffNoneRandom(
@@ -559,12 +556,12 @@ namespace GameLogic
       List<BattleHero> targetList,
       int groupId)
     {
-      targetList.Sort((Comparison<BattleHero>) ((t1, t2) =>
+      targetList.Sort((t1, t2) =>
       {
-        int num1 = SpellBuffSvc.CheckHaveGroupBuff((IBattleObj) t1, groupId) ? 1 : 0;
-        int num2 = SpellBuffSvc.CheckHaveGroupBuff((IBattleObj) t2, groupId) ? 1 : 0;
+        int num1 = SpellBuffSvc.CheckHaveGroupBuff(t1, groupId) ? 1 : 0;
+        int num2 = SpellBuffSvc.CheckHaveGroupBuff(t2, groupId) ? 1 : 0;
         return num2.CompareTo(num1);
-      }));
+      });
     }
 
     public static void FilterHasGroupsBuffHighAtk(
@@ -572,15 +569,15 @@ namespace GameLogic
       List<BattleHero> targetList,
       int groupId)
     {
-      targetList.Sort((Comparison<BattleHero>) ((t1, t2) =>
+      targetList.Sort((t1, t2) =>
       {
-        int num1 = SpellBuffSvc.CheckHaveGroupBuff((IBattleObj) t1, groupId) ? 1 : 0;
-        int num2 = SpellBuffSvc.CheckHaveGroupBuff((IBattleObj) t2, groupId) ? 1 : 0;
+        int num1 = SpellBuffSvc.CheckHaveGroupBuff(t1, groupId) ? 1 : 0;
+        int num2 = SpellBuffSvc.CheckHaveGroupBuff(t2, groupId) ? 1 : 0;
         if (num1 != num2)
           return num2.CompareTo(num1);
         long propNoCheck1 = t1.GetPropNoCheck(CSPropIDType.Atk);
         return t2.GetPropNoCheck(CSPropIDType.Atk).CompareTo(propNoCheck1);
-      }));
+      });
     }
 
     public static void FilterCreatorAiTarget(BattleHero caster, List<BattleHero> targetList)
@@ -589,12 +586,12 @@ namespace GameLogic
       if (caster.creator == null || caster.creator.IsDead() || (caster.creator.aiData._targetInView == null || caster.creator.aiData._targetInView.IsDead()))
         return;
       uint targetObjId = caster.creator.aiData._targetInView.objId;
-      targetList.Sort((Comparison<BattleHero>) ((t1, t2) =>
+      targetList.Sort((t1, t2) =>
       {
         int num1 = (int) t1.objId == (int) targetObjId ? 1 : 0;
         int num2 = (int) t2.objId == (int) targetObjId ? 1 : 0;
         return num2.CompareTo(num1);
-      }));
+      });
     }
 
     /// <summary>
@@ -662,10 +659,10 @@ namespace GameLogic
     /// <summary>
     /// Lowest layer count of the buff comes first.
     /// </summary>
-    public static void FilterBuffLayerLow(List<BattleHero> targetList, int buffId) => targetList.Sort((Comparison<BattleHero>) ((t1, t2) =>
+    public static void FilterBuffLayerLow(List<BattleHero> targetList, int buffId) => targetList.Sort((t1, t2) =>
     {
       int buffLayer1 = SpellBuffSvc.GetBuffLayer(t1, buffId);
       return buffLayer1.CompareTo(SpellBuffSvc.GetBuffLayer(t2, buffId));
-    }));
+    });
   }
 }
