@@ -17,20 +17,20 @@ namespace GameLogic
             List<BattleHero> list = new List<BattleHero>();
             if (hero.MapActor.IsInMap())
             {
-                foreach (BattleHero hero2 in hero.Battle.creatures)
+                foreach (BattleHero other in hero.Battle.creatures)
                 {
                     if (!includeSelf)
                     {
-                        if (hero.objId == hero2.objId)
+                        if (hero.objId == other.objId)
                         {
                             continue;
                         }
                     }
-                    if ((hero2.heroType != HeroType.MagicField) && (hero2.specialType != HeroSpecialType.Shadow))
+                    if ((other.heroType != HeroType.MagicField) && (other.specialType != HeroSpecialType.Shadow))
                     {
-                        if (!hero2.isLeave)
+                        if (!other.isLeave)
                         {
-                            if (isAlive && hero2.isDead)
+                            if (isAlive && other.isDead)
                             {
                                 continue;
                             }
@@ -38,23 +38,23 @@ namespace GameLogic
                             // only if IsCanSelect allows it.
                             if (hero.Battle.booSpace.bOpen)
                             {
-                                if ((BattleMapSvc.IsInBossSpace(hero2) != BattleMapSvc.IsInBossSpace(hero)) && !BuffEffectBossSpace.IsCanSelect(hero, hero2, hero.Battle.booSpace.limitLevel))
+                                if ((BattleMapSvc.IsInBossSpace(other) != BattleMapSvc.IsInBossSpace(hero)) && !BuffEffectBossSpace.IsCanSelect(hero, other, hero.Battle.booSpace.limitLevel))
                                 {
                                     continue;
                                 }
                             }
                             if (isEnemy)
                             {
-                                if (BattleHeroSvc.CheckIsFriend(hero2, hero))
+                                if (BattleHeroSvc.CheckIsFriend(other, hero))
                                 {
                                     continue;
                                 }
                             }
-                            else if (!BattleHeroSvc.CheckIsFriend(hero2, hero))
+                            else if (!BattleHeroSvc.CheckIsFriend(other, hero))
                             {
                                 continue;
                             }
-                            list.Add(hero2);
+                            list.Add(other);
                         }
                     }
                 }
@@ -76,46 +76,46 @@ namespace GameLogic
         internal static BattleHero HeroSelectNearEnemyByMeleePrior(BattleHero hero)
         {
             List<BattleHero> list = HeroSelectNearHero(hero, true, true, false);
-            BattleHero hero2 = null;
-            long num = 9223372036854775807L;
-            foreach (BattleHero hero3 in list)
+            BattleHero pick = null;
+            long pickDistSqr = long.MaxValue;
+            foreach (BattleHero enemy in list)
             {
-                if (hero2 == null)
+                if (pick == null)
                 {
-                    hero2 = hero3;
-                    num = BattleMapSvc.GetDistanceSqr(hero, hero3);
+                    pick = enemy;
+                    pickDistSqr = BattleMapSvc.GetDistanceSqr(hero, enemy);
                 }
-                else if ((hero2.rangeType == HeroRangeType.Remote) && (hero3.rangeType == HeroRangeType.Melee))
+                else if ((pick.rangeType == HeroRangeType.Remote) && (enemy.rangeType == HeroRangeType.Melee))
                 {
-                    hero2 = hero3;
-                    num = BattleMapSvc.GetDistanceSqr(hero, hero3);
+                    pick = enemy;
+                    pickDistSqr = BattleMapSvc.GetDistanceSqr(hero, enemy);
                 }
-                else if (!CheckPropTypeIsGuardOrWarrior(hero2.profType) && CheckPropTypeIsGuardOrWarrior(hero3.profType))
+                else if (!CheckPropTypeIsGuardOrWarrior(pick.profType) && CheckPropTypeIsGuardOrWarrior(enemy.profType))
                 {
-                    hero2 = hero3;
-                    num = BattleMapSvc.GetDistanceSqr(hero, hero3);
+                    pick = enemy;
+                    pickDistSqr = BattleMapSvc.GetDistanceSqr(hero, enemy);
                 }
-                else if (CheckPropTypeIsGuardOrWarrior(hero2.profType) && CheckPropTypeIsGuardOrWarrior(hero3.profType))
+                else if (CheckPropTypeIsGuardOrWarrior(pick.profType) && CheckPropTypeIsGuardOrWarrior(enemy.profType))
                 {
-                    long valueNoCheck = hero2.prop.GetValueNoCheck(CSPropIDType.HpMax);
-                    if (hero3.prop.GetValueNoCheck(CSPropIDType.HpMax) > valueNoCheck)
+                    long pickHpMax = pick.prop.GetValueNoCheck(CSPropIDType.HpMax);
+                    if (enemy.prop.GetValueNoCheck(CSPropIDType.HpMax) > pickHpMax)
                     {
-                        hero2 = hero3;
-                        num = BattleMapSvc.GetDistanceSqr(hero, hero3);
+                        pick = enemy;
+                        pickDistSqr = BattleMapSvc.GetDistanceSqr(hero, enemy);
                     }
                 }
-                else if (BattleMapSvc.GetDistanceSqr(hero, hero3) < num)
+                else if (BattleMapSvc.GetDistanceSqr(hero, enemy) < pickDistSqr)
                 {
-                    hero2 = hero3;
-                    num = BattleMapSvc.GetDistanceSqr(hero, hero3);
+                    pick = enemy;
+                    pickDistSqr = BattleMapSvc.GetDistanceSqr(hero, enemy);
                 }
             }
-            return hero2;
+            return pick;
         }
 
         /// <summary>
         /// True when the caster has recorded a hurt time for the target that is no older than 5000
-        /// ms (0x1388) of logic time.
+        /// ms of logic time.
         /// </summary>
         public static bool ChenkHurtTime(BattleHero caster, BattleHero target)
         {
@@ -123,7 +123,7 @@ namespace GameLogic
             {
                 return false;
             }
-            return (caster.hurtTimeMap[target.objId] + 0x1388) >= BattleObjExt.GetLogicTimeMs(caster.Battle);
+            return (caster.hurtTimeMap[target.objId] + 5000) >= BattleObjExt.GetLogicTimeMs(caster.Battle);
         }
 
         /// <summary>
@@ -137,60 +137,60 @@ namespace GameLogic
             {
                 return 0;
             }
-            int num = ((object) caster.aiData._targetInView == (object) target) ? 1 : 0;
-            int num2 = ChenkHurtTime(caster, target) ? 1 : 0;
-            return (1 + (num << 1) + (num2 << 2));
+            int isViewTarget = (caster.aiData._targetInView == target) ? 1 : 0;
+            int wasHurt = ChenkHurtTime(caster, target) ? 1 : 0;
+            return (1 + (isViewTarget << 1) + (wasHurt << 2));
         }
 
         /// <summary>
-        /// The highest weight wins, and ties go to the nearer enemy. 0x7a120 = 500000 is the
-        /// starting distance.
+        /// The highest weight wins, and ties go to the nearer enemy. 500000 is the starting
+        /// distance.
         /// </summary>
         internal static BattleHero HeroSelectAITargetNearEnemy(BattleHero hero)
         {
-            List<BattleHero> enemy = BattleHeroSvc.GetEnemy(hero.Battle, hero);
-            BattleHero hero2 = null;
-            BattleHero hero3 = null;
-            int num2 = 0;
-            int num3 = 0x7a120;
-            foreach (BattleHero hero4 in enemy)
+            List<BattleHero> enemies = BattleHeroSvc.GetEnemy(hero.Battle, hero);
+            BattleHero pick = null;
+            BattleHero nearest = null;
+            int pickRight = 0;
+            int nearestDist = 500000;
+            foreach (BattleHero enemy in enemies)
             {
-                if (HeroStateSvc.CanSelected(hero4))
+                if (HeroStateSvc.CanSelected(enemy))
                 {
-                    int aiSelectRight = GetAiSelectRight(hero, hero4);
-                    int num8 = (int) BattleMapSvc.GetDistance(hero, hero4);
-                    if ((hero2 == null) || (aiSelectRight > num2))
+                    int aiSelectRight = GetAiSelectRight(hero, enemy);
+                    int dist = (int) BattleMapSvc.GetDistance(hero, enemy);
+                    if ((pick == null) || (aiSelectRight > pickRight))
                     {
-                        hero2 = hero4;
-                        hero3 = hero4;
-                        num3 = num8;
-                        num2 = aiSelectRight;
+                        pick = enemy;
+                        nearest = enemy;
+                        nearestDist = dist;
+                        pickRight = aiSelectRight;
                     }
-                    else if (aiSelectRight == num2)
+                    else if (aiSelectRight == pickRight)
                     {
-                        if (num8 < num3)
+                        if (dist < nearestDist)
                         {
-                            hero2 = hero4;
-                            hero3 = hero4;
-                            num3 = num8;
+                            pick = enemy;
+                            nearest = enemy;
+                            nearestDist = dist;
                         }
-                        else if ((num8 < (num3 + 0x7d0)) && (hero3 != null))
+                        else if ((dist < (nearestDist + 2000)) && (nearest != null))
                         {
-                            // A tied enemy up to 2000 (0x7d0) farther than the nearest is
+                            // A tied enemy up to 2000 farther than the nearest is
                             // preferred when its x offset is under 1000 and at least 1500 smaller
                             // than the pick's. Example: the pick is at 3000 with x offset 2000,
                             // and an enemy is at 4500 with x offset 300. Since 4500 < 5000 and 300
-                            // < 500, the enemy is taken. num3 keeps the nearer distance.
-                            int num9 = Math.Abs((int) (hero4.posX - hero.posX));
-                            if ((num9 < 0x3e8) && (num9 < (Math.Abs((int) (hero2.posX - hero.posX)) - 0x5dc)))
+                            // < 500, the enemy is taken. nearestDist keeps the nearer distance.
+                            int offsetX = Math.Abs(enemy.posX - hero.posX);
+                            if ((offsetX < 1000) && (offsetX < (Math.Abs(pick.posX - hero.posX) - 1500)))
                             {
-                                hero2 = hero4;
+                                pick = enemy;
                             }
                         }
                     }
                 }
             }
-            return hero2;
+            return pick;
         }
     }
 }
