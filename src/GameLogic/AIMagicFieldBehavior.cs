@@ -108,9 +108,9 @@ namespace GameLogic
         /// </summary>
         private static int UpdateMoveToTargetPos(BattleHero hero, Fixed64Vector3 targetPos)
         {
-            int num = 1;
+            int steps = 1;
             Fixed64 logicTimeMoveFixed = GameTime.LogicTimeMoveFixed64;
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < steps; i++)
             {
                 Fixed64Vector3 worldPos = hero.MapActor.WorldPos;
                 if ((targetPos - worldPos).SqrMagnitude < (Fixed64) 0.1)
@@ -141,9 +141,9 @@ namespace GameLogic
         /// </summary>
         private static void UpdateMoveRoundOwner(BattleHero hero)
         {
-            int num = 100;
-            int num2 = (0x21 * num) / 0x3e8;
-            hero.aiData._moveDirType += num2;
+            int rate = 100;
+            int turn = (33 * rate) / 1000;
+            hero.aiData._moveDirType += turn;
             if (hero.aiData._moveDirType >= 360)
             {
                 hero.aiData._moveDirType -= 360;
@@ -151,44 +151,44 @@ namespace GameLogic
             Fixed64Vector3 v = GameUtils.FacingToVec3((Fixed64) hero.aiData._moveDirType);
             if (hero.aiData._newmoveRoundRadius == 0)
             {
-                hero.aiData._newmoveRoundRadius = 0x7d0;
+                hero.aiData._newmoveRoundRadius = 2000;
             }
-            // For creators of level 61 (0x3d) or above, the radius is re-checked every 300, which
+            // For creators of level 61 or above, the radius is re-checked every 300, which
             // is about 10 updates at 33 each. If the enemy from HeroSelectAITargetNearEnemy is
             // 3000 or more from the creator, the radius widens to 4000; otherwise it is 2000.
-            hero.aiData._moveRoundRadiusCheckTimeLeft -= 0x21;
-            if ((hero.creator.level >= 0x3d) && (hero.aiData._moveRoundRadiusCheckTimeLeft <= 0))
+            hero.aiData._moveRoundRadiusCheckTimeLeft -= 33;
+            if ((hero.creator.level >= 61) && (hero.aiData._moveRoundRadiusCheckTimeLeft <= 0))
             {
                 hero.aiData._moveRoundRadiusCheckTimeLeft = 300;
-                BattleHero hero2 = AIHeroTargetSelect.HeroSelectAITargetNearEnemy(hero.creator);
-                if ((hero2 != null) && hero2.MapActor.IsInMap())
+                BattleHero enemy = AIHeroTargetSelect.HeroSelectAITargetNearEnemy(hero.creator);
+                if ((enemy != null) && enemy.MapActor.IsInMap())
                 {
-                    if (BattleMapSvc.GetDistance(hero.creator, hero2) >= 0xbb8L)
+                    if (BattleMapSvc.GetDistance(hero.creator, enemy) >= 3000L)
                     {
-                        hero.aiData._newmoveRoundRadius = 0xfa0;
+                        hero.aiData._newmoveRoundRadius = 4000;
                     }
                     else
                     {
-                        hero.aiData._newmoveRoundRadius = 0x7d0;
+                        hero.aiData._newmoveRoundRadius = 2000;
                     }
                 }
             }
             // The radius moves toward its target by 100 per update, so going from 2000 to 4000
             // takes 20 updates. Radii are in thousandths: 2000 puts the field 2 world units from
             // the creator.
-            int num5 = hero.aiData._newmoveRoundRadius;
-            int num6 = 100;
+            int radius = hero.aiData._newmoveRoundRadius;
+            int radiusStep = 100;
             int moveRoundRadius = hero.aiData._moveRoundRadius;
             if (hero.aiData._newmoveRoundRadius < moveRoundRadius)
             {
-                num5 = moveRoundRadius - num6;
+                radius = moveRoundRadius - radiusStep;
             }
             else if (hero.aiData._newmoveRoundRadius > moveRoundRadius)
             {
-                num5 = moveRoundRadius + num6;
+                radius = moveRoundRadius + radiusStep;
             }
-            hero.aiData._moveRoundRadius = num5;
-            Fixed64Vector3 pos = hero.creator.MapActor.WorldPos + ((v * ((Fixed64) num5)) / ((Fixed64) 0x3e8));
+            hero.aiData._moveRoundRadius = radius;
+            Fixed64Vector3 pos = hero.creator.MapActor.WorldPos + ((v * ((Fixed64) radius)) / ((Fixed64) 1000));
             BattleMapSvc.ForceSetPosition(hero, pos);
         }
 
@@ -198,15 +198,15 @@ namespace GameLogic
         /// </summary>
         private static void UpdateCommonMoveRoundOwner(BattleHero hero)
         {
-            int num = 100;
-            int num2 = (0x21 * num) / 0x3e8;
-            hero.aiData._moveDirType += num2;
+            int rate = 100;
+            int turn = (33 * rate) / 1000;
+            hero.aiData._moveDirType += turn;
             if (hero.aiData._moveDirType >= 360)
             {
                 hero.aiData._moveDirType -= 360;
             }
             Fixed64Vector3 v = GameUtils.FacingToVec3((Fixed64) hero.aiData._moveDirType);
-            Fixed64Vector3 pos = hero.creator.MapActor.WorldPos + ((v * ((Fixed64) hero.aiData._moveRoundRadius)) / ((Fixed64) 0x3e8));
+            Fixed64Vector3 pos = hero.creator.MapActor.WorldPos + ((v * ((Fixed64) hero.aiData._moveRoundRadius)) / ((Fixed64) 1000));
             BattleMapSvc.ForceSetPosition(hero, pos);
         }
 
@@ -220,26 +220,26 @@ namespace GameLogic
             hero.aiData._moveDirType += hero.aiData._moveRoundSpeed;
             // Only the derived degree is wrapped, once by 360, while the accumulator itself keeps
             // growing. Integer division truncates toward zero, so -500 gives 0.
-            int num = hero.aiData._moveDirType / 0x3e8;
-            if (num < 0)
+            int degree = hero.aiData._moveDirType / 1000;
+            if (degree < 0)
             {
-                num += 360;
+                degree += 360;
             }
-            if (num >= 360)
+            if (degree >= 360)
             {
-                num -= 360;
+                degree -= 360;
             }
-            Fixed64Vector3 v = GameUtils.FacingToVec3((Fixed64) num);
-            Fixed64Vector3 pos = hero.aiData._targetMovePos + ((v * ((Fixed64) hero.aiData._moveRoundRadius)) / ((Fixed64) 0x3e8));
+            Fixed64Vector3 v = GameUtils.FacingToVec3((Fixed64) degree);
+            Fixed64Vector3 pos = hero.aiData._targetMovePos + ((v * ((Fixed64) hero.aiData._moveRoundRadius)) / ((Fixed64) 1000));
             // Facing follows the tangent of the circle: the angle plus 90 (450 mod 360) for
             // positive speed, and minus 90 (270) otherwise.
             if (hero.aiData._moveRoundSpeed > 0)
             {
-                hero.MapActor.SetFacing((Fixed64) ((450 + num) % 360));
+                hero.MapActor.SetFacing((Fixed64) ((450 + degree) % 360));
             }
             else
             {
-                hero.MapActor.SetFacing((Fixed64) ((270 + num) % 360));
+                hero.MapActor.SetFacing((Fixed64) ((270 + degree) % 360));
             }
             BattleMapSvc.ForceSetPosition(hero, pos);
         }
@@ -300,8 +300,8 @@ namespace GameLogic
                         // _targetMovePos is in world units, and multiplying by 1000 matches
                         // posX/posZ, so an x of 2.5 becomes 2500. The field is destroyed once it
                         // is within param1 of that point.
-                        int posX = (int) ((long) (hero.aiData._targetMovePos.x * (Fixed64) 0x3e8));
-                        int posZ = (int) ((long) (hero.aiData._targetMovePos.z * (Fixed64) 0x3e8));
+                        int posX = (int) ((long) (hero.aiData._targetMovePos.x * (Fixed64) 1000));
+                        int posZ = (int) ((long) (hero.aiData._targetMovePos.z * (Fixed64) 1000));
                         if (BattleMapSvc.GetDistanceSqr(posX, posZ, hero.posX, hero.posZ) <= ((hero.aiData._magicFieldDestroyEventParam1 * hero.aiData._magicFieldDestroyEventParam1)))
                         {
                             BattleMagicFieldSvc.DestroyMagicField(hero);
