@@ -794,7 +794,7 @@ namespace GameLogic
                 // If the current cast aims at this target, the target is kept so the cast can
                 // finish. Only movement is held for 500 ms.
                 if (hero.spellCastingInst._castingSpell != null
-                    && (object)hero.spellCastingInst._castParam.selectTarget == (object)heroTarget)
+                    && hero.spellCastingInst._castParam.selectTarget == heroTarget)
                 {
                     AIHeroMoveSvc.SetForceNoMoveTime(hero, 500);
                     return;

@@ -135,10 +135,10 @@ namespace GameLogic
         /// </summary>
         public static SpellSelectCastTarget CalcCastTargetBySpell(BattleObj battle, BattleHero hero, BattleSpell spell)
         {
-            BattleHero hero2 = SelectAttackPointMagicFieldBySpell(battle, hero, spell);
-            if (hero2 != null)
+            BattleHero attackPoint = SelectAttackPointMagicFieldBySpell(battle, hero, spell);
+            if (attackPoint != null)
             {
-                return new SpellSelectCastTarget { posX = hero2.posX, posZ = hero2.posZ };
+                return new SpellSelectCastTarget { posX = attackPoint.posX, posZ = attackPoint.posZ };
             }
             SpellSelectCastTarget target = DoCalcCastTargetBySpell(battle, hero, spell);
             if ((target != null) && (target.hero != null))
@@ -167,10 +167,10 @@ namespace GameLogic
             }
             if (BattleSpellSvc.IsRestoreSpell(spell))
             {
-                BattleHero hero3 = SelectCastTargetByRuleRestore(battle, hero, spell, list);
-                if (hero3 != null)
+                BattleHero restoreTarget = SelectCastTargetByRuleRestore(battle, hero, spell, list);
+                if (restoreTarget != null)
                 {
-                    return new SpellSelectCastTarget { hero = hero3 };
+                    return new SpellSelectCastTarget { hero = restoreTarget };
                 }
                 return null;
             }
@@ -193,50 +193,50 @@ namespace GameLogic
             // matches, it falls through to the first candidate.
             if (spell.targetLinePos > 0)
             {
-                BattleHero hero4 = null;
+                BattleHero lineTarget = null;
                 switch (spell.targetLinePos)
                 {
                     case 1:
-                        hero4 = list.FirstOrDefault(h => BattleLinePosSvc.GetHeroLineType(h) == HeroLineType.Front);
+                        lineTarget = list.FirstOrDefault(h => BattleLinePosSvc.GetHeroLineType(h) == HeroLineType.Front);
                         break;
 
                     case 2:
-                        hero4 = list.FirstOrDefault(h => BattleLinePosSvc.GetHeroLineType(h) == HeroLineType.Middle);
+                        lineTarget = list.FirstOrDefault(h => BattleLinePosSvc.GetHeroLineType(h) == HeroLineType.Middle);
                         break;
 
                     case 3:
-                        hero4 = list.FirstOrDefault(h => BattleLinePosSvc.GetHeroLineType(h) == HeroLineType.Back);
+                        lineTarget = list.FirstOrDefault(h => BattleLinePosSvc.GetHeroLineType(h) == HeroLineType.Back);
                         break;
 
                     case 4:
-                        hero4 = list.FirstOrDefault(h => (h.objId != hero.objId) && (BattleLinePosSvc.GetHeroLineType(h) == BattleLinePosSvc.GetHeroLineType(hero)));
+                        lineTarget = list.FirstOrDefault(h => (h.objId != hero.objId) && (BattleLinePosSvc.GetHeroLineType(h) == BattleLinePosSvc.GetHeroLineType(hero)));
                         break;
 
                     case 5:
-                        foreach (BattleHero hero5 in list)
+                        foreach (BattleHero candidate in list)
                         {
-                            HeroLineType heroLineType = BattleLinePosSvc.GetHeroLineType(hero5);
+                            HeroLineType heroLineType = BattleLinePosSvc.GetHeroLineType(candidate);
                             if (heroLineType == HeroLineType.Back)
                             {
-                                hero4 = hero5;
+                                lineTarget = candidate;
                                 break;
                             }
                             if (heroLineType == HeroLineType.Middle)
                             {
-                                hero4 = hero5;
+                                lineTarget = candidate;
                                 break;
                             }
                         }
                         break;
                 }
-                if (hero4 != null)
+                if (lineTarget != null)
                 {
                     // A candidate with objId 0 is aimed at by position only.
-                    if (hero4.objId != 0)
+                    if (lineTarget.objId != 0)
                     {
-                        return new SpellSelectCastTarget { hero = hero4 };
+                        return new SpellSelectCastTarget { hero = lineTarget };
                     }
-                    return new SpellSelectCastTarget { posX = hero4.posX, posZ = hero4.posZ };
+                    return new SpellSelectCastTarget { posX = lineTarget.posX, posZ = lineTarget.posZ };
                 }
             }
             if (list[0].objId != 0)
@@ -258,10 +258,10 @@ namespace GameLogic
             }
             for (int i = 0; i < battle.magicFields.Count; i++)
             {
-                BattleHero hero2 = battle.magicFields[i];
-                if (((hero2.specialType == HeroSpecialType.AttackPoint) && BattleHeroSvc.CheckIsFriend(hero2, hero)) && ((object) hero2.creator == (object) hero))
+                BattleHero field = battle.magicFields[i];
+                if (((field.specialType == HeroSpecialType.AttackPoint) && BattleHeroSvc.CheckIsFriend(field, hero)) && (field.creator == hero))
                 {
-                    return hero2;
+                    return field;
                 }
             }
             return null;
