@@ -65,8 +65,9 @@ namespace GameLogic.Tests
             Assert.Equal("[{\"Type\":30,\"Frame\":100,\"Params\":[]}]", end["battleInput"].ToJson());
             Assert.Equal(events, host.Events.Count);
 
+            string replayInfo = "{\"BattleInfoAll\":" + battleInfo + ",\"BattleInput\":" + end["battleInput"].ToJson() + "}";
             BattleHost replay = new BattleHost();
-            replay.Send(InputMsgType.InitReplayBattle, new InputMsgInitReplayBattle { replayInfo = "{\"BattleInfoAll\":" + battleInfo + ",\"BattleInput\":" + end["battleInput"].ToJson() + "}" });
+            replay.Send(InputMsgType.InitReplayBattle, new InputMsgInitReplayBattle { replayInfo = replayInfo });
             replay.Send(InputMsgType.StartBattle);
             replay.Frames(600);
 
@@ -75,7 +76,7 @@ namespace GameLogic.Tests
 
             // A battle started before the replay reached its input does not get that input.
             BattleHost next = new BattleHost();
-            next.Send(InputMsgType.InitReplayBattle, new InputMsgInitReplayBattle { replayInfo = "{\"BattleInfoAll\":" + battleInfo + ",\"BattleInput\":" + end["battleInput"].ToJson() + "}" });
+            next.Send(InputMsgType.InitReplayBattle, new InputMsgInitReplayBattle { replayInfo = replayInfo });
             next.Send(InputMsgType.InitBattle, new InputMsgInitBattle { battleInfo = battleInfo });
             next.Send(InputMsgType.StartBattle);
             next.Frames(150);

@@ -176,11 +176,11 @@ namespace GameLogic
                         }
                         else if ((dist < (nearestDist + 2000)) && (nearest != null))
                         {
-                            // A tied enemy up to 2000 farther than the nearest is
-                            // preferred when its x offset is under 1000 and at least 1500 smaller
-                            // than the pick's. Example: the pick is at 3000 with x offset 2000,
-                            // and an enemy is at 4500 with x offset 300. Since 4500 < 5000 and 300
-                            // < 500, the enemy is taken. nearestDist keeps the nearer distance.
+                            // A tied enemy up to 2000 farther than the nearest is preferred when
+                            // its x offset is under 1000 and at least 1500 smaller than the pick's.
+                            // Example: the pick is at 3000 with x offset 2000, and an enemy is at
+                            // 4500 with x offset 300. Since 4500 < 5000 and 300 < 500, the enemy
+                            // is taken. nearestDist keeps the nearer distance.
                             int offsetX = Math.Abs(enemy.posX - hero.posX);
                             if ((offsetX < 1000) && (offsetX < (Math.Abs(pick.posX - hero.posX) - 1500)))
                             {
