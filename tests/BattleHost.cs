@@ -9,8 +9,8 @@ using Xunit;
 namespace GameLogic.Tests
 {
     /// <summary>
-    /// Drives AIScriptBattle as the example host does, on the shipped config/ and example/ files,
-    /// and keeps every view event it hands back.
+    /// Drives AIScriptBattle as the example host does, on the shipped config/ and example/ files
+    /// (with the rows of tests/rows added), and keeps every view event it hands back.
     /// </summary>
     class BattleHost
     {
@@ -26,9 +26,12 @@ namespace GameLogic.Tests
                 foreach (string fileName in AIScriptBattle.GetFileList())
                 {
                     string path = Path.Combine(Root, "config", fileName);
+                    // tests/rows holds the rows that tests add to a shipped table.
+                    string rows = Path.Combine(Root, "tests", "rows", fileName);
                     if (File.Exists(path))
                     {
-                        AIScriptBattle.SetFileContent(fileName, File.ReadAllText(path));
+                        string extra = File.Exists(rows) ? File.ReadAllText(rows) : "";
+                        AIScriptBattle.SetFileContent(fileName, File.ReadAllText(path) + extra);
                     }
                 }
                 AIScriptBattle.StaticInit();

@@ -18,7 +18,7 @@ namespace GameLogic
             hero.buffUpdateTimePass += timePassMs;
             // Without high-frequency buffs, ticking waits until at least 100 ms have built up and
             // then runs once with the whole amount. Otherwise it runs every frame with the frame
-            // time.
+            // time, and nothing builds up.
             if (hero.highFreqBuffList.Count == 0)
             {
                 if (hero.buffUpdateTimePass < 100)
@@ -26,6 +26,8 @@ namespace GameLogic
                 timePassMs = hero.buffUpdateTimePass;
                 hero.buffUpdateTimePass = 0;
             }
+            else
+                hero.buffUpdateTimePass = 0;
             battle._scriptBattle._stackOverFlowCallCounter = 0;
             // Buffs only get flagged during this pass, so indices stay valid. Removal happens in
             // the pass below.
