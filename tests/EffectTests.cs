@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using LitJson;
 using Xunit;
 
 namespace GameLogic.Tests
@@ -20,6 +22,11 @@ namespace GameLogic.Tests
             return host;
         }
 
+        static List<JsonData> Hurts(BattleHost host, int targetId)
+        {
+            return host.Of(1001).ConvertAll(j => JsonMapper.ToObject(j)).FindAll(h => (int)h["targetId"] == targetId);
+        }
+
         /// <summary>
         /// Flicker (50012) ticks every 50 ms for 1 s, so while it lasts its owner's buffs tick every
         /// frame. Once it ends, Bleed (50011, 3 s) must not be charged the time that built up
@@ -34,6 +41,22 @@ namespace GameLogic.Tests
             Assert.DoesNotContain(host.Of(1011), j => j.Contains("\"targetId\":1,\"buffId\":50011"));
             host.Frames(20);
             Assert.Contains(host.Of(1011), j => j.Contains("\"targetId\":1,\"buffId\":50011"));
+        }
+
+        /// <summary>
+        /// Burn (50014) on goblin 3 deals damage type 1 when put on and then every 5 s. Blade's
+        /// Flare (50015) settles it at once, with 8.6 s left: one more tick of the same damage.
+        /// </summary>
+        [Fact]
+        public void InstantTriggerSettlesTheDotsRemainingTicks()
+        {
+            BattleHost host = Start("addbuff 3 50014 1 1 0", "addspell 1 50015 1 0", "nextCastSpell 1 50015");
+            host.Frames(45);
+            List<JsonData> dots = Hurts(host, 3).FindAll(h => (int)h["isDot"] == 1);
+            Assert.Equal(2, dots.Count);
+            Assert.Equal((int)dots[0]["damage"], (int)dots[1]["damage"]);
+            Assert.Equal(1, (int)dots[1]["damageType"]);
+            Assert.Contains(host.Of(1011), j => j.Contains("\"buffId\":50014") && j.Contains("\"removeSpellId\":50015"));
         }
     }
 }

@@ -14,7 +14,7 @@ namespace GameLogic
 			if (buff == null)
 				return;
 			
-			var spellDesc = castParam.spellObj.spellEffectDesc;
+			var spellDesc = buff.spellEffectDesc;
 			if (spellDesc == null){
 				battle.Error("SpellEffectInstantTriggerDOT.DoEffectInner buff {0} SpellEffectDesc is null", buff.DescId);
 				return;
@@ -62,10 +62,10 @@ namespace GameLogic
 					hitIdx = 1,
 				};
 			hurtDataOne.isDot = 1;
-			// Settles all remaining ticks at once: per-tick damage times layers times remaining
-			// time, e.g. 50 x 3 layers x 4 = 600.
+			// Settles all remaining ticks at once: per-tick damage times layers times the ticks
+			// left, e.g. 50 x 3 layers x (4000 ms / 1000 ms) = 600.
 			hurtDataOne.damage *= buff.Layer;
-			hurtDataOne.damage *= buff.remainTime;
+			hurtDataOne.damage *= buff.remainTime / buff.intervalConfig;
 
 			if (AIScriptBattle._logLevel <= BattleConst.LLTrace){
 				battle.Trace("SpellEffectInstantTriggerDOT.DoEffectInner buff {0} layer {1} remain time {2} damage {3}", buff.DescId,
@@ -73,6 +73,7 @@ namespace GameLogic
 			}
 			// The damage is credited to the buff's own caster, not to the caster of this spell.
 			BattleHeroSvc.OnHurt(battle, buff.caster, buff.owner, castParam, hitIdx, hurtDataOne);
+			battle.NotifyHurtOutput(hurtDataOne);
 			//结算掉了把buff移除
 			SpellBuffSvc.RemoveBuffObj(battle, target, buff, 0, ProtoCSClass.BuffRemoveEvent.SpellRemove, castParam.SpellId, 1);
 		}
