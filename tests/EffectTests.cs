@@ -58,5 +58,19 @@ namespace GameLogic.Tests
             Assert.Equal(1, (int)dots[1]["damageType"]);
             Assert.Contains(host.Of(1011), j => j.Contains("\"buffId\":50014") && j.Contains("\"removeSpellId\":50015"));
         }
+
+        /// <summary>
+        /// Blade's Beam (50016) is a 3000 long, 1000 wide laser: damage type 1 (param2) at 100% Atk
+        /// (param1 1000000).
+        /// </summary>
+        [Fact]
+        public void LaserDealsItsDamageAndType()
+        {
+            BattleHost host = Start("addspell 1 50016 1 0", "nextCastSpell 1 50016");
+            host.Frames(45);
+            JsonData beam = Hurts(host, 3).Find(h => (int)h["attackId"] == 1);
+            Assert.Equal(1, (int)beam["damageType"]);
+            Assert.True((int)beam["damage"] < -50);
+        }
     }
 }

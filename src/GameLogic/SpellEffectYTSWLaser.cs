@@ -23,7 +23,7 @@ namespace GameLogic
             var offset = desc.areaParam2;
             var isLaser = desc.param6 == 1;
             var heros = BattleHeroSvc.GetEnemy(battle, caster);
-            var effectMy = new EffectDesc() { effectType = (int)EffectType.Damage, param1 = 0, param2 = damage, param3 = damageType };
+            var effectMy = new EffectDesc() { effectType = (int)EffectType.Damage, param1 = 0, param2 = damageType, param3 = damage };
             var endPos = new Vector3IntFloat();
             // The first segment runs from the caster toward the target for areaParam2, not to the
             // target itself; endPos gets its far end.
@@ -48,7 +48,7 @@ namespace GameLogic
                 // other value uses plain damage.
                 if (isLaser)
                 {
-                        var effect = new EffectDesc() { effectType = 77, param1 = 0, param2 = damage, param3 = damageType, param4 = 1 };
+                        var effect = new EffectDesc() { effectType = 77, param1 = 0, param2 = damageType, param3 = damage, param4 = 1 };
                         for (var hi = 0; hi < heroList2.Count; hi++)
                         {
                             var h = heroList2[hi];
@@ -59,7 +59,7 @@ namespace GameLogic
                 }
                 else
                 {
-                    var effect = new EffectDesc() { effectType = (int)EffectType.Damage, param1 = 0, param2 = damage, param3 = damageType };
+                    var effect = new EffectDesc() { effectType = (int)EffectType.Damage, param1 = 0, param2 = damageType, param3 = damage };
                     for (var hi = 0; hi < heroList2.Count; hi++)
                     {
                         var h = heroList2[hi];
