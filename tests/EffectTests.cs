@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using LitJson;
+using ProtoCSClass;
 using Xunit;
 
 namespace GameLogic.Tests
@@ -41,6 +42,20 @@ namespace GameLogic.Tests
             Assert.DoesNotContain(host.Of(1011), j => j.Contains("\"targetId\":1,\"buffId\":50011"));
             host.Frames(20);
             Assert.Contains(host.Of(1011), j => j.Contains("\"targetId\":1,\"buffId\":50011"));
+        }
+
+        /// <summary>
+        /// Rally (50013) gives Blade 100 Atk per enemy within 100000: both goblins, not his one
+        /// friend.
+        /// </summary>
+        [Fact]
+        public void DynamicPropCountsTheEnemiesAround()
+        {
+            BattleHost host = Start();
+            BattleHero blade = BattleHeroSvc.GetHeroByObjID(AIScriptBattle.GetBattle(), 1, true);
+            long atk = blade.GetPropNoCheck(CSPropIDType.Atk);
+            host.Input(7, "{\"cmdstr\":\"addbuff 1 50013 1 1 0\"}");
+            Assert.Equal(atk + 200, blade.GetPropNoCheck(CSPropIDType.Atk));
         }
 
         /// <summary>

@@ -189,7 +189,7 @@ namespace GameLogic
                 return BattleHeroSvc.GetAliveEnemy(battle, hero).Count;
             }
 
-            return BattleHeroSvc.GetFriendAroundPos(battle, hero, hero.posX, hero.posZ, radius);
+            return BattleHeroSvc.GetEnemyAroundPos(battle, hero, hero.posX, hero.posZ, radius);
         }
 
         /// <summary>
