@@ -87,5 +87,12 @@ namespace GameLogic.Tests
             Assert.Equal(1, (int)beam["damageType"]);
             Assert.True((int)beam["damage"] < -50);
         }
+
+        [Fact]
+        public void RangeBonusesLengthenOnlyRemoteSpells()
+        {
+            Assert.Equal(4100, BattleSpellSvc.GetSpellMaxDist(3000, SpellRangeType.Remote, 300, 200, 500));
+            Assert.Equal(3000, BattleSpellSvc.GetSpellMaxDist(3000, SpellRangeType.Melee, 300, 200, 500));
+        }
     }
 }

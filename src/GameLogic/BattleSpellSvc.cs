@@ -226,10 +226,12 @@ namespace GameLogic
 
         public static int GetSpellMaxDist(int spellMaxDist, ProtoCSClass.SpellRangeType spellRangeType, int modelRadius, int addRemoteSpellMaxDistRate, int addRemoteSpellMaxDist ) {
 
-            // The rate is in thousandths, and the flat bonus is added after scaling, with integer
-            // division truncating. Example: maxDist 3000, rate 200 and flat 500 give 500 + 3000 *
-            // 1200 / 1000 = 4100.
-            int addDist = addRemoteSpellMaxDist + spellMaxDist * (1000 + addRemoteSpellMaxDistRate) / 1000;
+            // Only remote spells get the bonus. The rate is in thousandths, and the flat bonus is
+            // added after scaling, with integer division truncating. Example: maxDist 3000, rate
+            // 200 and flat 500 give 500 + 3000 * 1200 / 1000 = 4100.
+            int addDist = (spellRangeType == ProtoCSClass.SpellRangeType.Remote)
+                ? addRemoteSpellMaxDist + spellMaxDist * (1000 + addRemoteSpellMaxDistRate) / 1000
+                : spellMaxDist;
             // The range never drops below 1000 plus the caster's model radius, so a radius of 300
             // guarantees at least 1300, even when the result above is zero or negative.
             int minDist = 1000 + modelRadius;
