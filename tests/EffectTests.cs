@@ -75,6 +75,19 @@ namespace GameLogic.Tests
         }
 
         /// <summary>
+        /// Thorns (50017) on Blade turns each hit he deals into a real damage hurt of half as much.
+        /// </summary>
+        [Fact]
+        public void SpecialDamageIsARealHurt()
+        {
+            BattleHost host = Start("addbuff 1 50017 1 1 0");
+            host.Frames(80);
+            JsonData thorn = Hurts(host, 3).Find(h => (int)h["spellId"] == 50017);
+            Assert.Equal((int)CSOpType.Hurt, (int)thorn["type"]);
+            Assert.Equal((int)DamageType.Real, (int)thorn["damageType"]);
+        }
+
+        /// <summary>
         /// Blade's Beam (50016) is a 3000 long, 1000 wide laser: damage type 1 (param2) at 100% Atk
         /// (param1 1000000).
         /// </summary>

@@ -24,11 +24,11 @@ namespace GameLogic
                 attackId = caster.objId,
                 targetId = target.objId,
                 damage = dmg,
-                damageType = (int)DamageType.Normal,
+                damageType = (int)DamageType.Real,
                 spellId = castParam.spellObj.SpellId,
                 spellLv = castParam.spellObj.Level,
                 hurtType = (int)CSHurtType.Hurt,
-                type = (int)DamageType.Real,
+                type = (int)CSOpType.Hurt,
                 hitIdx = 0 + 1,
             };
 
