@@ -104,7 +104,8 @@ namespace GameLogic
                         pickDistSqr = BattleMapSvc.GetDistanceSqr(hero, enemy);
                     }
                 }
-                else if (BattleMapSvc.GetDistanceSqr(hero, enemy) < pickDistSqr)
+                else if (!((pick.rangeType == HeroRangeType.Melee) && (enemy.rangeType == HeroRangeType.Remote))
+                    && !CheckPropTypeIsGuardOrWarrior(pick.profType) && (BattleMapSvc.GetDistanceSqr(hero, enemy) < pickDistSqr))
                 {
                     pick = enemy;
                     pickDistSqr = BattleMapSvc.GetDistanceSqr(hero, enemy);
