@@ -56,6 +56,19 @@ namespace GameLogic.Tests
             Assert.Equal(1222, Prop(output, 29));
         }
 
+        /// <summary>
+        /// Talent step 1 (tests/rows) raises spell 10012 in its first slot and gives 50 BaseAtk in
+        /// its second.
+        /// </summary>
+        [Fact]
+        public void TalentStepGivesItsPropRewardOnly()
+        {
+            BattleHost host = new BattleHost();
+            host.Input(6, "{\"seq\":2,\"heroInfo\":" + Hero(TwoPieces).Replace("\"Star\":1,", "\"Star\":1,\"TalentSteps\":1,") + "," + Treasure + "}");
+
+            Assert.Equal(250, Prop(JsonMapper.ToObject(Assert.Single(host.Of(1101))), 3));
+        }
+
         [Fact]
         public void CalcTeamPowerGrowsWithEquipment()
         {

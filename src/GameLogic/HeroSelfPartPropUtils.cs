@@ -67,11 +67,14 @@ namespace GameLogic
             {
                 return;
             }
-            // Only the first reward entry is read, and it must exist. A type of 0 or below means
-            // no reward.
-            if (prop.chooseTalentReward[0].type > 0)
+            // Types 0 and 1 add and raise spells (HeroSpellSvc), so only a higher type is a prop
+            // reward.
+            for (int i = 0; i < prop.chooseTalentReward.Length; ++i)
             {
-                heroProp.AddValue((CSPropIDType)prop.chooseTalentReward[0].Id, symbol * prop.chooseTalentReward[0].value);
+                if (prop.chooseTalentReward[i].type > 1)
+                {
+                    heroProp.AddValue((CSPropIDType)prop.chooseTalentReward[i].Id, symbol * prop.chooseTalentReward[i].value);
+                }
             }
         }
 
