@@ -11,14 +11,15 @@ namespace GameLogic.Tests
     /// </summary>
     public class EffectTests
     {
+        /// <summary>
+        /// The shipped battle, started, with the GM commands sent.
+        /// </summary>
         static BattleHost Start(params string[] gmCmds)
         {
-            BattleHost host = new BattleHost();
-            host.Send(InputMsgType.InitBattle, new InputMsgInitBattle { battleInfo = BattleHost.ExampleFile("battle.json") });
-            host.Send(InputMsgType.StartBattle);
+            BattleHost host = GmCommandTests.Start();
             foreach (string cmd in gmCmds)
             {
-                host.Input(7, "{\"cmdstr\":\"" + cmd + "\"}");
+                GmCommandTests.Gm(host, cmd);
             }
             return host;
         }
@@ -54,7 +55,7 @@ namespace GameLogic.Tests
             BattleHost host = Start();
             BattleHero blade = BattleHeroSvc.GetHeroByObjID(AIScriptBattle.GetBattle(), 1, true);
             long atk = blade.GetPropNoCheck(CSPropIDType.Atk);
-            host.Input(7, "{\"cmdstr\":\"addbuff 1 50013 1 1 0\"}");
+            GmCommandTests.Gm(host, "addbuff 1 50013 1 1 0");
             Assert.Equal(atk + 200, blade.GetPropNoCheck(CSPropIDType.Atk));
         }
 

@@ -20,7 +20,7 @@ namespace GameLogic.Tests
             typeof(ILGmCmdSvc).GetField("gmcfg", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new GmConfig());
         }
 
-        static BattleHost Start(string file = "battle.json")
+        internal static BattleHost Start(string file = "battle.json")
         {
             BattleHost host = new BattleHost();
             host.Send(InputMsgType.InitBattle, new InputMsgInitBattle { battleInfo = BattleHost.ExampleFile(file) });
@@ -28,7 +28,7 @@ namespace GameLogic.Tests
             return host;
         }
 
-        static void Gm(BattleHost host, string cmd)
+        internal static void Gm(BattleHost host, string cmd)
         {
             host.Input(7, "{\"cmdstr\":\"" + cmd + "\"}");
         }
